@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+public class ManyCardContainer : MonoBehaviour
+{
+    public Image ChestCardSprite;
+    public Text ChestCardNumberText;
+}
