@@ -12,6 +12,8 @@ using Facebook.Unity;
 
 public partial class AIPlayerManager: MonoBehaviour
 {
+    Vector3 bullet_next_position;
+    List<Vector3> topun_izleyecegi_pozisyonlar_listesi;
     //GameObject paths
     AITurretManager aITurretManager;
     public GameObject[] bullet_prefabs;

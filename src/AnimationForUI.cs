@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class AnimationForUI : MonoBehaviour
 {
+    Vector3 originScale, originPosition, originScaleTemp;
     public float shake_decay = 0.06f;
     public float shake_intensity = 0.9f;
     public float shake_intensity_localScale = 0.03f;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public partial class BulletManager : Photon.PunBehaviour {
+	Vector3 newPosition;
 
 	float bulletMaxSpeed = 35f;
 	[HideInInspector]

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class LaunchArcRay : MonoBehaviour
 {
+    Vector3 first_point, direction, g;
     public float x = .5f;
     public float y = .5f;
     public int smoothness2 = 10;

@@ -65,6 +65,8 @@ public class MenuManager : MonoBehaviour
     public int GOLD, DIAMOND;
     int weekNumber;
     public bool READYCHESTFLAG;
+    //kazanilan maclardan sirayla verilecek sandiklar (w wood, s silver, g gold, j jade, c crimson, l legendary)
+    const string WINCHESTLIST = "wswwsgwswwjswswwsgwswcwswwgswjswlw";
 
     //GUI
     [Header("TAP GUI")]
@@ -311,6 +313,8 @@ public class MenuManager : MonoBehaviour
                 StartCoroutine(LOADINGSCREEN(true));
                 DeleteKeyForReloadScene();
                 LOADGAMEDATA();
+                if (string.IsNullOrEmpty(PlayerPrefs.GetString("WINCHESTLIST"))) PlayerPrefs.SetString("WINCHESTLIST", WINCHESTLIST);
+                if (string.IsNullOrEmpty(PlayerPrefs.GetString("WINCHESTLISTINDEX"))) PlayerPrefs.SetString("WINCHESTLISTINDEX", "0");
                 PlayerPrefs.SetString("WEEKNUMBER", "99");
                 PlayerPrefs.SetString("MATCHMYLEAGUE", "1");
                 PlayFabPlayerStats.Instance.GetStats(0);

@@ -150,6 +150,7 @@ public class Obstacle : MonoBehaviour
 [System.Serializable]
 public class ObstacleData
 {
+    public Vector3 transformPos, transformScale;
     public string obstacleName;
     public bool isIndestructibleObstacle;
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class ObstacleAI : MonoBehaviour
 {
+    Vector3 originPosition;
     [Header("Oyundaki Engelin Health Degeri -> Default: 100")]
     public float healthObstacle = 100;
     public float current_healthObstacle;

@@ -398,9 +398,7 @@ public class PlayerInput : MonoBehaviour
                                     penguenFrozenFishButton.SetActive(true);
                                     penguenFrozenFishButton.GetComponent<Button>().onClick.AddListener(() => { playerSkills.SkillManager(BulletType.PenguenFrozenFish); });
                                     break;
-                                // The entry name has no Ortak prefix, but the BulletType it maps
-                                // to does.
-                                case "SureUzatici":
+                                case "OrtakSureUzatici":
                                     sureUzaticiButton.SetActive(true);
                                     sureUzaticiButton.GetComponent<Button>().onClick.AddListener(() => { playerSkills.SkillManager(BulletType.OrtakSureUzatici); });
                                     break;

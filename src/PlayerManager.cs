@@ -6,6 +6,7 @@ using UnityEngine.UI;
 
 public partial class PlayerManager : MonoBehaviour
 {
+    Vector3 positionAtLastPacket, realPosition;
     #region RigPoints
 
     public PhotonView photonView;
@@ -234,6 +235,8 @@ public partial class PlayerManager : MonoBehaviour
             GameManager.Instance.GAMESTART();//ScribeFunction
         }
     }
+    public void SAVEPLAYERDATA() { SAVEPLAYERDATA(true, null); }
+    public void SAVEPLAYERDATA(bool _isMine) { SAVEPLAYERDATA(_isMine, null); }
     public void SAVEPLAYERDATA(bool _isMine, PlayerValue _enemyData)
     {
         if (_isMine)

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class TutorialManager : MonoBehaviour {
+    Vector3 handNewCoordinate;
 
     bool tutorial_started;
 

@@ -1,0 +1,46 @@
+/// <summary>
+/// Skill kimlikleri. Isimler skill adlariyla birebir ayni olmali: ToString() sonucu
+/// skillsDictionary anahtari olarak kullaniliyor.
+/// </summary>
+public enum BulletType
+{
+    TurtleMeditasyon,
+    TurtleLittleTurtle,
+    TurtleGeriTepme,
+    TurtleAvatarMode,
+    TurtleTotem,
+    TurtleAnchientWisdom,
+    TurtleSpiritShield,
+    PenguenKokmusBalik,
+    PenguenKopekbaligi,
+    PenguenSpecialOps,
+    PenguenSnipe,
+    PenguenDeathShot,
+    PenguenMissileBomb,
+    PenguenFrozenFish,
+    KusCiftYumurta,
+    KusYumurtlama,
+    KusKendiniTopaKoy,
+    KusYumyBomb,
+    KusHealtyEgg,
+    KusShotForShot,
+    KusBouncingEgg,
+    OrtakBlock,
+    OrtakExtraAmmo,
+    OrtakStun,
+    OrtakSureUzatici,
+    OrtakDoubleShot,
+    OrtakCriticalHit,
+    OrtakHeal,
+    OrtakBlind,
+    OrtakFreeze,
+    OrtakUnstoppable,
+    OrtakShield,
+    MonkeyPoisonBomb,
+    MonkeyBadGambe,
+    MonkeyGotcha,
+    MonkeyCheatingDeath,
+    MonkeyCheapShot,
+    MonkeyThief,
+    MonkeyTrippleShot
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Sandik cesitleri, degersizden degerliye.
+/// </summary>
+public enum ChestType
+{
+    WoodChest,
+    SilverChest,
+    GoldChest,
+    JadeChest,
+    CrimsonChest,
+    LegendaryChest
+}

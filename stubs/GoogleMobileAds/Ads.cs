@@ -1,0 +1,317 @@
+// Stand-in for the Google Mobile Ads Unity plugin, legacy v3 API (GoogleMobileAds.Api): a plain
+// stand-in ad service. LoadAd answers OnAdLoaded on a later frame (OnAdFailedToLoad while there is
+// no internet or for a unit the service does not know, see AdServiceSettings); Show raises
+// OnAdOpening, for a rewarded video OnAdStarted and OnAdRewarded with the unit's configured reward,
+// then OnAdClosed, and the ad is used up. Every event is raised on the main thread at the start of
+// a frame (UnityEngine.EngineLoop.FrameStarted). EngineLoop.Reset drops pending events and the
+// RewardBasedVideoAd singleton.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        internal static string AppId;
+        internal static bool IOSAppPauseOnBackground;
+
+        public static void Initialize(string appId) => AppId = appId;
+
+        public static void SetiOSAppPauseOnBackground(bool pause) => IOSAppPauseOnBackground = pause;
+    }
+
+    public enum Gender
+    {
+        Unknown,
+    }
+
+    public enum AdPosition
+    {
+        Top,
+    }
+
+    public class AdSize
+    {
+        readonly string name;
+
+        AdSize(string name) { this.name = name; }
+
+        /// <summary>Screen width, height chosen by the device.</summary>
+        public static readonly AdSize SmartBanner = new AdSize("SmartBanner");
+
+        public override string ToString() => name;
+    }
+
+    public class AdRequest
+    {
+        public const string TestDeviceSimulator = "SIMULATOR";
+
+        internal readonly List<string> TestDevices = new List<string>();
+        internal readonly List<string> Keywords = new List<string>();
+        internal readonly Dictionary<string, string> Extras = new Dictionary<string, string>();
+        internal Gender? Gender;
+        internal DateTime? Birthday;
+        internal bool? ChildDirected;
+
+        AdRequest() { }
+
+        public class Builder
+        {
+            readonly AdRequest request = new AdRequest();
+
+            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
+            public Builder AddKeyword(string keyword) { request.Keywords.Add(keyword); return this; }
+            public Builder SetGender(Gender gender) { request.Gender = gender; return this; }
+            public Builder SetBirthday(DateTime birthday) { request.Birthday = birthday; return this; }
+            public Builder TagForChildDirectedTreatment(bool tag) { request.ChildDirected = tag; return this; }
+            public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
+            public AdRequest Build() => request;
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    /// <summary>The ad service's side: loads for a unit, the frame queue, the reset hook.</summary>
+    internal static class AdService
+    {
+        static readonly List<Action> pending = new List<Action>();
+        static bool hooked;
+
+        internal static void Later(Action raise)
+        {
+            lock (pending)
+            {
+                pending.Add(raise);
+                Hook();
+            }
+        }
+
+        /// <summary>Listens to the frame start and to EngineLoop.Reset (again after each reset).</summary>
+        internal static void Hook()
+        {
+            lock (pending)
+            {
+                if (hooked) return;
+                hooked = true;
+                EngineLoop.FrameStarted += Deliver;
+                EngineLoop.Resetting += Clear;
+            }
+        }
+
+        /// <summary>Why a load for this unit fails now, or null when an ad is served.</summary>
+        internal static string LoadFailure(string adUnitId, bool rewarded)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable) return "Network Error";
+            bool known = rewarded ? AdServiceSettings.RewardedUnits.ContainsKey(adUnitId)
+                                  : AdServiceSettings.DisplayUnits.Contains(adUnitId);
+            return known ? null : "Invalid Request: unknown ad unit id " + adUnitId;
+        }
+
+        static void Deliver()
+        {
+            Action[] due;
+            lock (pending)
+            {
+                due = pending.ToArray();
+                pending.Clear();
+            }
+            foreach (Action raise in due)
+            {
+                try { raise(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
+        static void Clear()
+        {
+            lock (pending)
+            {
+                pending.Clear();
+                hooked = false;
+                EngineLoop.FrameStarted -= Deliver;
+                EngineLoop.Resetting -= Clear;
+            }
+            RewardBasedVideoAd.DropInstance();
+        }
+    }
+
+    public class BannerView
+    {
+        readonly string adUnitId;
+        bool destroyed;
+        int loadNumber;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            if (destroyed) return;
+            int number = ++loadNumber;
+            string failure = AdService.LoadFailure(adUnitId, false);
+            AdService.Later(() =>
+            {
+                if (destroyed || number != loadNumber) return;
+                if (failure != null) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = failure });
+                else OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public void Destroy() => destroyed = true;
+    }
+
+    public class InterstitialAd
+    {
+        readonly string adUnitId;
+        bool destroyed;
+        bool loaded;
+        int loadNumber;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        public InterstitialAd(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            if (destroyed) return;
+            int number = ++loadNumber;
+            loaded = false;
+            string failure = AdService.LoadFailure(adUnitId, false);
+            AdService.Later(() =>
+            {
+                if (destroyed || number != loadNumber) return;
+                if (failure != null)
+                {
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = failure });
+                    return;
+                }
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded() => loaded && !destroyed;
+
+        /// <summary>Shows the loaded ad (full screen; the player closes it). Nothing when none is loaded.</summary>
+        public void Show()
+        {
+            if (!IsLoaded())
+            {
+                Debug.Log("Interstitial ad is not ready yet");
+                return;
+            }
+            loaded = false;
+            AdService.Later(() =>
+            {
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        static RewardBasedVideoAd instance;
+
+        string loadedUnit;
+        int loadNumber;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        RewardBasedVideoAd() { }
+
+        /// <summary>The one rewarded video ad of the app.</summary>
+        public static RewardBasedVideoAd Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    AdService.Hook();
+                    instance = new RewardBasedVideoAd();
+                }
+                return instance;
+            }
+        }
+
+        internal static void DropInstance() => instance = null;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            int number = ++loadNumber;
+            loadedUnit = null;
+            string failure = AdService.LoadFailure(adUnitId, true);
+            AdService.Later(() =>
+            {
+                if (instance != this || number != loadNumber) return;
+                if (failure != null)
+                {
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = failure });
+                    return;
+                }
+                loadedUnit = adUnitId;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded() => loadedUnit != null;
+
+        /// <summary>Plays the loaded video to its end: opening, started, rewarded (the unit's reward),
+        /// closed. Nothing when none is loaded.</summary>
+        public void Show()
+        {
+            if (loadedUnit == null)
+            {
+                Debug.Log("Reward based video ad is not ready yet");
+                return;
+            }
+            (string Type, double Amount) reward = AdServiceSettings.RewardedUnits[loadedUnit];
+            loadedUnit = null;
+            AdService.Later(() =>
+            {
+                if (instance != this) return;
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdStarted?.Invoke(this, EventArgs.Empty);
+                OnAdRewarded?.Invoke(this, new Reward { Type = reward.Type, Amount = reward.Amount });
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+    }
+}
