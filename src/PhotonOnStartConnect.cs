@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// PhotonManager uzerinde: sahne acilinca Photon'a baglanir, rastgele bir odaya girer; acik oda
 /// yoksa iki kisilik bir oda kurar. Rakip gelmezse AI'ya gecis GameManager.CheckGameStartForAI'da.
-/// Oyuncular sadece ayni versiyon, BATTLEMODE ve MATCHMYLEAGUE ile eslesir.
 /// </summary>
 public class PhotonOnStartConnect : MonoBehaviour
 {
@@ -14,9 +13,7 @@ public class PhotonOnStartConnect : MonoBehaviour
     {
         if (!PhotonNetwork.connected)
         {
-            string _gameVersion = Version + "." + PlayerPrefs.GetString("BATTLEMODE") + "." + PlayerPrefs.GetString("MATCHMYLEAGUE");
-            Debug.Log("Photon connecting, version: " + _gameVersion);
-            PhotonNetwork.ConnectUsingSettings(_gameVersion);
+            PhotonNetwork.ConnectUsingSettings(Version);
         }
         else if (PhotonNetwork.connectedAndReady && !PhotonNetwork.inRoom)
         {

@@ -50,7 +50,6 @@ public class RewardSystem : MonoBehaviour
 
     /// <summary>
     /// Sunucu saatini alir, _remainingTime ve _timerIsReady'yi kayitli baslama saatinden hesaplar.
-    /// _startNow: sayac henuz baslamadiysa simdi baslat (baslama saatini kaydet).
     /// </summary>
     public IEnumerator CheckTime(bool _startNow)
     {
@@ -58,11 +57,6 @@ public class RewardSystem : MonoBehaviour
         _checkedName = saveThisName;
 
         yield return StartCoroutine(TimeManager.sharedInstance.getTime());
-
-        if (_startNow && !string.IsNullOrEmpty(saveThisName) && string.IsNullOrEmpty(PlayerPrefs.GetString(saveThisName)))
-        {
-            PlayerPrefs.SetString(saveThisName, TimeManager.sharedInstance.getCurrentTimeNow());
-        }
 
         _configTimerSettings();
         _isChecking = false;

@@ -332,4 +332,18 @@ public partial class TutorialManager : MonoBehaviour {
 		yield return new WaitForSeconds(skipButtonActiveTime);
 		skipButton.SetActive(true);
 	}
+
+    //el, o an acik olan gorev okunun (Oklar) ustune gider
+    void LateUpdate()
+    {
+        if (Oklar == null || handPrefab == null) return;
+        if (hand == null)
+        {
+            hand = Instantiate(handPrefab);
+            moveHand = true;
+        }
+        for (int i = 0; i < Oklar.transform.childCount; i++)
+            if (Oklar.transform.GetChild(i).gameObject.activeSelf)
+                handNewCoordinate = Oklar.transform.GetChild(i).position;
+    }
 }

@@ -1,0 +1,33 @@
+// Test helpers: a fresh engine per test, and the frame loop driven faster than real time.
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public static class World
+    {
+        // Everything destroyed, PlayerPrefs, time and the stand-ins' state cleared.
+        public static void Fresh() => EngineLoop.Reset();
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) EngineLoop.Tick(1f / 60f);
+        }
+
+        // Ticks until the condition holds; fails the test after `seconds` of game time.
+        public static void Until(Func<bool> done, float seconds = 30f, string what = "condition")
+        {
+            for (float t = 0; t < seconds; t += 1f / 60f)
+            {
+                if (done()) return;
+                EngineLoop.Tick(1f / 60f);
+            }
+            Assert.True(done(), "timed out waiting for " + what);
+        }
+
+        public static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
+    }
+}
