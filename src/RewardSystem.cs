@@ -50,6 +50,7 @@ public class RewardSystem : MonoBehaviour
 
     /// <summary>
     /// Sunucu saatini alir, _remainingTime ve _timerIsReady'yi kayitli baslama saatinden hesaplar.
+    /// _startNow: sayac henuz baslamadiysa simdi baslat (sandik yuvasina dokununca).
     /// </summary>
     public IEnumerator CheckTime(bool _startNow)
     {
@@ -57,6 +58,11 @@ public class RewardSystem : MonoBehaviour
         _checkedName = saveThisName;
 
         yield return StartCoroutine(TimeManager.sharedInstance.getTime());
+
+        if (_startNow && !string.IsNullOrEmpty(saveThisName) && string.IsNullOrEmpty(PlayerPrefs.GetString(saveThisName)))
+        {
+            PlayerPrefs.SetString(saveThisName, TimeManager.sharedInstance.getCurrentTimeNow());
+        }
 
         _configTimerSettings();
         _isChecking = false;
