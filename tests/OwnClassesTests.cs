@@ -2,8 +2,6 @@
 // inspector fields set before Awake, PlayFab login through PlayFabAuthenticator, frames ticked.
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using ExitGames.Client.Photon;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -134,22 +132,11 @@ namespace Game.Tests
 
         // ---------------------------------------------------------------- PhotonInRoomRoundTimer
 
-        // One relay per test process: pick a free port once, unless the run already chose one.
-        static void UseTestRelayPort()
-        {
-            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PHOTON_RELAY_PORT"))) return;
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Environment.SetEnvironmentVariable("PHOTON_RELAY_PORT", port.ToString());
-        }
-
         [Fact]
         public void RoundTimer_CountsFromTheRoomsStartAndStopsAtZero()
         {
             World.Fresh();
-            UseTestRelayPort();
+            World.UseTestRelayPort();
             var timer = Place<PhotonInRoomRoundTimer>("PhotonManager", t => t.SecondsPerTurn = 90);
             var connect = timer.gameObject.AddComponent<PhotonOnStartConnect>();
             connect.Version = "own-" + Guid.NewGuid().ToString("N");
@@ -159,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(90, timer.photonRemainingTime);
             timer.StartRoundNow();
             // the relay answers over a socket: give it real time between frames
-            World.Until(() => { System.Threading.Thread.Sleep(5); return PhotonNetwork.inRoom; }, 10f, "a Photon room");
+            World.UntilNet(() => PhotonNetwork.inRoom, 10f, "a Photon room");
             World.Frames(1);
             Assert.True(PhotonNetwork.room.CustomProperties.ContainsKey("ROUNDSTARTTIME"));
             Assert.Equal(90, timer.photonRemainingTime);

@@ -29,5 +29,21 @@ namespace Game.Tests
         }
 
         public static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
+
+        // As Until, for answers that come over the Photon relay's socket: each frame also lets 5 ms
+        // of real time pass.
+        public static void UntilNet(Func<bool> done, float seconds = 30f, string what = "condition") =>
+            Until(() => { System.Threading.Thread.Sleep(5); return done(); }, seconds, what);
+
+        // One relay per test process: pick a free port once, unless the run already chose one.
+        public static void UseTestRelayPort()
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PHOTON_RELAY_PORT"))) return;
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Environment.SetEnvironmentVariable("PHOTON_RELAY_PORT", port.ToString());
+        }
     }
 }
