@@ -115,7 +115,8 @@ namespace Host
             {
                 case "click":
                     if (p.Length < 2) return Fail("usage: click NAME");
-                    return Click(Rest(line, 1)) != null || Fail("no active button " + Rest(line, 1));
+                    // (the button may be gone after its click: a click can load a scene)
+                    return !ReferenceEquals(Click(Rest(line, 1)), null) || Fail("no active button " + Rest(line, 1));
                 case "type":
                     {
                         if (p.Length < 2) return Fail("usage: type NAME TEXT");

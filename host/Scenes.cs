@@ -247,6 +247,8 @@ namespace Host
             inputGo.AddComponent<Image>();
             mm.ChangeNameInputField = inputGo.AddComponent<InputField>();
             var confirm = Build.Button("ConfirmNameButton", changeName.transform, mm.UpdateDisplayName);
+            // before the tutorial, every hero gets the example set it plays with (OrtakHeal, Cannon1)
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(confirm.onClick, mm.OpenTutorialForSaveExampleSkills);
             language.buttonChangeNameText = Build.Text("ConfirmNameText", confirm.transform, "OK");
             Build.Button("ChangeNameButton", header, "Name", () => mm.ChangeNameCanvas.SetActive(true));
 

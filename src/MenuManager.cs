@@ -1500,6 +1500,7 @@ public class MenuManager : MonoBehaviour
                         {
                             for (int i = 1; i < itemsData.Length; i++)
                             {
+                                itemsData[i] = itemsData[i].Substring(itemsData[i].IndexOf(" ") + 1).TrimEnd(']');
                                 Debug.Log("STAT ITEM NAME:" + MenuManager.Instance.SERVERDATA[itemsData[i]].Value);
                                 _tempItemSetLevel = JsonUtility.FromJson<ItemValue>(MenuManager.Instance.SERVERDATA[itemsData[i]].Value.ToString()).LEVEL;
                             }
