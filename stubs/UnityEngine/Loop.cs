@@ -34,6 +34,7 @@ namespace UnityEngine
             try
             {
                 Time.BeginFrame(dt);
+                RunStarts();
                 RaiseSafely(FrameStarted);
                 RunStarts();
                 Time.s_FixedAccumulator += Time.deltaTime;
