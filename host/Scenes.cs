@@ -307,7 +307,7 @@ namespace Host
                 var slot = Build.Button(n + "Button", chestContent.transform);
                 var rs = slot.gameObject.AddComponent<RewardSystem>();
                 Build.Image(n + "ChestBG", slot.transform);                 // child 0
-                Build.Text(n + "Label", slot.transform, "");                  // child 1
+                rs.timerText = Build.Text(n + "Label", slot.transform, "");     // child 1: the timer
                 var popup = Build.Image(n + "BGChestPopup", slot.transform);  // child 2: the slot's popup
                 int slotIndex = i;
                 Build.Button(n + "PopupCloseButton", popup.transform, "Close", () => mm.ChestPopupClose(slotIndex));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Bir sandik yuvasinin sayaci. Sandigin acilmaya baslama saati PlayerPrefs[saveThisName] icinde
@@ -16,6 +17,8 @@ public class RewardSystem : MonoBehaviour
     public int FEEWITHDIAMOND;
     public bool isActivedTimeBooster;
     public GameObject chestPopup;
+    //yuvada kalan sureyi gosteren yazi
+    public Text timerText;
 
     public int hours;
     public int minutes;
@@ -45,6 +48,11 @@ public class RewardSystem : MonoBehaviour
                 //sure bitti gibi - sunucu saatiyle dogrula
                 StartCoroutine(CheckTime(false));
             }
+        }
+
+        if (timerText != null)
+        {
+            timerText.text = _timerIsReady ? _remainingTime.ToString(@"hh\:mm\:ss") : "";
         }
     }
 

@@ -340,6 +340,7 @@ namespace Game.Tests
             Assert.InRange(left, TimeSpan.FromHours(8) - TimeSpan.FromMinutes(1), TimeSpan.FromHours(8));
             World.Seconds(2);
             Assert.True(slot._remainingTime < left);
+            Assert.StartsWith("07:59:5", Text("CHEST1Label"));
         }
 
         // ---------------------------------------------------------------- 10. boosters
