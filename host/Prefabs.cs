@@ -540,6 +540,10 @@ namespace Host
             tm.rotate_speed = 5f;
             var ts = root.AddComponent<TurretSkill>();
             ts.namlu = barrelEnd.GetChild(0).gameObject;
+            // Spawned facing its own hero (yaw 270 / 90), the muzzle opens at the back: it fires at the
+            // other side, a positive barrel angle (the aim's 0..90) raising the shot.
+            ts.namlu.transform.localPosition = new Vector3(0, 0, -6);
+            ts.namlu.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
             return root;
         }
 
