@@ -299,7 +299,13 @@ namespace Host
             var aim = P("AimHolder", gunner.transform);
             P("AimMuzzle", aim.transform, new Vector3(0, 0, 6));
             var arcHolder = P("ArcHolder", gunner.transform);
-            P("Arc", arcHolder.transform).AddComponent<LaunchArcRay>();
+            // Arc steps of dm/2 (the arc's shape does not depend on it; the computer's shell moves
+            // one step a frame, and its every-frame debug arc costs a sphere cast a step). dm as the
+            // gunner's Dm_debug: the tutorial's scripted shot (no search sets it) then reaches the
+            // player.
+            var arc = P("Arc", arcHolder.transform).AddComponent<LaunchArcRay>();
+            arc.smoothness2 = 2;
+            arc.dm = 4f;
             var apm = gunner.AddComponent<AIPlayerManager>();
             var bp = new GameObject[4];
             for (int i = 0; i < 4; i++) bp[i] = held[LocalDefaultBullets[i]];
@@ -541,9 +547,15 @@ namespace Host
             var ts = root.AddComponent<TurretSkill>();
             ts.namlu = barrelEnd.GetChild(0).gameObject;
             // Spawned facing its own hero (yaw 270 / 90), the muzzle opens at the back: it fires at the
-            // other side, a positive barrel angle (the aim's 0..90) raising the shot.
+            // other side, a positive barrel angle (the aim's 0..90) raising the shot. The barrel rests
+            // level (0, where the recoil lowers it to): aiming eases the angle up from there, never
+            // through 90 (past which the euler angles flip and the muzzle swings behind the hero).
             ts.namlu.transform.localPosition = new Vector3(0, 0, -6);
             ts.namlu.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+            root.transform.GetChild(0).localRotation = Quaternion.identity;
+            // The barrel's aim reaches the other client (its shell leaves the mirrored muzzle).
+            var aimSync = root.transform.GetChild(0).gameObject.AddComponent<Smooth.SmoothSyncPUN>();
+            root.GetComponent<PhotonView>().ObservedComponents.Add(aimSync);
             return root;
         }
 

@@ -375,7 +375,15 @@ namespace Host
                 "ArrowUp", "ArrowDown", "ArrowFire", "ArrowAttack", "ArrowShield", "ArrowHeal", "ArrowAmmo",
                 "ArrowAmmoCount", "ArrowSwing", "ArrowMiddleObstacle"
             };
-            foreach (var a in arrows) Build.Image(a, oklar.transform, false);
+            // Each stands (screen pixels) by what it points at; the hand goes to the one shown.
+            Vector2[] at =
+            {
+                new Vector2(250, 700), new Vector2(250, 300), new Vector2(330, 420), new Vector2(1600, 450),
+                new Vector2(700, 100), new Vector2(800, 100), new Vector2(150, 450), new Vector2(150, 950),
+                new Vector2(300, 550), new Vector2(960, 400)
+            };
+            for (int i = 0; i < arrows.Length; i++)
+                Build.Image(arrows[i], oklar.transform, false).transform.position = new Vector3(at[i].x, at[i].y, 0);
 
             var tmGo = Build.Go("TutorialManager");
             var tm = tmGo.AddComponent<TutorialManager>();

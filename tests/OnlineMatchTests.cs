@@ -150,10 +150,10 @@ namespace Game.Tests
             World.Until(() => done, 2f, "saving");
         }
 
-        // ---------------------------------------------------------------- 1, 3. matchmaking and setup
+        // ---------------------------------------------------------------- 1, 3, 7. matchmaking, setup, the timer's end
 
         [Fact]
-        public void Matchmaking_BothMeetInOneRoom_MasterIsPlayer1_SetupMirroredOnBoth_TimerShared()
+        public void Matchmaking_BothMeetInOneRoom_MasterIsPlayer1_SetupMirroredOnBoth_TimerShared_ItsEndIsADraw()
         {
             using var peer = Match();
             try
@@ -175,6 +175,15 @@ namespace Game.Tests
                 Assert.True(mine < Scenes.OnlineRoundSeconds);
                 Assert.Equal("100", Value(show, "Player2Slider"));
                 Assert.Contains(UnityEngine.Object.FindObjectsOfType<Obstacle>(), o => o.name.StartsWith("MiddleObstacle"));
+
+                // The round's end: the master's timer, set short as the inspector would, runs out with
+                // both heroes standing: a draw, its reward saved.
+                GameManager.Instance.photonInRoomRoundTimer.SecondsPerTurn -= GameManager.Instance.photonInRoomRoundTimer.photonRemainingTime - 1;
+                Play(() => GameManager.Instance.GAMEFINISCANVAS.activeSelf, 5f, "the result screen");
+                Assert.Equal("0", GameManager.Instance.timeText.text);
+                Assert.Equal(LanguageManager.Instance.statusDrawText, GameManager.Instance.StatusText.text);
+                PlayFor(1f);
+                Assert.Equal((1000 + Scenes.LostGold).ToString(), Saved("GOLD"));
             }
             finally { peer.Quit(); }
         }
@@ -190,6 +199,62 @@ namespace Game.Tests
             Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
             World.UntilNet(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2, 10f, "the AI match");
             Assert.False(PhotonNetwork.inRoom);
+        }
+
+        // ---------------------------------------------------------------- 4. fire
+
+        // The screen point whose ray meets the object (the cannon the player taps to charge).
+        static Vector2 ScreenPointOf(GameObject go)
+        {
+            for (int x = 0; x < Screen.width; x += 8)
+                for (int y = 0; y < Screen.height; y += 8)
+                    if (Physics.RaycastAll(Camera.main.ScreenPointToRay(new Vector3(x, y, 0))).Any(h => h.transform == go.transform))
+                        return new Vector2(x + 8, y + 8);
+            throw new Exception("not on screen: " + go.name);
+        }
+
+        // The master loads a round, drags to aim at 60 degrees, holds the cannon for that many frames
+        // (the power grows each frame) and lets go.
+        static void Shoot(Vector2 cannon, int chargeFrames)
+        {
+            Click("Player1AddBulletButton");
+            PlayFor(0.5f);
+            Commands.Touch(200, 346, TouchPhase.Began); EngineLoop.Tick(1f / 60f);
+            Commands.Touch(300, 520, TouchPhase.Moved); PlayFor(0.4f);
+            Commands.Touch(300, 520, TouchPhase.Ended); PlayFor(3.5f);
+            Commands.Touch(cannon.x, cannon.y, TouchPhase.Began); EngineLoop.Tick(1f / 60f);
+            Commands.Touch(cannon.x, cannon.y, TouchPhase.Stationary);
+            for (int i = 0; i < chargeFrames; i++) EngineLoop.Tick(1f / 60f);
+            Commands.Touch(cannon.x, cannon.y, TouchPhase.Ended);
+        }
+
+        [Fact]
+        public void Fire_LoadAimChargeRelease_TheShellFlies_HitsTheWallAndTheOtherHero_HealthDropsOnBoth()
+        {
+            using var peer = Match();
+            try
+            {
+                PlayFor(2f);
+                var at = ScreenPointOf(GameObject.FindGameObjectWithTag("Turret1"));
+                var wall = UnityEngine.Object.FindObjectsOfType<Obstacle>().First(o => o.name.StartsWith("MiddleObstacle"));
+
+                // A weak shot climbs and falls into the middle wall.
+                Shoot(at, 25);
+                Play(() => UnityEngine.Object.FindObjectOfType<BulletManager>() != null, 1f, "the shell");
+                var shell = UnityEngine.Object.FindObjectOfType<BulletManager>();
+                float startX = shell.transform.position.x;
+                Play(() => wall.currentHealthObstacle < wall.healthObstacle, 5f, "the wall hit");
+                Assert.Equal(100f, GameManager.Instance.player1.currentHealth);
+
+                // A stronger one clears the wall and lands on the other hero: its owner's client
+                // takes the hit, both screens show it.
+                Shoot(at, 32);
+                Play(() => Number(peer.Show(), "Player2Slider") < 100, 10f, "the hit on the other screen");
+                Play(() => Number(Commands.Show(), "Player2Slider") < 100, 5f, "the hit on this screen");
+                Assert.Equal("100", Value(Commands.Show(), "Player1Slider"));
+                Assert.True(startX > -33f);
+            }
+            finally { peer.Quit(); }
         }
 
         // ---------------------------------------------------------------- 5, 6. skills and emoji
@@ -235,10 +300,76 @@ namespace Game.Tests
             Assert.Equal(LanguageManager.Instance.statusVictoryText, GameManager.Instance.StatusText.text);
             Click("ContinueButton");
             Play(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0, 10f, "the menu");
-            string gold = null;
-            PlayFab.PlayFabClientAPI.GetUserData(new PlayFab.ClientModels.GetUserDataRequest(), r => gold = r.Data["GOLD"].Value, e => { });
-            World.Until(() => gold != null, 2f, "the saved gold");
-            Assert.Equal((1000 + Scenes.WinGold).ToString(), gold);
+            Assert.Equal((1000 + Scenes.WinGold).ToString(), Saved("GOLD"));
+        }
+
+        // The saved value of KEY in this player's PlayFab data.
+        static string Saved(string key)
+        {
+            string value = null;
+            PlayFab.PlayFabClientAPI.GetUserData(new PlayFab.ClientModels.GetUserDataRequest(), r => value = r.Data[key].Value, e => { });
+            World.Until(() => value != null, 2f, "the saved " + key);
+            return value;
+        }
+
+        // The damage rules on the master's hero, through its PlayerDamage on a live match, then a lethal
+        // Gotcha: win here, lose there, each reward saved to its player's PlayFab data, and the
+        // double-reward video saves the doubled gold.
+        [Fact]
+        public void EndOfMatch_DamageRules_AHeroAt0_WinHereLoseThere_RewardsSavedOnBoth_TheVideoDoublesTheGold()
+        {
+            using var peer = Match();
+            try
+            {
+                PlayFor(2f);
+                var gm = GameManager.Instance;
+                var damage = GameObject.FindGameObjectWithTag("Player1").GetComponent<PlayerDamage>();
+                var skills = damage.playerSkill;
+                damage.Damage(10);
+                Assert.Equal(90f, gm.player1.currentHealth);
+                gm.player2.TotemMode = true;            // the opponent's totem adds 10 percent
+                damage.Damage(10);
+                gm.player2.TotemMode = false;
+                Assert.Equal(79f, gm.player1.currentHealth);
+                gm.player1.reflectionRate = 20;         // a fifth of the hit goes back to the opponent
+                damage.Damage(10);
+                gm.player1.reflectionRate = 0;
+                Assert.Equal(69f, gm.player1.currentHealth);
+                Assert.Equal(98f, gm.player2.currentHealth);
+                skills.TurtleSpiritShieldFLAG = true;   // a sure spirit shield blocks, a 0 percent one never
+                skills.TurtleSpiritShieldChanceValue = 100;
+                damage.Damage(10);
+                Assert.Equal(69f, gm.player1.currentHealth);
+                skills.TurtleSpiritShieldChanceValue = 0;
+                damage.Damage(10);
+                skills.TurtleSpiritShieldFLAG = false;
+                Assert.Equal(59f, gm.player1.currentHealth);
+                gm.player1.damageable = false;          // Gotcha: an undamageable hero's hit lands on the opponent...
+                skills.ActiveMonkeyGotcha = true;
+                damage.Damage(10);
+                Assert.Equal(88f, gm.player2.currentHealth);
+                gm.player1.specialOpsActive = true;     // ...unless the shield takes it
+                damage.Damage(10);
+                gm.player1.specialOpsActive = false;
+                Assert.Equal(59f, gm.player1.currentHealth);
+                Assert.Equal(88f, gm.player2.currentHealth);
+                Play(() => Value(peer.Show(), "Player1Slider") == "59" && Value(peer.Show(), "Player2Slider") == "88", 5f, "the health on the other screen");
+
+                damage.Damage(200);
+                Play(() => gm.GAMEFINISCANVAS.activeSelf, 5f, "the result screen");
+                Assert.Equal(LanguageManager.Instance.statusVictoryText, gm.StatusText.text);
+                Play(() => Value(peer.Show(), "StatusText") == LanguageManager.Instance.statusDefeatText, 5f, "the defeat on the other screen");
+                PlayFor(1f);
+                Assert.Equal((1000 + Scenes.WinGold).ToString(), Saved("GOLD"));
+                Assert.Equal(Scenes.WinXP, JsonUtility.FromJson<PlayerValue>(Saved("PLAYERDATA")).numberOfHeroNumber);
+
+                Click("WatchButton");
+                Play(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0, 10f, "the menu");
+                Assert.Equal((1000 + 2 * Scenes.WinGold).ToString(), Saved("GOLD"));
+                peer.Send("click ContinueButton");
+                Play(() => Value(peer.Show(), "GoldText") == (1000 + Scenes.LostGold).ToString(), 15f, "the other's saved gold in its menu");
+            }
+            finally { peer.Quit(); }
         }
 
         // ---------------------------------------------------------------- the rules

@@ -1,0 +1,135 @@
+// The tutorial (issue 7, scene 3): reached by setting the name on the menu; the pointing hand goes
+// to each step's arrow while the player does the nine steps; the skip button returns to the menu.
+using System;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialTests : IDisposable
+    {
+        readonly System.IO.TextWriter savedLog = Debug.LogWriter;
+        public TutorialTests() { Debug.LogWriter = System.IO.TextWriter.Null; }
+        public void Dispose() { Debug.LogWriter = savedLog; }
+
+        static TutorialManager Tutorial()
+        {
+            AIMatchTests.Player();
+            Click("ChangeNameButton");
+            Commands.Type("NameInput", "Captain");
+            Click("ConfirmNameButton");
+            World.Until(() => SceneManager.GetActiveScene().buildIndex == 3, 5f, "the tutorial");
+            var tm = UnityEngine.Object.FindObjectOfType<TutorialManager>();
+            World.Until(() => !string.IsNullOrEmpty(ArrowShown()), 8f, "the first step");
+            return tm;
+        }
+
+        static void Click(string name)
+        {
+            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
+            World.Frames(2);
+        }
+
+        static Transform Arrows => GameObject.Find("Oklar").transform;
+
+        static string ArrowShown() =>
+            GameObject.Find("Oklar") == null ? null : string.Join(",", Enumerable.Range(0, Arrows.childCount)
+                .Select(Arrows.GetChild).Where(a => a.gameObject.activeSelf).Select(a => a.name));
+
+        // The hand has come to the last shown arrow (the one it follows).
+        static void HandAt(string arrow)
+        {
+            var target = Arrows.Find(arrow).position;
+            var hand = GameObject.Find("TutorialHand(Clone)");
+            World.Until(() => (hand.transform.position - target).magnitude < 5f, 3f, "the hand at " + arrow);
+        }
+
+        static Vector2 ScreenOf(Vector3 w)
+        {
+            var cam = Camera.main;
+            var d = Quaternion.Inverse(cam.transform.rotation) * (w - cam.transform.position);
+            float f = (Screen.height / 2f) / (float)Math.Tan(cam.fieldOfView * 0.5f * Math.PI / 180.0);
+            return new Vector2(Screen.width / 2f + d.x / d.z * f, Screen.height / 2f + d.y / d.z * f);
+        }
+
+        static void Touch(Vector2 p, TouchPhase phase, int frames = 1)
+        {
+            Commands.Touch(p.x, p.y, phase);
+            World.Frames(frames);
+        }
+
+        static void TapAmmo(int times)
+        {
+            var pile = ScreenOf(GameManagerAI.Instance.UserAmmo.transform.position);
+            for (int i = 0; i < times; i++) { Touch(pile, TouchPhase.Began); Touch(pile, TouchPhase.Ended, 3); }
+        }
+
+        // A swipe on the left half: the barrel turns towards the finger's angle from the corner.
+        static void Swipe(float y)
+        {
+            Touch(new Vector2(300, y), TouchPhase.Began);
+            for (int i = 1; i <= 20; i++) Touch(new Vector2(300 - i * 2.5f, y), TouchPhase.Moved);
+            Touch(new Vector2(250, y), TouchPhase.Ended, 3);
+        }
+
+        static void HoldAndFire(int frames = 40)
+        {
+            var cannon = ScreenOf(GameManagerAI.Instance.UserCannon.transform.position + new Vector3(0, 1.5f, 0));
+            Touch(cannon, TouchPhase.Began);
+            Touch(cannon, TouchPhase.Stationary, frames);
+            Touch(cannon, TouchPhase.Ended, 8);
+        }
+
+        // The shown arrows, and the hand has come to the one it follows (the last shown).
+        static void Step(TutorialManager tm, int task, string arrows)
+        {
+            World.Until(() => tm.current_task == task, 6f, "step " + task);
+            Assert.Equal(arrows, ArrowShown());
+            if (arrows != "") HandAt(arrows.Split(',').Last());
+        }
+
+        [Fact]
+        public void Tutorial_TheNameSetOpensIt_TheHandLeadsThroughTheNineStepsToTheWin()
+        {
+            var tm = Tutorial();
+            var user = WarManagerAI.Instance;
+            Step(tm, 1, "ArrowAmmo");                         // load one round
+            TapAmmo(1);
+            Step(tm, 2, "ArrowAmmo");                         // load five
+            TapAmmo(4);
+            Step(tm, 3, "ArrowAmmoCount");                    // the ammo hint
+            Step(tm, 4, "ArrowUp,ArrowDown,ArrowSwing");      // swing the barrel
+            Swipe(700);
+            Swipe(150);
+            Step(tm, 5, "ArrowFire,ArrowMiddleObstacle");     // hit the middle obstacle
+            HoldAndFire();
+            Step(tm, 7, "");                                   // the computer's shot ...
+            World.Until(() => user.playerUser_Value.currentHealth < 80, 8f, "the computer's hit");
+            Step(tm, 7, "ArrowHeal");                         // ... unlocks heal
+            Click("OrtakHeal_py1");
+            Step(tm, 8, "ArrowAmmo");                         // healed: load for the winning shot
+            TapAmmo(5);
+            Step(tm, 10, "ArrowAttack");                      // the winning shot: aim higher until it lands
+            for (float y = 50; !GameManagerAI.Instance.GAMEFINISCANVAS.activeSelf && y < 150; y += 20)
+            {
+                Swipe(y);
+                TapAmmo(5);
+                HoldAndFire(60);
+                World.Seconds(3);
+            }
+            Assert.True(GameManagerAI.Instance.GAMEFINISCANVAS.activeSelf);
+            Assert.Equal(LanguageManager.Instance.statusVictoryText, GameManagerAI.Instance.StatusText.text);
+        }
+
+        [Fact]
+        public void Skip_ReturnsToTheMenu()
+        {
+            Tutorial();
+            Click("SkipTutorialButton");
+            World.Until(() => SceneManager.GetActiveScene().buildIndex == 0, 5f, "the menu");
+        }
+    }
+}
