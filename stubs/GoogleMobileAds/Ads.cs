@@ -3,7 +3,7 @@
 // no internet or for a unit the service does not know, see AdServiceSettings); Show raises
 // OnAdOpening, for a rewarded video OnAdStarted and OnAdRewarded with the unit's configured reward,
 // then OnAdClosed, and the ad is used up. Every event is raised on the main thread at the start of
-// a frame (UnityEngine.EngineLoop.FrameStarted). EngineLoop.Reset drops pending events and the
+// a frame (UnityEngine.EngineLoop.NextFrame). EngineLoop.Reset drops pending events and the
 // RewardBasedVideoAd singleton.
 using System;
 using System.Collections.Generic;
@@ -84,28 +84,20 @@ namespace GoogleMobileAds.Api
     /// <summary>The ad service's side: loads for a unit, the frame queue, the reset hook.</summary>
     internal static class AdService
     {
-        static readonly List<Action> pending = new List<Action>();
         static bool hooked;
 
         internal static void Later(Action raise)
         {
-            lock (pending)
-            {
-                pending.Add(raise);
-                Hook();
-            }
+            Hook();
+            EngineLoop.NextFrame(raise);
         }
 
-        /// <summary>Listens to the frame start and to EngineLoop.Reset (again after each reset).</summary>
+        /// <summary>Listens to EngineLoop.Reset (again after each reset).</summary>
         internal static void Hook()
         {
-            lock (pending)
-            {
-                if (hooked) return;
-                hooked = true;
-                EngineLoop.FrameStarted += Deliver;
-                EngineLoop.Resetting += Clear;
-            }
+            if (hooked) return;
+            hooked = true;
+            EngineLoop.Resetting += Clear;
         }
 
         /// <summary>Why a load for this unit fails now, or null when an ad is served.</summary>
@@ -117,30 +109,10 @@ namespace GoogleMobileAds.Api
             return known ? null : "Invalid Request: unknown ad unit id " + adUnitId;
         }
 
-        static void Deliver()
-        {
-            Action[] due;
-            lock (pending)
-            {
-                due = pending.ToArray();
-                pending.Clear();
-            }
-            foreach (Action raise in due)
-            {
-                try { raise(); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
-        }
-
         static void Clear()
         {
-            lock (pending)
-            {
-                pending.Clear();
-                hooked = false;
-                EngineLoop.FrameStarted -= Deliver;
-                EngineLoop.Resetting -= Clear;
-            }
+            hooked = false;
+            EngineLoop.Resetting -= Clear;
             RewardBasedVideoAd.DropInstance();
         }
     }

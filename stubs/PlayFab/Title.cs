@@ -1,7 +1,7 @@
 // Stand-in for the PlayFab service (a game's server): a plain stand-in. The title lives in memory
 // for the process: accounts (by custom id or Android device id), the logged-in session, user data,
 // title display names, statistics and groups. Answers are queued and delivered through the
-// caller's callbacks at the start of a later frame (UnityEngine.EngineLoop.FrameStarted).
+// caller's callbacks at the start of a later frame (UnityEngine.EngineLoop.NextFrame).
 // EngineLoop.Reset clears the title.
 using System;
 using System.Collections.Generic;
@@ -135,47 +135,22 @@ namespace PlayFab
 
         // ---- delivery on a later frame ----
 
-        static readonly List<Action> pending = new List<Action>();
         static bool hooked;
 
         static void Later(Action answer)
         {
-            lock (pending)
+            if (!hooked)
             {
-                pending.Add(answer);
-                if (!hooked)
-                {
-                    hooked = true;
-                    EngineLoop.FrameStarted += Deliver;
-                    EngineLoop.Resetting += Clear;
-                }
+                hooked = true;
+                EngineLoop.Resetting += Clear;
             }
-        }
-
-        static void Deliver()
-        {
-            Action[] due;
-            lock (pending)
-            {
-                due = pending.ToArray();
-                pending.Clear();
-            }
-            foreach (Action answer in due)
-            {
-                try { answer(); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
+            EngineLoop.NextFrame(answer);
         }
 
         static void Clear()
         {
-            lock (pending)
-            {
-                pending.Clear();
-                hooked = false;
-                EngineLoop.FrameStarted -= Deliver;
-                EngineLoop.Resetting -= Clear;
-            }
+            hooked = false;
+            EngineLoop.Resetting -= Clear;
             byLogin.Clear();
             byPlayFabId.Clear();
             groups.Clear();

@@ -11,7 +11,6 @@ namespace UnityEngine.Purchasing
     public static class StandInStore
     {
         static readonly Dictionary<string, int> approvals = new Dictionary<string, int>();
-        static readonly List<Action> pending = new List<Action>();
         static bool purchaseInProgress;
         static bool hooked;
 
@@ -29,16 +28,16 @@ namespace UnityEngine.Purchasing
             Hook();
             if (purchaseInProgress)
             {
-                pending.Add(() => failed(product, PurchaseFailureReason.ExistingPurchasePending));
+                EngineLoop.NextFrame(() => failed(product, PurchaseFailureReason.ExistingPurchasePending));
                 return;
             }
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                pending.Add(() => failed(product, PurchaseFailureReason.PurchasingUnavailable));
+                EngineLoop.NextFrame(() => failed(product, PurchaseFailureReason.PurchasingUnavailable));
                 return;
             }
             purchaseInProgress = true;
-            pending.Add(() =>
+            EngineLoop.NextFrame(() =>
             {
                 purchaseInProgress = false;
                 string id = product.definition.id;
@@ -59,28 +58,14 @@ namespace UnityEngine.Purchasing
         {
             if (hooked) return;
             hooked = true;
-            EngineLoop.FrameStarted += Deliver;
             EngineLoop.Resetting += Clear;
-        }
-
-        static void Deliver()
-        {
-            Action[] due = pending.ToArray();
-            pending.Clear();
-            foreach (Action answer in due)
-            {
-                try { answer(); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
         }
 
         static void Clear()
         {
-            pending.Clear();
             approvals.Clear();
             purchaseInProgress = false;
             hooked = false;
-            EngineLoop.FrameStarted -= Deliver;
             EngineLoop.Resetting -= Clear;
         }
     }

@@ -35,6 +35,7 @@ namespace UnityEngine
             {
                 Time.BeginFrame(dt);
                 RunStarts();
+                RunNextFrame();
                 RaiseSafely(FrameStarted);
                 RunStarts();
                 Time.s_FixedAccumulator += Time.deltaTime;
@@ -111,6 +112,27 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.DeleteAll();
             FrameStarted = null;
+            lock (s_NextFrame) s_NextFrame.Clear();
+        }
+
+        static readonly List<Action> s_NextFrame = new List<Action>();
+
+        /// <summary>Runs the action at the start of the next frame: the stand-ins' (PlayFab, ads,
+        /// store) answers "a frame later". Exceptions are logged.</summary>
+        public static void NextFrame(Action action)
+        {
+            lock (s_NextFrame) s_NextFrame.Add(action);
+        }
+
+        static void RunNextFrame()
+        {
+            Action[] due;
+            lock (s_NextFrame)
+            {
+                due = s_NextFrame.ToArray();
+                s_NextFrame.Clear();
+            }
+            foreach (Action a in due) RaiseSafely(a);
         }
 
         static void RaiseSafely(Action handlers)
