@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.World;
 
 namespace Game.Tests
 {
@@ -76,7 +77,7 @@ namespace Game.Tests
         static AIPlayerManager Bot => GameManagerAI.Instance.AICannon.transform.GetChild(2).GetComponent<AIPlayerManager>();
 
         // Where a world point shows on the screen (the camera's pinhole projection).
-        static Vector2 ScreenOf(Vector3 w)
+        internal static Vector2 ScreenOf(Vector3 w)
         {
             var cam = Camera.main;
             var d = Quaternion.Inverse(cam.transform.rotation) * (w - cam.transform.position);
@@ -84,39 +85,25 @@ namespace Game.Tests
             return new Vector2(Screen.width / 2f + d.x / d.z * f, Screen.height / 2f + d.y / d.z * f);
         }
 
-        static void Touch(Vector2 p, TouchPhase phase, int frames = 1)
+        internal static void Touch(Vector2 p, TouchPhase phase, int frames = 1)
         {
             Commands.Touch(p.x, p.y, phase);
             World.Frames(frames);
         }
 
-        static void TapAmmo(int times)
+        internal static void TapAmmo(int times)
         {
             var pile = ScreenOf(GameManagerAI.Instance.UserAmmo.transform.position);
             for (int i = 0; i < times; i++) { Touch(pile, TouchPhase.Began); Touch(pile, TouchPhase.Ended, 3); }
         }
 
         // Hold on the cannon (charging), then release: the shot.
-        static void HoldAndFire(int frames = 40)
+        internal static void HoldAndFire(int frames = 40)
         {
             var cannon = ScreenOf(GameManagerAI.Instance.UserCannon.transform.position + new Vector3(0, 1.5f, 0));
             Touch(cannon, TouchPhase.Began);
             Touch(cannon, TouchPhase.Stationary, frames);
             Touch(cannon, TouchPhase.Ended, 8);   // the shell leaves 0.1 s after the release
-        }
-
-        static void Click(string name)
-        {
-            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
-            World.Frames(2);
-        }
-
-        static Dictionary<string, UserDataRecord> Saved()
-        {
-            Dictionary<string, UserDataRecord> data = null;
-            PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => data = r.Data, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => data != null, 2f, "user data");
-            return data;
         }
 
         static float[] ObstacleHealth() =>

@@ -31,11 +31,7 @@ namespace Game.Tests
             return MenuManager.Instance;
         }
 
-        static void Click(string name)
-        {
-            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
-            World.Frames(3);
-        }
+        static void Click(string name) => World.Click(name, 3);
 
         // A button on a shown canvas (pages out of view sit under a canvas that draws nothing).
         static bool Shown(string button) =>
@@ -43,14 +39,7 @@ namespace Game.Tests
 
         static string Text(string name) => Commands.FindActive<Text>(name)?.text;
 
-        // The logged-in player's user data as the title holds it.
-        static Dictionary<string, UserDataRecord> Saved()
-        {
-            Dictionary<string, UserDataRecord> data = null;
-            PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => data = r.Data, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => data != null, 2f, "user data");
-            return data;
-        }
+        static Dictionary<string, UserDataRecord> Saved() => World.Saved();
 
         static PlayerValue SavedValue(string key) => JsonUtility.FromJson<PlayerValue>(Saved()[key].Value);
 

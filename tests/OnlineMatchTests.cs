@@ -10,6 +10,7 @@ using System.Threading;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.World;
 
 namespace Game.Tests
 {
@@ -104,12 +105,6 @@ namespace Game.Tests
         }
 
         static void PlayFor(float seconds) => Play(() => false, seconds, null);
-
-        static void Click(string name)
-        {
-            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
-            World.Frames(2);
-        }
 
         // This process: a new player in the menu, then Battle (the first in: the room's master).
         static void MasterPressesBattle(params string[] skills)
@@ -304,13 +299,7 @@ namespace Game.Tests
         }
 
         // The saved value of KEY in this player's PlayFab data.
-        static string Saved(string key)
-        {
-            string value = null;
-            PlayFab.PlayFabClientAPI.GetUserData(new PlayFab.ClientModels.GetUserDataRequest(), r => value = r.Data[key].Value, e => { });
-            World.Until(() => value != null, 2f, "the saved " + key);
-            return value;
-        }
+        static string Saved(string key) => World.Saved()[key].Value;
 
         // The damage rules on the master's hero, through its PlayerDamage on a live match, then a lethal
         // Gotcha: win here, lose there, each reward saved to its player's PlayFab data, and the

@@ -6,6 +6,8 @@ using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.AIMatchTests;
+using static Game.Tests.World;
 
 namespace Game.Tests
 {
@@ -27,12 +29,6 @@ namespace Game.Tests
             return tm;
         }
 
-        static void Click(string name)
-        {
-            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
-            World.Frames(2);
-        }
-
         static Transform Arrows => GameObject.Find("Oklar").transform;
 
         static string ArrowShown() =>
@@ -47,40 +43,12 @@ namespace Game.Tests
             World.Until(() => (hand.transform.position - target).magnitude < 5f, 3f, "the hand at " + arrow);
         }
 
-        static Vector2 ScreenOf(Vector3 w)
-        {
-            var cam = Camera.main;
-            var d = Quaternion.Inverse(cam.transform.rotation) * (w - cam.transform.position);
-            float f = (Screen.height / 2f) / (float)Math.Tan(cam.fieldOfView * 0.5f * Math.PI / 180.0);
-            return new Vector2(Screen.width / 2f + d.x / d.z * f, Screen.height / 2f + d.y / d.z * f);
-        }
-
-        static void Touch(Vector2 p, TouchPhase phase, int frames = 1)
-        {
-            Commands.Touch(p.x, p.y, phase);
-            World.Frames(frames);
-        }
-
-        static void TapAmmo(int times)
-        {
-            var pile = ScreenOf(GameManagerAI.Instance.UserAmmo.transform.position);
-            for (int i = 0; i < times; i++) { Touch(pile, TouchPhase.Began); Touch(pile, TouchPhase.Ended, 3); }
-        }
-
         // A swipe on the left half: the barrel turns towards the finger's angle from the corner.
         static void Swipe(float y)
         {
             Touch(new Vector2(300, y), TouchPhase.Began);
             for (int i = 1; i <= 20; i++) Touch(new Vector2(300 - i * 2.5f, y), TouchPhase.Moved);
             Touch(new Vector2(250, y), TouchPhase.Ended, 3);
-        }
-
-        static void HoldAndFire(int frames = 40)
-        {
-            var cannon = ScreenOf(GameManagerAI.Instance.UserCannon.transform.position + new Vector3(0, 1.5f, 0));
-            Touch(cannon, TouchPhase.Began);
-            Touch(cannon, TouchPhase.Stationary, frames);
-            Touch(cannon, TouchPhase.Ended, 8);
         }
 
         // The shown arrows, and the hand has come to the one it follows (the last shown).

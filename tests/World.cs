@@ -1,5 +1,9 @@
 // Test helpers: a fresh engine per test, and the frame loop driven faster than real time.
 using System;
+using System.Collections.Generic;
+using Host;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +30,22 @@ namespace Game.Tests
                 EngineLoop.Tick(1f / 60f);
             }
             Assert.True(done(), "timed out waiting for " + what);
+        }
+
+        // Taps the active button, as the host's `click` does, then lets the frames pass.
+        public static void Click(string name, int frames = 2)
+        {
+            Assert.True(Commands.Run("click " + name), "click " + name + " among " + Commands.ListButtons());
+            Frames(frames);
+        }
+
+        // The logged-in player's user data as the title holds it.
+        public static Dictionary<string, UserDataRecord> Saved()
+        {
+            Dictionary<string, UserDataRecord> data = null;
+            PlayFabClientAPI.GetUserData(new GetUserDataRequest(), r => data = r.Data, e => throw new Exception(e.GenerateErrorReport()));
+            Until(() => data != null, 2f, "user data");
+            return data;
         }
 
         public static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
