@@ -1,45 +1,7 @@
 /// <summary>
-/// AI tarafindaki skill kimlikleri; BulletType ile ayni isimler.
+/// AI tarafindaki skill kimligi; sadece PlayerSkillsAI.DefaultBullet alaninin tipi, hicbir degeri
+/// kodda kullanilmiyor.
 /// </summary>
 public enum BulletTypeAI
 {
-    TurtleMeditasyon,
-    TurtleLittleTurtle,
-    TurtleGeriTepme,
-    TurtleAvatarMode,
-    TurtleTotem,
-    TurtleAnchientWisdom,
-    TurtleSpiritShield,
-    PenguenKokmusBalik,
-    PenguenKopekbaligi,
-    PenguenSpecialOps,
-    PenguenSnipe,
-    PenguenDeathShot,
-    PenguenMissileBomb,
-    PenguenFrozenFish,
-    KusCiftYumurta,
-    KusYumurtlama,
-    KusKendiniTopaKoy,
-    KusYumyBomb,
-    KusHealtyEgg,
-    KusShotForShot,
-    KusBouncingEgg,
-    OrtakBlock,
-    OrtakExtraAmmo,
-    OrtakStun,
-    OrtakSureUzatici,
-    OrtakDoubleShot,
-    OrtakCriticalHit,
-    OrtakHeal,
-    OrtakBlind,
-    OrtakFreeze,
-    OrtakUnstoppable,
-    OrtakShield,
-    MonkeyPoisonBomb,
-    MonkeyBadGambe,
-    MonkeyGotcha,
-    MonkeyCheatingDeath,
-    MonkeyCheapShot,
-    MonkeyThief,
-    MonkeyTrippleShot
 }
