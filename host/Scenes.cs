@@ -311,10 +311,12 @@ namespace Host
                 var popup = Build.Image(n + "BGChestPopup", slot.transform);  // child 2: the slot's popup
                 int slotIndex = i;
                 Build.Button(n + "PopupCloseButton", popup.transform, "Close", () => mm.ChestPopupClose(slotIndex));
+                rs.openNowButton = Build.Button(n + "PopupOpenButton", popup.transform, "", rs.OpenNow);  // label: the diamond fee
                 rs.chestPopup = popup.gameObject;
                 mm.chestPopups[i] = popup.gameObject;
-                // Tapping a filled slot starts its timer (the start time is kept under saveThisName).
-                slot.onClick.AddListener(() => rs.StartCoroutine(rs.CheckTime(true)));
+                // Tapping a filled slot starts its timer (the start time is kept under saveThisName),
+                // opens it when its time is up, else shows its popup.
+                UnityEditor.Events.UnityEventTools.AddPersistentListener(slot.onClick, rs.ChestTapped);
             }
 
             var boosters = Build.WithLayout<VerticalLayoutGroup>("MyBoosterActiveContainer", home);
