@@ -45,20 +45,42 @@ namespace Game.Tests
 
         static int SavedInt(string key) => int.Parse(Saved()[key].Value);
 
-        // Cards won earlier (chests, matches): the card's saved record gets `count` cards; the menu
-        // reads it back when it is loaded again.
-        static void GiveCards(int count, params string[] cards)
+        // The saved card records (skill and item cards) that hold cards: name -> count.
+        static Dictionary<string, int> CardCounts()
         {
-            var data = Saved();
-            var update = new Dictionary<string, string>();
-            foreach (var card in cards)
+            var counts = new Dictionary<string, int>();
+            foreach (var record in Saved())
             {
-                string json = data[card].Value;
-                update[card] = json.Contains("SkillName")
-                    ? Set(JsonUtility.FromJson<SkillValue>(json), v => v.numberOfCardsNumber = count)
-                    : Set(JsonUtility.FromJson<ItemValue>(json), v => v.numberOfCardsNumber = count);
+                // skill records read as items keep their numberOfCardsNumber
+                int count = record.Value.Value.Contains("\"numberOfCardsNumber\"") ? JsonUtility.FromJson<ItemValue>(record.Value.Value).numberOfCardsNumber : 0;
+                if (count > 0) counts[record.Key] = count;
             }
-            Write(update);
+            return counts;
+        }
+
+        // A gold chest bought in the market fills slot 1; tapping it starts its time.
+        static void BuyGoldChest()
+        {
+            Click("MarketTab");
+            Click("BuyGoldChestButton");
+            Click("PopupCanvas/BuyButton");
+            World.Frames(10);
+            Click("HomeTab");
+            Click("CHEST1Button");
+            World.Frames(10);
+        }
+
+        // A bought gold chest opened at once with diamonds; the seed fixes its random picks, which
+        // are checked: these cards, 10 each.
+        static void OpenGoldChest(int seed, params string[] cards)
+        {
+            BuyGoldChest();
+            UnityEngine.Random.InitState(seed);
+            Click("CHEST1PopupOpenButton");
+            World.Frames(10);
+            var expected = new Dictionary<string, int>();
+            foreach (var card in cards) expected[card] = 10;
+            Assert.Equal(expected, CardCounts());
         }
 
         static string Set<T>(T value, Action<T> change) { change(value); return JsonUtility.ToJson(value); }
@@ -220,16 +242,15 @@ namespace Game.Tests
         public void Upgrade_ASkillCardWithEnoughCardsAndGold_RaisesItsLevelAndTakesTheGold()
         {
             Menu();
-            GiveCards(10, "OrtakHeal");
-            Reload();
+            OpenGoldChest(1163, "OrtakBlind", "OrtakShield", "OrtakExtraAmmo");
             Click("CardsTab");
             Click("SkillsTabButton");
             Click("SkillCommonButton");
-            Click("OrtakHeal");
+            Click("OrtakShield");
             Click("UpgradeSkillCardButton");
             Click("PopupCanvas/UpgradeButton");
             World.Frames(10);
-            var skill = JsonUtility.FromJson<SkillValue>(Saved()["OrtakHeal"].Value);
+            var skill = JsonUtility.FromJson<SkillValue>(Saved()["OrtakShield"].Value);
             Assert.Equal((2, 0, 400), (skill.LEVEL, skill.numberOfCardsNumber, skill.SkillBuy));
             Assert.Equal(850, SavedInt("GOLD"));
         }
@@ -238,16 +259,15 @@ namespace Game.Tests
         public void Upgrade_AnItemCardWithEnoughCardsAndGold_RaisesItsLevelAndTakesTheGold()
         {
             Menu();
-            GiveCards(2, "item_CowboyHat");
-            Reload();
+            OpenGoldChest(1025, "OrtakBlock", "Cannon2", "item_WizardHat");
             Click("CardsTab");
             Click("ItemHealthButton");
-            Click("item_CowboyHat");
+            Click("item_WizardHat");
             Click("UpgradeItemCardButton");
             Click("PopupCanvas/UpgradeButton");
             World.Frames(10);
-            var item = JsonUtility.FromJson<ItemValue>(Saved()["item_CowboyHat"].Value);
-            Assert.Equal((2, 0), (item.LEVEL, item.numberOfCardsNumber));
+            var item = JsonUtility.FromJson<ItemValue>(Saved()["item_WizardHat"].Value);
+            Assert.Equal((2, 8), (item.LEVEL, item.numberOfCardsNumber));
             Assert.Equal(500, SavedInt("GOLD"));
         }
 
@@ -257,8 +277,7 @@ namespace Game.Tests
         public void Skills_EquipThreeAtMostSavedForTheHero_AndUnequip()
         {
             Menu();
-            GiveCards(1, "OrtakStun", "OrtakBlock", "OrtakShield");
-            Reload();
+            OpenGoldChest(1163, "OrtakBlind", "OrtakShield", "OrtakExtraAmmo");
             Click("HeroesTab");
             Click("NextHeroButton");
             Click("SelectHeroButton");   // the skills go to the hero selected for battle
@@ -266,17 +285,17 @@ namespace Game.Tests
             Click("CardsTab");
             Click("SkillsTabButton");
             Click("SkillCommonButton");
-            foreach (var skill in new[] { "OrtakHeal", "OrtakStun", "OrtakBlock", "OrtakShield" })
+            foreach (var skill in new[] { "OrtakHeal", "OrtakBlind", "OrtakShield", "OrtakExtraAmmo" })
             {
                 Click(skill);
                 Click("SelectSkillCardButton");
             }
             World.Frames(5);
-            Assert.Equal("hero_Penguin;[0, OrtakHeal];[1, OrtakStun];[2, OrtakBlock]", Saved()["SKILLSDATA_hero_Penguin"].Value);
-            Click("OrtakStun");
+            Assert.Equal("hero_Penguin;[0, OrtakHeal];[1, OrtakBlind];[2, OrtakShield]", Saved()["SKILLSDATA_hero_Penguin"].Value);
+            Click("OrtakBlind");
             Click("SelectSkillCardButton");
             World.Frames(5);
-            Assert.Equal("hero_Penguin;[0, OrtakHeal];[2, OrtakBlock]", Saved()["SKILLSDATA_hero_Penguin"].Value);
+            Assert.Equal("hero_Penguin;[0, OrtakHeal];[2, OrtakShield]", Saved()["SKILLSDATA_hero_Penguin"].Value);
         }
 
         // ---------------------------------------------------------------- 8. items
@@ -285,26 +304,25 @@ namespace Game.Tests
         public void Items_EquipAHatAndACannonSavedForTheHero_TheHerosStatsFollow_AndUnequip()
         {
             Menu();
-            GiveCards(1, "item_CowboyHat", "Cannon2");
-            Reload();
+            OpenGoldChest(1025, "OrtakBlock", "Cannon2", "item_WizardHat");
             Click("CardsTab");
             Click("ItemHealthButton");
-            Click("item_CowboyHat");
+            Click("item_WizardHat");
             Click("SelectItemCardButton");
             Click("ItemCannonButton");
             Click("Cannon2");
             Click("SelectItemCardButton");
             World.Frames(10);
             string saved = Saved()["ITEMSDATA_hero_Turtle"].Value;
-            Assert.Contains("item_CowboyHat", saved);
+            Assert.Contains("item_WizardHat", saved);
             Assert.Contains("Cannon2", saved);
             var hero = SavedValue("hero_Turtle");   // item level + the player's level point; Cannon2 gives 2 damage
             Assert.Equal((2, 2), (hero.statHealth, hero.statDamage));
             Click("ItemHealthButton");
-            Click("item_CowboyHat");
+            Click("item_WizardHat");
             Click("SelectItemCardButton");
             World.Frames(10);
-            Assert.DoesNotContain("item_CowboyHat", Saved()["ITEMSDATA_hero_Turtle"].Value);
+            Assert.DoesNotContain("item_WizardHat", Saved()["ITEMSDATA_hero_Turtle"].Value);
             Assert.Equal(1, SavedValue("hero_Turtle").statHealth);
         }
 
@@ -314,22 +332,32 @@ namespace Game.Tests
         public void Chest_BoughtWithDiamondsFillsTheFirstSlot_TappedItsTimerCountsDown()
         {
             Menu();
-            Click("MarketTab");
-            Click("BuyGoldChestButton");
-            Click("PopupCanvas/BuyButton");
-            World.Frames(10);
+            BuyGoldChest();
             Assert.Equal("150", Text("DiamondText"));
             Assert.Equal("GOLDCHEST", SavedValue("PLAYERDATA").myChest[0]);
-            Click("HomeTab");
             var slot = Commands.FindButton("CHEST1Button").GetComponent<RewardSystem>();
-            Click("CHEST1Button");
-            World.Frames(10);
             Assert.True(slot._timerIsReady);
             var left = slot._remainingTime;
             Assert.InRange(left, TimeSpan.FromHours(8) - TimeSpan.FromMinutes(1), TimeSpan.FromHours(8));
             World.Seconds(2);
             Assert.True(slot._remainingTime < left);
             Assert.StartsWith("07:59:5", Text("CHEST1Label"));
+        }
+
+        [Fact]
+        public void Chest_TappedWhenItsTimeIsUp_OpensIntoThreeCardsOf10_FreesTheSlot_AllSaved()
+        {
+            Menu();
+            BuyGoldChest();
+            PlayerPrefs.SetString("GOLDCHEST0", DateTime.UtcNow.AddHours(-9).ToString("HH:mm:ss"));   // a gold chest takes 8 hours
+            Click("CHEST1Button");
+            World.Frames(10);
+            Assert.Equal(new[] { 10, 10, 10 }, CardCounts().Values);
+            Assert.Equal("", SavedValue("PLAYERDATA").myChest[0]);
+            Assert.Equal(150, SavedInt("DIAMOND"));
+            Assert.False(PlayerPrefs.HasKey("GOLDCHEST0"));
+            Assert.False(Commands.FindButton("CHEST1Button").interactable);
+            Assert.Equal("3", Text("CardsTabBadgeText"));
         }
 
         // ---------------------------------------------------------------- 10. boosters
@@ -514,14 +542,13 @@ namespace Game.Tests
         public void Upgrade_RefusedWithTooFewCardsOrTooLittleGold()
         {
             Menu();
-            GiveCards(9, "OrtakHeal");
-            GiveCards(10, "OrtakShield");
+            OpenGoldChest(1025, "OrtakBlock", "Cannon2", "item_WizardHat");
             Write(new Dictionary<string, string> { { "GOLD", "149" } });
             Reload();
             Click("CardsTab");
             Click("SkillsTabButton");
             Click("SkillCommonButton");
-            foreach (var card in new[] { "OrtakHeal", "OrtakShield" })
+            foreach (var card in new[] { "OrtakHeal", "OrtakBlock" })   // 0 of 10 cards; 10 cards but too little gold
             {
                 Click(card);
                 Click("UpgradeSkillCardButton");
@@ -573,6 +600,26 @@ namespace Game.Tests
             Click("BuyGoldChestButton");
             Assert.False(Commands.FindButton("PopupCanvas/BuyButton").interactable);
             Assert.Equal(LanguageManager.Instance.NoSlotBoosterPopupText, Text("BuyText"));
+        }
+
+        [Fact]
+        public void ChestOpenNow_TakesItsDiamondFee_TheButtonIsOffWhenTheDiamondsFallShort()
+        {
+            Menu();
+            SaveValue("PLAYERDATA", p => p.myChest[0] = "GOLDCHEST");
+            Write(new Dictionary<string, string> { { "DIAMOND", "79" } });
+            Reload();
+            Click("CHEST1Button");
+            World.Frames(10);
+            Assert.Equal("80", Text("CHEST1PopupOpenButtonText"));
+            Assert.False(Commands.FindButton("CHEST1PopupOpenButton").interactable);
+            Write(new Dictionary<string, string> { { "DIAMOND", "80" } });
+            Reload();
+            Click("CHEST1Button");
+            World.Frames(10);
+            Click("CHEST1PopupOpenButton");
+            World.Frames(10);
+            Assert.Equal((0, ""), (SavedInt("DIAMOND"), SavedValue("PLAYERDATA").myChest[0]));
         }
 
         [Fact]
