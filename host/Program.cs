@@ -1,5 +1,6 @@
 // The start: does the Unity player's part. Boot registers the scenes and prefabs and loads scene 0;
 // Main runs the frame loop in real time (60 frames a second) and executes typed commands from stdin.
+// `Host.dll relay` is instead the Photon stand-in's relay process, which a client starts when it finds none.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -36,6 +37,11 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "relay")
+            {
+                PhotonStandIn.Relay.Serve();
+                return 0;
+            }
             var queue = new ConcurrentQueue<string>();
             bool eof = false;
             var reader = new Thread(() =>

@@ -109,14 +109,19 @@ namespace Game.Tests
         // This process: a new player in the menu, then Battle (the first in: the room's master).
         static void MasterPressesBattle(params string[] skills)
         {
+            InTheMenu();
+            if (skills.Length > 0) Equip(skills);
+            Click("BattleButton");
+        }
+
+        static void InTheMenu()
+        {
             World.UseTestRelayPort();
             World.Fresh();
             Boot.Start();
             World.Until(() => MenuManager.Instance != null && MenuManager.Instance.READYCHESTFLAG
                 && !MenuManager.Instance.SplashAndLoadingCanvas.activeSelf, 30f, "the menu to load");
             World.Seconds(10);
-            if (skills.Length > 0) Equip(skills);
-            Click("BattleButton");
         }
 
         static bool Started => GameManager.Instance != null && GameManager.Instance.ISREADY;
@@ -129,6 +134,22 @@ namespace Game.Tests
             MasterPressesBattle(masterSkills);
             peer.Send("wait 11");
             peer.Send("click BattleButton");
+            Play(() => Started, 40f, "the match to start");
+            return peer;
+        }
+
+        // The other presses Battle first (its process starts the relay and it is the room's master),
+        // then this process, once the other shows its waiting screen.
+        static Peer MatchAfterTheOther()
+        {
+            World.UseTestRelayPort();
+            var peer = new Peer("p1");
+            peer.Send("wait 8");
+            peer.Send("click BattleButton");
+            InTheMenu();
+            Play(() => peer.Show().Contains("Canvas LoadingCanvas"), 30f, "the other's waiting screen");
+            PlayFor(2f);
+            Click("BattleButton");
             Play(() => Started, 40f, "the match to start");
             return peer;
         }
@@ -295,6 +316,21 @@ namespace Game.Tests
             Assert.Equal(LanguageManager.Instance.statusVictoryText, GameManager.Instance.StatusText.text);
             Click("ContinueButton");
             Play(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 0, 10f, "the menu");
+            Assert.Equal((1000 + Scenes.WinGold).ToString(), Saved("GOLD"));
+        }
+
+        // The other player, the room's master, quits: the relay runs on in its own process, this
+        // client sees the master leave the room, and the game's own check here gives it the win.
+        [Fact]
+        public void MasterQuits_TheRelayRunsOn_TheOneWhoStaysWins_TheRewardIsSaved()
+        {
+            using var peer = MatchAfterTheOther();
+            Assert.False(PhotonNetwork.isMasterClient);
+            PlayFor(2f);
+            peer.Quit();
+            Play(() => GameManager.Instance.GAMEFINISCANVAS.activeSelf, 10f, "the result screen");
+            PlayFor(2f);
+            Assert.Equal(LanguageManager.Instance.statusVictoryText, GameManager.Instance.StatusText.text);
             Assert.Equal((1000 + Scenes.WinGold).ToString(), Saved("GOLD"));
         }
 

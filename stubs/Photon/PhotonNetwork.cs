@@ -64,7 +64,7 @@ public static class PhotonNetwork
     // ---------------------------------------------------------------- connection and matchmaking
 
     /// <summary>Connects to the relay on 127.0.0.1 (port: env var PHOTON_RELAY_PORT, default 5056),
-    /// starting it in this process if none is listening. The answer comes on a later frame:
+    /// starting its process if none is listening. The answer comes on a later frame:
     /// OnConnectedToPhoton then OnJoinedLobby (autoJoinLobby) or OnConnectedToMaster; without internet
     /// OnFailedToConnectToPhoton then OnDisconnectedFromPhoton. Rooms are matched by gameVersion.</summary>
     public static bool ConnectUsingSettings(string gameVersion)
