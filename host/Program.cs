@@ -238,7 +238,8 @@ namespace Host
         // ---- show -----------------------------------------------------------------------------
 
         // Every active canvas (a Canvas component enabled, on an active object, under no disabled
-        // canvas) with each active Text, InputField and Slider under it, by object name.
+        // canvas) with each active Text, InputField, Slider and Image with a sprite under it, by
+        // object name.
         public static string Show()
         {
             var sb = new System.Text.StringBuilder();
@@ -267,6 +268,9 @@ namespace Host
             var slider = go.GetComponent<UnityEngine.UI.Slider>();
             if (slider != null)
                 sb.Append("  ").Append(go.name).Append(" [slider]: ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append('\n');
+            var image = go.GetComponent<UnityEngine.UI.Image>();
+            if (image != null && image.enabled && image.sprite != null)
+                sb.Append("  ").Append(go.name).Append(" [image]: ").Append(image.sprite.name).Append('\n');
             for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), false, sb);
         }
 
