@@ -320,6 +320,7 @@ namespace Host
             var tm = root.AddComponent<AITurretManager>();
             tm.CannonAnimator = barrelAnim;
             tm.CannonHolderAnimator = holderAnim;
+            tm.rotate_speed = 30f;              // the online turret's speed, which freeze slows to 5 or 6
             // bullet: penguin, monkey, turtle, bird (the default shell by hero name).
             SetPrivate(tm, "bullet", new[]
             {
@@ -381,7 +382,7 @@ namespace Host
             foreach (var d in defaults)
             {
                 Reg(NetBullet(d));
-                Reg(NetBullet(d + "_OrtakDoubleShot"));
+                RegSplitting(d + "_OrtakDoubleShot", d + "_OrtakDoubleShot_mini");
                 var fx = P("FX_" + d);
                 fx.AddComponent<ParticleSystem>();
                 fx.AddComponent<DestroyYourself>().destroy_delay = 2f;
@@ -389,20 +390,13 @@ namespace Host
             }
             Reg(NetBullet("bullet_FireballMissileBlue_penguin_DEATHSHOT"));
             Reg(NetBullet("bullet_FireballMissilePink_ostrich_KusBouncingEgg"));
-            Reg(NetBullet("bullet_MonkeyTrippleShot"));
-            Reg(NetBullet("bullet_MonkeyTrippleShot_mini"));
+            RegSplitting("bullet_MonkeyTrippleShot", "bullet_MonkeyTrippleShot_mini");
             var kendisi = NetBullet("bullet_kusunKendisi");
             Reg(kendisi);
             var kendisi2 = NetBullet("bullet_kusunKendisi2");
             P("KusKendisiBody", kendisi2.transform).AddComponent<kusKendiniTopaKoy_bullet_script>();
             Reg(kendisi2);
-            var kucuk = NetBullet("bullet_ciftSarili_kucuk_ostrich");
-            Reg(kucuk);
-            var cift = NetBullet("bullet_ciftSarili_ostrich");
-            var cs = cift.AddComponent<ciftSarili_bullet_script>();
-            cs.photonView = cift.GetComponent<PhotonView>();
-            cs.ciftSarili_kucuk = kucuk;
-            Reg(cift);
+            RegSplitting("bullet_ciftSarili_ostrich", "bullet_ciftSarili_kucuk_ostrich");
             var poison = NetBullet("bullet_maymunPoisenBomb_MysticMissileOrange");
             poison.AddComponent<poisonBomb_bullet_script>();
             Reg(poison);
@@ -458,6 +452,19 @@ namespace Host
             Reg(NetObstacle("Obstacle", false));
             Reg(NetObstacle("ObstacleDE", true));
             Reg(NetMiddleObstacle());
+        }
+
+        // A shell that splits into copies of its small shell on the player's touch after firing
+        // (ciftSarili_bullet_script), and that small shell.
+        static void RegSplitting(string name, string smallName)
+        {
+            var small = NetBullet(smallName);
+            Reg(small);
+            var shell = NetBullet(name);
+            var split = shell.AddComponent<ciftSarili_bullet_script>();
+            split.photonView = shell.GetComponent<PhotonView>();
+            split.ciftSarili_kucuk = small;
+            Reg(shell);
         }
 
         static GameObject NetBullet(string name)
@@ -594,13 +601,14 @@ namespace Host
             return o;
         }
 
-        // map1: the ground and the scenery the shells hit (tag MapObjects).
+        // map1: the ground and the scenery. The ground's collider is on the map itself (tag
+        // MapObjects for the AI's shells; BulletManager ends a shell on a name with "map").
         static GameObject Map1()
         {
             var m = P("map1");
+            m.tag = "MapObjects";
+            Box(m, new Vector3(0, -1f, 0), new Vector3(240, 2, 60));
             var ground = P("Ground", m.transform, new Vector3(0, -1f, 0));
-            ground.tag = "MapObjects";
-            Box(ground, Vector3.zero, new Vector3(240, 2, 60));
             Rend(ground, "map1_ground");
             var back = P("Background", m.transform, new Vector3(0, 20, 30));
             Rend(back, "map1_background");

@@ -184,8 +184,10 @@ namespace Game.Tests
             Match();
             Click("OrtakStun_py1");
             Assert.False(Bot.game_started);   // the computer stops aiming and firing for the stun
+            var aiCannon = GameManagerAI.Instance.AICannon.GetComponent<AITurretManager>();
+            Assert.Equal(30f, aiCannon.rotate_speed);
             Click("OrtakFreeze_py1");
-            Assert.Equal(5f, GameManagerAI.Instance.AICannon.GetComponent<AITurretManager>().rotate_speed);
+            Assert.Equal(5f, aiCannon.rotate_speed);   // slowed
             Click("OrtakDoubleShot_py1");
             HoldAndFire();
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<AIBulletManager>(), b => b.owner == "Turret1" && b.name.Contains("OrtakDoubleShot"));
