@@ -9,27 +9,19 @@ namespace Host
     static class BattleBuild
     {
         // Every skill the game names, in the order of PlayerInputAI.aISkillDict (the child order of
-        // Skill2Container), with "SureUzatici" at index 28.
-        public static readonly string[] AISkillOrder =
+        // Skill2Container; its key "SureUzatici" at index 28 is the time extension, whose buttons bear
+        // the skill's name "OrtakSureUzatici" as every other skill button does).
+        public static readonly string[] SkillOrder =
         {
             "TurtleMeditasyon", "TurtleLittleTurtle", "TurtleGeriTepme", "TurtleTotem", "TurtleAnchientWisdom",
             "TurtleSpiritShield", "TurtleAvatarMode", "PenguenKokmusBalik", "PenguenKopekbaligi", "PenguenSpecialOps",
             "PenguenSnipe", "PenguenDeathShot", "PenguenMissileBomb", "PenguenFrozenFish", "KusCiftYumurta",
             "KusKendiniTopaKoy", "KusYumurtlama", "KusYumyBomb", "KusHealtyEgg", "KusShotForShot", "KusBouncingEgg",
             "MonkeyBadGambe", "MonkeyPoisonBomb", "MonkeyGotcha", "MonkeyCheatingDeath", "MonkeyCheapShot",
-            "MonkeyThief", "MonkeyTrippleShot", "SureUzatici", "OrtakStun", "OrtakUnstoppable", "OrtakShield",
+            "MonkeyThief", "MonkeyTrippleShot", "OrtakSureUzatici", "OrtakStun", "OrtakUnstoppable", "OrtakShield",
             "OrtakBlock", "OrtakExtraAmmo", "OrtakFreeze", "OrtakDoubleShot", "OrtakBlind", "OrtakCriticalHit",
             "OrtakHeal"
         };
-
-        // The player's skill keys (PlayerInputAI.buttonDict / PlayerInput): the same set with the
-        // time extension under its skill name "OrtakSureUzatici".
-        public static string[] PlayerSkillNames()
-        {
-            var s = (string[])AISkillOrder.Clone();
-            for (int i = 0; i < s.Length; i++) if (s[i] == "SureUzatici") s[i] = "OrtakSureUzatici";
-            return s;
-        }
 
         public static Slider MakeSlider(string name, Transform parent, float max = 100f, float value = 0f, bool active = true)
         {

@@ -158,7 +158,7 @@ namespace Host
             "TurtleMeditasyonButton", "TurtleLittleTurtleButton", "TurtleGeriTepmeButton", "TurtleTotemButton",
             "TurtleAnchientWisdomButton", "TurtleSpiritShieldButton", "TurtleAvatarModeButton",
             "PenguenKokmusBalikButton", "PenguenKopekbaligiButton", "PenguenSpecialOpsButton", "PenguenSnipeButton",
-            "PenguenDeathShotButton", "PenguenMissileBombButton", "PenguenFrozenFishButton", "SureUzaticiButton",
+            "PenguenDeathShotButton", "PenguenMissileBombButton", "PenguenFrozenFishButton", "OrtakSureUzaticiButton",
             "OrtakStunButton", "OrtakUnstoppableButton", "OrtakShieldButton", "OrtakBlockButton",
             "OrtakExtraAmmoButton", "OrtakFreezeButton", "OrtakDoubleShotButton", "OrtakBlindButton",
             "OrtakCriticalHitButton", "OrtakHealButton", "KusCiftYumurtaButton", "KusKendiniTopaKoyButton",
@@ -463,10 +463,10 @@ namespace Host
             // and the computer's (Skill2Container, "<skill>_py2" in aISkillDict order), each
             // followed by the three empty slots.
             var skills1 = Build.Ui("Skill1Container", canvas);
-            foreach (var s in PlayerSkillNames()) SkillButton(s + "_py1", skills1.transform);
+            foreach (var s in SkillOrder) SkillButton(s + "_py1", skills1.transform);
             for (int i = 0; i < 3; i++) Build.Image("Space" + i + "_py1", skills1.transform);
             var skills2 = Build.Ui("Skill2Container", canvas);
-            foreach (var s in AISkillOrder) SkillButton(s + "_py2", skills2.transform);
+            foreach (var s in SkillOrder) SkillButton(s + "_py2", skills2.transform);
             for (int i = 0; i < 3; i++) Build.Image("Space" + i + "_py2", skills2.transform);
 
             AnimText("Skill1InfoAnimationText", canvas, false).gameObject.AddComponent<AnimationPunchForUI>();

@@ -3,8 +3,9 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 
 /// <summary>
-/// Oda icindeki mac suresi. Turun baslama zamani (PhotonNetwork.time) oda ozelligi olarak saklanir,
-/// boylece iki oyuncu da ayni turu sayar. photonRemainingTime: SecondsPerTurn'den kalan saniye.
+/// Oda icindeki mac suresi. Turun baslama zamani (PhotonNetwork.time) ve suresi (SecondsPerTurn) oda
+/// ozelligi olarak saklanir, boylece iki oyuncu da ayni turu sayar; bir skill sureyi uzatirsa yeni
+/// sure odaya yazilir. photonRemainingTime: SecondsPerTurn'den kalan saniye.
 /// GameManager oyun baslayinca enabled yapip StartRoundNow() cagirir.
 /// </summary>
 public class PhotonInRoomRoundTimer : MonoBehaviour
@@ -15,6 +16,8 @@ public class PhotonInRoomRoundTimer : MonoBehaviour
     public int photonRemainingTime;
 
     private const string StartTimeKey = "ROUNDSTARTTIME";
+    private const string SecondsKey = "ROUNDSECONDS";
+    private int publishedSecondsPerTurn;
     private double StartTime;
     private bool isStartTimeKnown;
     private bool startRoundWhenTimeIsSynced;
@@ -35,21 +38,26 @@ public class PhotonInRoomRoundTimer : MonoBehaviour
 
         Hashtable startTimeProp = new Hashtable();
         startTimeProp[StartTimeKey] = StartTime;
+        startTimeProp[SecondsKey] = publishedSecondsPerTurn = SecondsPerTurn;
         PhotonNetwork.room.SetCustomProperties(startTimeProp);
     }
 
     public void OnJoinedRoom()
     {
-        ReadStartTime(PhotonNetwork.room.CustomProperties);
+        ReadRoundProps(PhotonNetwork.room.CustomProperties);
     }
 
     public void OnPhotonCustomRoomPropertiesChanged(Hashtable propertiesThatChanged)
     {
-        ReadStartTime(propertiesThatChanged);
+        ReadRoundProps(propertiesThatChanged);
     }
 
-    void ReadStartTime(Hashtable _props)
+    void ReadRoundProps(Hashtable _props)
     {
+        if (_props != null && _props.ContainsKey(SecondsKey))
+        {
+            SecondsPerTurn = publishedSecondsPerTurn = Convert.ToInt32(_props[SecondsKey]);
+        }
         if (_props != null && _props.ContainsKey(StartTimeKey))
         {
             StartTime = Convert.ToDouble(_props[StartTimeKey]);
@@ -63,6 +71,13 @@ public class PhotonInRoomRoundTimer : MonoBehaviour
         if (startRoundWhenTimeIsSynced)
         {
             StartRoundNow();
+        }
+        //bir skill sureyi degistirdiyse (SureUzatici) yeni sure iki oyuncuya da gider
+        else if (isStartTimeKnown && SecondsPerTurn != publishedSecondsPerTurn)
+        {
+            Hashtable secondsProp = new Hashtable();
+            secondsProp[SecondsKey] = publishedSecondsPerTurn = SecondsPerTurn;
+            PhotonNetwork.room.SetCustomProperties(secondsProp);
         }
         UpdateRemainingTime();
     }

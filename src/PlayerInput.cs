@@ -153,9 +153,7 @@ public class PlayerInput : MonoBehaviour
                     penguenMissileBombButton = GameObject.Find("PenguenMissileBombButton_py1");
                     penguenFrozenFishButton = GameObject.Find("PenguenFrozenFishButton_py1");
 
-                    // The scene object name uses the SureUzatici prefix, but the skill it fires
-                    // below is BulletType.OrtakSureUzatici.
-                    sureUzaticiButton = GameObject.Find("SureUzaticiButton_py1");
+                    sureUzaticiButton = GameObject.Find("OrtakSureUzaticiButton_py1");
 
                     ortakStunButton = GameObject.Find("OrtakStunButton_py1");
                     ortakUnstoppableButton = GameObject.Find("OrtakUnstoppableButton_py1");
@@ -223,7 +221,7 @@ public class PlayerInput : MonoBehaviour
                     penguenMissileBombButton = GameObject.Find("PenguenMissileBombButton_py2");
                     penguenFrozenFishButton = GameObject.Find("PenguenFrozenFishButton_py2");
 
-                    sureUzaticiButton = GameObject.Find("SureUzaticiButton_py2");
+                    sureUzaticiButton = GameObject.Find("OrtakSureUzaticiButton_py2");
 
                     ortakStunButton = GameObject.Find("OrtakStunButton_py2");
                     ortakUnstoppableButton = GameObject.Find("OrtakUnstoppableButton_py2");

@@ -1,7 +1,8 @@
-// The online match's jobs (issue 8): scene 1 over the Photon stand-in's relay. A match is this test
-// process as the master (Player1, driven like the host's commands, paced in real time as the host
-// is) against a real host process (`dotnet Host.dll`, Player2) typed to through its stdin and read
-// through its `show` output. Then the rules the jobs rest on.
+// The online match's jobs (issue 8): scene 1 over the Photon stand-in's relay (its own process). A
+// match is this test process as the master (Player1, driven like the host's commands, paced in real
+// time as the host is) against a real host process (`dotnet Host.dll`, Player2; the master where the
+// master quits) typed to through its stdin and read through its `show` output. Then the rules the
+// jobs rest on.
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -278,7 +279,7 @@ namespace Game.Tests
         [Fact]
         public void SkillsAndEmoji_EachSeenByTheOtherClient()
         {
-            var peer = Match("OrtakStun", "OrtakSureUzatici", "OrtakHeal");
+            var peer = Match("OrtakStun", "OrtakHeal");
             try
             {
                 Play(() => Commands.FindButton("OrtakStunButton_py1") != null, 5f, "the skill buttons");
@@ -288,19 +289,43 @@ namespace Game.Tests
                 Click("OrtakHealButton_py1");
                 Play(() => Value(peer.Show(), "Skill1InfoAnimationText") == LanguageManager.Instance.OrtakHeal, 5f, "the heal on the other side");
 
-                // The time extension adds its seconds to this player's round timer.
-                int before = int.Parse(GameManager.Instance.timeText.text);
-                PlayFor(3f);
-                Click("SureUzaticiButton_py1");
-                PlayFor(1.2f);
-                Assert.InRange(int.Parse(GameManager.Instance.timeText.text), before + 1, before + 3);
-
                 peer.Send("click EmojiClientButton");
                 peer.Send("click EmojiClient2");
                 Play(() => GameManager.Instance.emojiShowObjectClient.activeSelf, 5f, "the other's emoji");
                 Assert.Equal("balloon_turtle_2", GameManager.Instance.emojiShowObjectClient.GetComponent<UnityEngine.UI.Image>().sprite.name);
             }
             finally { peer.Quit(); peer.Dispose(); }
+        }
+
+        // The time extension: its button shows on both screens, and its seconds reach both clocks
+        // (the round's length is the room's). The double shot: a touch after firing splits the
+        // shell into its two small shells.
+        [Fact]
+        public void TimeExtension_BothClocksRunLonger_DoubleShot_ATouchSplitsTheShell()
+        {
+            using var peer = Match("OrtakSureUzatici", "OrtakDoubleShot");
+            try
+            {
+                Play(() => Commands.FindButton("OrtakSureUzaticiButton_py1") != null, 5f, "the skill buttons");
+                Assert.Contains("OrtakSureUzaticiButton_py1", peer.Ask("buttons"));
+                int before = int.Parse(GameManager.Instance.timeText.text);
+                Click("OrtakSureUzaticiButton_py1");
+                PlayFor(1.5f);
+                int mine = int.Parse(GameManager.Instance.timeText.text);
+                Assert.InRange(mine, before + 2, before + 5);
+                Assert.InRange(Number(peer.Show(), "TimeText"), mine - 2, mine + 1);
+
+                Click("OrtakDoubleShotButton_py1");
+                Shoot(ScreenPointOf(GameObject.FindGameObjectWithTag("Turret1")), 28);
+                Play(() => UnityEngine.Object.FindObjectOfType<BulletManager>() != null, 1f, "the shell");
+                PlayFor(0.3f);
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BulletManager>(), b => b.name.Contains("_mini"));
+                Commands.Touch(960, 540, TouchPhase.Began); EngineLoop.Tick(1f / 60f);
+                Commands.Touch(960, 540, TouchPhase.Ended);
+                Play(() => UnityEngine.Object.FindObjectsOfType<BulletManager>().Count(b => b.name.Contains("_OrtakDoubleShot_mini")) == 2, 1f, "the two small shells");
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BulletManager>(), b => b.name.Contains("_OrtakDoubleShot("));
+            }
+            finally { peer.Quit(); }
         }
 
         // ---------------------------------------------------------------- 7, 8. the opponent leaves; the end
