@@ -1,5 +1,6 @@
 // The start: does the Unity player's part. Boot registers the scenes and prefabs and loads scene 0;
 // Main runs the frame loop in real time (60 frames a second) and executes typed commands from stdin.
+// `Host.dll relay` is instead the Photon stand-in's relay process, which a client starts when it finds none.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -36,6 +37,11 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "relay")
+            {
+                PhotonStandIn.Relay.Serve();
+                return 0;
+            }
             var queue = new ConcurrentQueue<string>();
             bool eof = false;
             var reader = new Thread(() =>
@@ -232,7 +238,8 @@ namespace Host
         // ---- show -----------------------------------------------------------------------------
 
         // Every active canvas (a Canvas component enabled, on an active object, under no disabled
-        // canvas) with each active Text, InputField and Slider under it, by object name.
+        // canvas) with each active Text, InputField, Slider and Image with a sprite under it, by
+        // object name.
         public static string Show()
         {
             var sb = new System.Text.StringBuilder();
@@ -261,6 +268,9 @@ namespace Host
             var slider = go.GetComponent<UnityEngine.UI.Slider>();
             if (slider != null)
                 sb.Append("  ").Append(go.name).Append(" [slider]: ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append('\n');
+            var image = go.GetComponent<UnityEngine.UI.Image>();
+            if (image != null && image.enabled && image.sprite != null)
+                sb.Append("  ").Append(go.name).Append(" [image]: ").Append(image.sprite.name).Append('\n');
             for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), false, sb);
         }
 
