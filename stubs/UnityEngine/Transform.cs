@@ -19,12 +19,6 @@ namespace UnityEngine
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value.x, value.y, value.z);
-        }
-
         public Vector3 position
         {
             get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
@@ -46,7 +40,6 @@ namespace UnityEngine
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
         public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
-        public Vector3 right => rotation * new Vector3(1f, 0f, 0f);
         public Vector3 up => rotation * new Vector3(0f, 1f, 0f);
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -58,14 +51,9 @@ namespace UnityEngine
             return new Vector3(s.x != 0f ? local.x / s.x : 0f, s.y != 0f ? local.y / s.y : 0f, s.z != 0f ? local.z / s.z : 0f);
         }
 
-        public void Translate(Vector3 translation) => position += rotation * translation;
-
         /// <summary>Rotates about an axis given in local space (Space.Self).</summary>
         public void Rotate(Vector3 axis, float angle) =>
             m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
-
-        public void Rotate(Vector3 eulers) =>
-            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 
         // ---- hierarchy ----
 
@@ -73,16 +61,6 @@ namespace UnityEngine
         {
             get => m_Parent;
             set => SetParent(value, true);
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent != null) t = t.m_Parent;
-                return t;
-            }
         }
 
         public int childCount => m_Children.Count;
@@ -93,8 +71,6 @@ namespace UnityEngine
                 throw new UnityException("Transform child out of bounds");
             return m_Children[index];
         }
-
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -150,13 +126,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (t == p) return true;
-            return false;
-        }
-
         // Unity enumerates children by index over the live list.
         public IEnumerator GetEnumerator()
         {
@@ -167,26 +136,10 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         Vector2 m_SizeDelta = new Vector2(100f, 100f);
-        Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-        Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public RectTransform() { }
 
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-        public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-        public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
-        public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
-
-        /// <summary>Position of the pivot relative to the anchors (here: the local x/y position).</summary>
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
-            set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
-        }
-
-        /// <summary>The rectangle in local space (size = sizeDelta, as with coinciding anchors).</summary>
-        public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
     }
 
     public class UnityException : System.Exception
