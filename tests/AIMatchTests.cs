@@ -18,9 +18,9 @@ namespace Game.Tests
     public class AIMatchTests : IDisposable
     {
         // The match logs every frame; the tests don't read it (and it halves their speed).
-        readonly System.IO.TextWriter savedLog = Debug.LogWriter;
-        public AIMatchTests() { Debug.LogWriter = System.IO.TextWriter.Null; }
-        public void Dispose() { Debug.LogWriter = savedLog; }
+        readonly System.IO.TextWriter savedLog = Console.Error;
+        public AIMatchTests() { Console.SetError(System.IO.TextWriter.Null); }
+        public void Dispose() { Console.SetError(savedLog); }
 
         // ---------------------------------------------------------------- helpers
 

@@ -396,8 +396,11 @@ namespace Game.Tests
             Click("MessageButton");
             Assert.Equal(("0", "0", "0"), (PlayerPrefs.GetString("SoundSetting"), PlayerPrefs.GetString("MusicSetting"), PlayerPrefs.GetString("MessageSetting")));
             Assert.False(SoundManager.Instance.EffectsSource.enabled);
+            var (stdout, printed) = (Console.Out, new System.IO.StringWriter());
+            Console.SetOut(printed);
             Click("PrivacyButton");
-            Assert.Equal("https://studio.example/", Application.LastOpenedUrl);
+            Console.SetOut(stdout);
+            Assert.Contains("OpenURL: https://studio.example/", printed.ToString());
             Click("ResetSettingsButton");
             Assert.Equal("", PlayerPrefs.GetString("SoundSetting"));
             string english = LanguageManager.Instance.titleErrorText;

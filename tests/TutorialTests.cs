@@ -13,9 +13,9 @@ namespace Game.Tests
 {
     public class TutorialTests : IDisposable
     {
-        readonly System.IO.TextWriter savedLog = Debug.LogWriter;
-        public TutorialTests() { Debug.LogWriter = System.IO.TextWriter.Null; }
-        public void Dispose() { Debug.LogWriter = savedLog; }
+        readonly System.IO.TextWriter savedLog = Console.Error;
+        public TutorialTests() { Console.SetError(System.IO.TextWriter.Null); }
+        public void Dispose() { Console.SetError(savedLog); }
 
         static TutorialManager Tutorial()
         {

@@ -61,7 +61,6 @@ namespace UnityEngine
                 Scheduler.Resume(Scheduler.Phase.EndOfFrame);
                 ProcessDestroys();
                 SceneManagement.SceneManager.ProcessPending();
-                Input.EndFrame();
             }
             finally { InTick = false; }
         }

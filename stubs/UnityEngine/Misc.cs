@@ -3,7 +3,6 @@
 // stderr, and resources registered by the host.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -21,9 +20,6 @@ namespace UnityEngine
         public static float deltaTime => s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime;
         public static float unscaledTime => s_UnscaledTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedTime => s_FixedTime;
-        /// <summary>Simulated: the unscaled time of the frame loop.</summary>
-        public static float realtimeSinceStartup => s_UnscaledTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -60,63 +56,28 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         static Touch[] s_Touches = new Touch[0];
-        static Vector3 s_Mouse, s_LastFrameMouse;
-        static bool s_MouseHeld, s_MouseDown, s_MouseUp;
 
         /// <summary>Host feed: the current touches (valid until changed).</summary>
         public static void SetTouches(params Touch[] touches) => s_Touches = touches ?? new Touch[0];
 
-        /// <summary>Host feed: mouse position and left-button state; Down/Up report the change during the next frame.</summary>
-        public static void SetMouse(Vector2 pos, bool down)
-        {
-            s_Mouse = new Vector3(pos.x, pos.y, 0f);
-            if (down && !s_MouseHeld) s_MouseDown = true;
-            if (!down && s_MouseHeld) s_MouseUp = true;
-            s_MouseHeld = down;
-        }
-
         public static int touchCount => s_Touches.Length;
-        public static Touch[] touches => (Touch[])s_Touches.Clone();
         public static Touch GetTouch(int index) => s_Touches[index];
-        public static Vector3 mousePosition => s_Mouse;
-        public static bool GetMouseButton(int button) => button == 0 && s_MouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
 
-        /// <summary>"Mouse X"/"Mouse Y": mouse movement since the previous frame (sensitivity 0.1); other axes 0.</summary>
-        public static float GetAxis(string axisName)
-        {
-            if (axisName == "Mouse X") return (s_Mouse.x - s_LastFrameMouse.x) * 0.1f;
-            if (axisName == "Mouse Y") return (s_Mouse.y - s_LastFrameMouse.y) * 0.1f;
-            return 0f;
-        }
+        /// <summary>No mouse here (the phone is fed touches only), so every axis, "Mouse X"/"Mouse Y" too, is 0.</summary>
+        public static float GetAxis(string axisName) => 0f;
 
-        internal static void EndFrame()
-        {
-            s_MouseDown = s_MouseUp = false;
-            s_LastFrameMouse = s_Mouse;
-        }
-
-        internal static void Reset()
-        {
-            s_Touches = new Touch[0];
-            s_Mouse = s_LastFrameMouse = new Vector3(0f, 0f, 0f);
-            s_MouseHeld = s_MouseDown = s_MouseUp = false;
-        }
+        internal static void Reset() => s_Touches = new Touch[0];
     }
 
     public enum ScreenOrientation
     {
-        Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4,
-        AutoRotation = 5, Landscape = 3,
+        Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, AutoRotation = 5,
     }
 
     /// <summary>A 1920x1080 phone held in landscape; width and height swap in portrait.</summary>
@@ -135,7 +96,6 @@ namespace UnityEngine
 
         public static int width => Portrait ? 1080 : 1920;
         public static int height => Portrait ? 1920 : 1080;
-        public static float dpi => 401f;
 
         internal static void Reset()
         {
@@ -144,51 +104,23 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16,
-    }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isMobilePlatform => true;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static NetworkReachability internetReachability { get; private set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 
-        /// <summary>The last address given to OpenURL (null if none).</summary>
-        public static string LastOpenedUrl { get; private set; }
-
-        /// <summary>True once the game called Quit; the host should then stop.</summary>
-        public static bool QuitRequested { get; private set; }
-
         public static void SetInternetReachability(NetworkReachability value) => internetReachability = value;
 
-        public static void OpenURL(string url)
-        {
-            LastOpenedUrl = url;
-            Console.WriteLine("OpenURL: " + url);
-        }
-
-        public static void Quit()
-        {
-            QuitRequested = true;
-            EngineLoop.Quit();
-        }
+        public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 
         internal static void Reset()
         {
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             targetFrameRate = -1;
             runInBackground = false;
-            LastOpenedUrl = null;
-            QuitRequested = false;
         }
     }
 
@@ -212,32 +144,19 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Where log lines go (stderr by default).</summary>
-        public static TextWriter LogWriter { get; set; } = Console.Error;
-
+        // Log lines go to stderr.
         static void Write(string prefix, object message)
         {
-            try { LogWriter?.WriteLine(prefix + (message == null ? "Null" : message.ToString())); }
+            try { Console.Error.WriteLine(prefix + (message == null ? "Null" : message.ToString())); }
             catch (ObjectDisposedException) { }
         }
 
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning: ", string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
         public static void LogException(Exception exception) => Write("Error: ", exception);
 
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     public static class Resources

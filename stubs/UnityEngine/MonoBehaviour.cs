@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (MonoBehaviour): coroutines, Invoke/InvokeRepeating by method name, print.
+// Stand-in for UnityEngine (MonoBehaviour): coroutines, InvokeRepeating by method name, print.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,15 +27,6 @@ namespace UnityEngine
             return Scheduler.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this) Scheduler.Stop(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine) => Scheduler.Stop(this, routine);
-
-        public void StopAllCoroutines() => Scheduler.StopAll(this);
-
         // ---- Invoke ----
 
         sealed class InvokeEntry
@@ -48,8 +39,6 @@ namespace UnityEngine
 
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 
-        public void Invoke(string methodName, float time) => AddInvoke(methodName, time, -1f);
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             if (repeatRate <= 0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
@@ -61,12 +50,6 @@ namespace UnityEngine
             if (m_Destroyed) return;
             s_Invokes.Add(new InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeat });
         }
-
-        public void CancelInvoke() => CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => CancelInvokes(this, methodName);
-
-        public bool IsInvoking() => s_Invokes.Exists(e => ReferenceEquals(e.owner, this));
-        public bool IsInvoking(string methodName) => s_Invokes.Exists(e => ReferenceEquals(e.owner, this) && e.method == methodName);
 
         internal static void CancelInvokes(MonoBehaviour owner, string methodName) =>
             s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode): scenes are builders
+// Stand-in for UnityEngine.SceneManagement (SceneManager, Scene): scenes are builders
 // registered by the host per build index and name; loading replaces every root not kept by
 // DontDestroyOnLoad.
 using System;
@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         internal Scene(int buildIndex, string name)
@@ -18,8 +16,6 @@ namespace UnityEngine.SceneManagement
 
         public int buildIndex { get; }
         public string name { get; }
-        public bool isLoaded => buildIndex >= 0;
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -42,14 +38,10 @@ namespace UnityEngine.SceneManagement
             s_Scenes.Add(new Entry { index = buildIndex, name = name, build = build });
         }
 
-        public static int sceneCountInBuildSettings => s_Scenes.Count;
-
         public static Scene GetActiveScene() => s_Active;
 
         public static void LoadScene(int sceneBuildIndex) => LoadScene(Lookup(e => e.index == sceneBuildIndex, sceneBuildIndex.ToString()));
         public static void LoadScene(string sceneName) => LoadScene(Lookup(e => e.name == sceneName, sceneName));
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) =>
             LoadAsync(Lookup(e => e.index == sceneBuildIndex, sceneBuildIndex.ToString()));
@@ -79,17 +71,12 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>End of frame: performs the loads asked for (async ones wait for allowSceneActivation).</summary>
+        /// <summary>End of frame: performs the loads asked for.</summary>
         internal static void ProcessPending()
         {
             while (s_Pending.Count > 0)
             {
                 var (e, op) = s_Pending[0];
-                if (op != null && !op.allowSceneActivation)
-                {
-                    op.progress = 0.9f;
-                    return;
-                }
                 s_Pending.RemoveAt(0);
                 Load(e);
                 op?.Complete();
