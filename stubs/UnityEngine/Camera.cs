@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Camera): Camera.main by the "MainCamera" tag, perspective/orthographic
+// Stand-in for UnityEngine (Camera): Camera.main by the "MainCamera" tag, perspective
 // screen-to-ray math over the 1920x1080 screen. Renders nothing.
 using System;
 
@@ -7,11 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float aspect => (float)Screen.width / Screen.height;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -28,21 +23,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Ray from the near plane through a screen point (pixels, origin bottom-left).</summary>
+        /// <summary>Ray from the near plane (0.3) through a screen point (pixels, origin bottom-left).</summary>
         public Ray ScreenPointToRay(Vector3 position)
         {
             float nx = 2f * position.x / Screen.width - 1f;
             float ny = 2f * position.y / Screen.height - 1f;
             Transform t = transform;
-            if (orthographic)
-            {
-                var local = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
-                return new Ray(t.position + t.rotation * local, t.forward);
-            }
+            float aspect = (float)Screen.width / Screen.height;
             float tanHalf = (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
             var dir = new Vector3(nx * tanHalf * aspect, ny * tanHalf, 1f);
             Vector3 worldDir = t.rotation * dir;
-            return new Ray(t.position + worldDir * nearClipPlane, worldDir);
+            return new Ray(t.position + worldDir * 0.3f, worldDir);
         }
     }
 }

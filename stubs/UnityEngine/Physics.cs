@@ -1,55 +1,29 @@
-// Stand-in for UnityEngine (3D physics: Physics, Rigidbody, ForceMode, Collider/Box/Sphere/Capsule/Mesh,
-// RaycastHit): rigidbodies integrated each fixed step, colliders as world-space boxes, trigger
-// enter/exit messages, ray and sphere casts against the boxes. No collision response.
+// Stand-in for UnityEngine (3D physics: Physics, Rigidbody, Collider/Box/Sphere/Mesh, RaycastHit):
+// rigidbodies integrated each fixed step, colliders as world-space boxes, trigger enter/exit messages,
+// ray and sphere casts against the boxes. No collision response.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
 
         Vector3 m_Acceleration;
 
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            float m = mass > 0f ? mass : 1f;
-            switch (mode)
-            {
-                case ForceMode.Force: m_Acceleration += force / m; break;
-                case ForceMode.Acceleration: m_Acceleration += force; break;
-                case ForceMode.Impulse: velocity += force / m; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-            }
-        }
+        // A force (ForceMode.Force): acceleration force / mass during the next fixed step.
+        public void AddForce(Vector3 force) => m_Acceleration += force / (mass > 0f ? mass : 1f);
 
         internal void Integrate(float dt)
         {
             Vector3 a = m_Acceleration;
             m_Acceleration = new Vector3(0f, 0f, 0f);
-            if (isKinematic) return;
             if (useGravity) a += Physics.gravity;
-            Vector3 v = velocity + a * dt;
-            if (drag > 0f) v *= Math.Max(0f, 1f - drag * dt);
-            velocity = v;
-            transform.position += v * dt;
-            Vector3 w = angularVelocity;
-            if (angularDrag > 0f) w *= Math.Max(0f, 1f - angularDrag * dt);
-            angularVelocity = w;
-            float speed = w.magnitude;
-            if (speed > 1e-6f)
-                transform.rotation = Quaternion.AngleAxis(speed * dt * 57.29578f, w / speed) * transform.rotation;
+            velocity += a * dt;
+            transform.position += velocity * dt;
         }
     }
 
@@ -104,12 +78,11 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
         internal override void GetBounds(out Vector3 min, out Vector3 max)
         {
-            Vector3 c = transform.TransformPoint(center);
+            Vector3 c = transform.position;
             Vector3 s = transform.lossyScale;
             float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
             min = c - new Vector3(r, r, r);
@@ -117,54 +90,29 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        /// <summary>Axis of the capsule: 0 = X, 1 = Y, 2 = Z.</summary>
-        public int direction { get; set; } = 1;
-
-        internal override void GetBounds(out Vector3 min, out Vector3 max)
-        {
-            float along = Math.Max(height / 2f, radius);
-            var half = new Vector3(direction == 0 ? along : radius, direction == 1 ? along : radius, direction == 2 ? along : radius);
-            LocalBoxBounds(center, half, out min, out max);
-        }
-    }
-
     /// <summary>No meshes here: a unit box through the transform.</summary>
     public class MeshCollider : Collider
     {
-        public bool convex { get; set; }
-
         internal override void GetBounds(out Vector3 min, out Vector3 max) =>
             LocalBoxBounds(new Vector3(0f, 0f, 0f), new Vector3(0.5f, 0.5f, 0.5f), out min, out max);
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
         static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 
-        internal static void Reset()
-        {
-            gravity = new Vector3(0f, -9.81f, 0f);
-            s_Touching.Clear();
-        }
+        internal static void Reset() => s_Touching.Clear();
 
         static List<T> Live<T>() where T : Component
         {
@@ -270,19 +218,16 @@ namespace UnityEngine
             {
                 if (!c.enabled || ((1 << c.gameObject.layer) & layerMask) == 0) continue;
                 c.GetBounds(out var min, out var max);
-                if (!RayBox(origin, d, min - r, max + r, out float t, out Vector3 normal) || t > maxDistance) continue;
-                Vector3 p = origin + d * t;
-                if (radius > 0f) p = Vector3.Min(Vector3.Max(p, min), max); // contact on the box itself
-                hits.Add(new RaycastHit { point = p, normal = normal, distance = t, collider = c });
+                if (!RayBox(origin, d, min - r, max + r, out float t) || t > maxDistance) continue;
+                hits.Add(new RaycastHit { distance = t, collider = c });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits;
         }
 
-        static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tEnter, out Vector3 normal)
+        static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tEnter)
         {
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            normal = new Vector3(0f, 0f, 0f);
             tEnter = 0f;
             for (int axis = 0; axis < 3; axis++)
             {
@@ -296,13 +241,8 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
-                float sign = -1f;
-                if (t1 > t2) { (t1, t2) = (t2, t1); sign = 1f; }
-                if (t1 > tmin)
-                {
-                    tmin = t1;
-                    normal = new Vector3(axis == 0 ? sign : 0f, axis == 1 ? sign : 0f, axis == 2 ? sign : 0f);
-                }
+                if (t1 > t2) (t1, t2) = (t2, t1);
+                tmin = Math.Max(tmin, t1);
                 tmax = Math.Min(tmax, t2);
             }
             if (tmin > tmax || tmin < 0f) return false;

@@ -4,7 +4,6 @@
 // new RuntimeAnimatorController(params AnimationClip[]), new AudioClip(name), new Sprite(name),
 // new Texture2D(width, height).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -39,15 +38,13 @@ namespace UnityEngine
         public bool IsName(string name) => name == m_Name || name == "Base Layer." + m_Name;
     }
 
-    // A one-layer state machine: it starts in "Idle"; a trigger (or Play) naming a state that has a
+    // A one-layer state machine: it starts in "Idle"; a trigger naming a state that has a
     // clip of that name in the controller enters that state, which goes back to "Idle" once its clip
     // has played through (length / speed seconds of game time).
     public class Animator : Behaviour
     {
         [SerializeField] RuntimeAnimatorController m_Controller;
         [SerializeField] float m_Speed = 1f;
-        readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-        readonly HashSet<string> m_Triggers = new HashSet<string>();
         string m_State = "Idle";
         float m_StateEnd = float.PositiveInfinity;
 
@@ -56,24 +53,11 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            m_Triggers.Add(name);
-            if (m_Controller != null && m_Controller.Find(name) != null)
-            {
-                m_Triggers.Remove(name);
-                Enter(name);
-            }
+            if (m_Controller != null && m_Controller.Find(name) != null) Enter(name);
         }
 
-        public void ResetTrigger(string name) => m_Triggers.Remove(name);
-
-        public void SetBool(string name, bool value) => m_Parameters[name] = value;
-        public bool GetBool(string name) => m_Parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetFloat(string name, float value) => m_Parameters[name] = value;
-        public float GetFloat(string name) => m_Parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => m_Parameters[name] = value;
-        public int GetInteger(string name) => m_Parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-
-        public void Play(string stateName) => Enter(stateName);
+        // No state here reads a bool parameter.
+        public void SetBool(string name, bool value) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -94,19 +78,13 @@ namespace UnityEngine
         public AudioClip(string name) { this.name = name; }
     }
 
-    // Playing is a flag: true after Play until Stop or Pause (and only while the source is active).
+    // Playing is a flag: true after Play (and only while the source is active).
     public class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
-        [SerializeField] float m_Volume = 1f;
-        [SerializeField] bool m_Mute;
-        [SerializeField] bool m_Loop;
         bool m_Playing;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
-        public bool loop { get => m_Loop; set => m_Loop = value; }
         public bool isPlaying => m_Playing && enabled && gameObject.activeInHierarchy;
 
         public void Play()
@@ -125,26 +103,13 @@ namespace UnityEngine
             if (!enabled || !gameObject.activeInHierarchy)
                 Debug.LogWarning("Can not play a disabled audio source");
         }
-
-        public void Stop() => m_Playing = false;
-        public void Pause() => m_Playing = false;
     }
 
-    public class Texture : Object
-    {
-        [SerializeField] int m_Width;
-        [SerializeField] int m_Height;
-
-        protected Texture() { }
-        protected Texture(int width, int height) { m_Width = width; m_Height = height; }
-
-        public int width => m_Width;
-        public int height => m_Height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) : base(width, height) { }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
@@ -155,7 +120,6 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField] Texture m_MainTexture;
-        [SerializeField] Color m_Color = Color.white;
         internal Renderer owner; // the renderer this instance was made for by Renderer.material
 
         internal Material(string name) { this.name = name; }
@@ -164,11 +128,9 @@ namespace UnityEngine
         {
             name = source.name;
             m_MainTexture = source.m_MainTexture;
-            m_Color = source.m_Color;
         }
 
         public Texture mainTexture { get => m_MainTexture; set => m_MainTexture = value; }
-        public Color color { get => m_Color; set => m_Color = value; }
     }
 
     public class Renderer : Component
@@ -177,8 +139,6 @@ namespace UnityEngine
         [SerializeField] Material m_Material;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        public Material sharedMaterial { get => m_Material; set => m_Material = value; }
 
         // This renderer's own copy of its material, made on first access (as Unity does).
         public Material material
@@ -203,12 +163,5 @@ namespace UnityEngine
 
     public class Light : Behaviour { }
 
-    // Plays as a flag: isPlaying after Play until Stop.
-    public class ParticleSystem : Component
-    {
-        bool m_Playing;
-        public bool isPlaying => m_Playing && gameObject.activeInHierarchy;
-        public void Play() => m_Playing = true;
-        public void Stop() => m_Playing = false;
-    }
+    public class ParticleSystem : Component { }
 }
