@@ -235,8 +235,8 @@ namespace Game.Tests
 
                 // A weak shot climbs and falls into the middle wall.
                 Shoot(at, 25);
-                Play(() => UnityEngine.Object.FindObjectOfType<BulletManager>() != null, 1f, "the shell");
-                var shell = UnityEngine.Object.FindObjectOfType<BulletManager>();
+                Play(() => UnityEngine.Object.FindObjectsOfType<BulletManager>().Length > 0, 1f, "the shell");
+                var shell = UnityEngine.Object.FindObjectsOfType<BulletManager>()[0];
                 float startX = shell.transform.position.x;
                 Play(() => wall.currentHealthObstacle < wall.healthObstacle, 5f, "the wall hit");
                 Assert.Equal(100f, GameManager.Instance.player1.currentHealth);

@@ -73,7 +73,7 @@ namespace Game.Tests
 
             Assert.False(chest._timerIsReady);
             Assert.Equal(TimeSpan.Zero, chest._remainingTime);
-            Assert.False(PlayerPrefs.HasKey("ActiveChest"));
+            Assert.Equal("", PlayerPrefs.GetString("ActiveChest"));
         }
 
         [Fact]
@@ -115,7 +115,7 @@ namespace Game.Tests
 
             Assert.False(chest._timerIsReady);
             Assert.Equal(TimeSpan.Zero, chest._remainingTime);
-            Assert.False(PlayerPrefs.HasKey("ActiveChest"));
+            Assert.Equal("", PlayerPrefs.GetString("ActiveChest"));
         }
 
         // Only the time of day is kept: a start later in the day than now was yesterday, before
@@ -168,7 +168,7 @@ namespace Game.Tests
             PlayerPrefs.DeleteKey("MainSCORE");
             PlayerPrefs.DeleteKey("TOP110");
             call();
-            World.Until(() => PlayerPrefs.HasKey("TOP110"), 2f, "the leaderboard");
+            World.Until(() => PlayerPrefs.GetString("TOP110") != "", 2f, "the leaderboard");
         }
 
         [Fact]
@@ -260,7 +260,7 @@ namespace Game.Tests
             World.Seconds(12);
 
             Assert.False(auth.isHavePlayfabID);
-            Assert.False(PlayerPrefs.HasKey("PlayfabID"));
+            Assert.Equal("", PlayerPrefs.GetString("PlayfabID"));
 
             Application.SetInternetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
             World.Until(() => auth.isHavePlayfabID, 10f, "login after the internet came back");

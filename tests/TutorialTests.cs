@@ -24,7 +24,7 @@ namespace Game.Tests
             Commands.Type("NameInput", "Captain");
             Click("ConfirmNameButton");
             World.Until(() => SceneManager.GetActiveScene().buildIndex == 3, 5f, "the tutorial");
-            var tm = UnityEngine.Object.FindObjectOfType<TutorialManager>();
+            var tm = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
             World.Until(() => !string.IsNullOrEmpty(ArrowShown()), 8f, "the first step");
             return tm;
         }

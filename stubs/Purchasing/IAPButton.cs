@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP's codeless IAPButton (UnityEngine.Purchasing): a button component naming a
 // product; PurchaseProduct (wired to the UI Button's onClick) buys it from the store stand-in
-// (StandInStore) and raises onPurchaseComplete or onPurchaseFailed with the answer.
+// (StandInStore) and raises onPurchaseComplete once it is bought.
 using System;
 using UnityEngine.Events;
 
@@ -11,19 +11,13 @@ namespace UnityEngine.Purchasing
         [Serializable]
         public class OnPurchaseCompletedEvent : UnityEvent<Product> { }
 
-        [Serializable]
-        public class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason> { }
-
         public string productId;
         public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
-        public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
 
         public void PurchaseProduct()
         {
             var product = new Product(new ProductDefinition(productId));
-            StandInStore.Purchase(product,
-                bought => { if (this != null) onPurchaseComplete.Invoke(bought); },
-                (notBought, reason) => { if (this != null) onPurchaseFailed.Invoke(notBought, reason); });
+            StandInStore.Purchase(product, bought => { if (this != null) onPurchaseComplete.Invoke(bought); });
         }
     }
 }

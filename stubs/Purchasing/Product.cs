@@ -1,5 +1,5 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): the product a purchase is about and why a
-// purchase failed. Plain data, as in Unity IAP.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the product a purchase is about. Plain data, as
+// in Unity IAP.
 namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
@@ -21,15 +21,5 @@ namespace UnityEngine.Purchasing
         {
             this.definition = definition;
         }
-    }
-
-    public enum PurchaseFailureReason
-    {
-        /// <summary>No store to buy from (e.g. no internet).</summary>
-        PurchasingUnavailable,
-        /// <summary>Another purchase has not been answered yet.</summary>
-        ExistingPurchasePending,
-        /// <summary>The store did not take the payment.</summary>
-        PaymentDeclined,
     }
 }

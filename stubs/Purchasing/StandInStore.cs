@@ -1,5 +1,5 @@
 // Stand-in for the app store behind Unity IAP (Google Play billing): a plain stand-in that takes
-// no money, so every purchase is answered unpaid (PaymentDeclined) on a later frame. The only way to
+// no money, so every purchase stays unpaid (the game has no listener for a failed one). The only way to
 // make a purchase succeed is a test's own call to ApproveNextPurchaseForTest; nothing in the start,
 // the settings or the typed commands calls it. EngineLoop.Reset clears pending purchases and
 // approvals.
@@ -22,35 +22,21 @@ namespace UnityEngine.Purchasing
             approvals[productId] = count + 1;
         }
 
-        /// <summary>Starts a purchase; the answer comes at the start of a later frame.</summary>
-        internal static void Purchase(Product product, Action<Product> succeeded, Action<Product, PurchaseFailureReason> failed)
+        /// <summary>Starts a purchase; an approved one succeeds at the start of a later frame. Without
+        /// internet, while another purchase is pending, or unapproved, nothing is bought.</summary>
+        internal static void Purchase(Product product, Action<Product> succeeded)
         {
             Hook();
-            if (purchaseInProgress)
-            {
-                EngineLoop.NextFrame(() => failed(product, PurchaseFailureReason.ExistingPurchasePending));
-                return;
-            }
-            if (Application.internetReachability == NetworkReachability.NotReachable)
-            {
-                EngineLoop.NextFrame(() => failed(product, PurchaseFailureReason.PurchasingUnavailable));
-                return;
-            }
+            if (purchaseInProgress || Application.internetReachability == NetworkReachability.NotReachable) return;
             purchaseInProgress = true;
             EngineLoop.NextFrame(() =>
             {
                 purchaseInProgress = false;
                 string id = product.definition.id;
-                if (approvals.TryGetValue(id, out int count) && count > 0)
-                {
-                    if (count == 1) approvals.Remove(id);
-                    else approvals[id] = count - 1;
-                    succeeded(product);
-                }
-                else
-                {
-                    failed(product, PurchaseFailureReason.PaymentDeclined);
-                }
+                if (!approvals.TryGetValue(id, out int count) || count == 0) return;
+                if (count == 1) approvals.Remove(id);
+                else approvals[id] = count - 1;
+                succeeded(product);
             });
         }
 

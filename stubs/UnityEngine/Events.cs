@@ -13,42 +13,17 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
-
-    // One inspector-wired call: method `methodName` on `target`.
+    // One inspector-wired call: method `methodName` on `target`, with the event's arguments.
     [Serializable]
     public class PersistentCall
     {
         public Object target;
         public string methodName;
-        public PersistentListenerMode mode;
-        public Object objectArgument;
-        public int intArgument;
-        public float floatArgument;
-        public string stringArgument;
-        public bool boolArgument;
 
-        internal void Invoke(object[] eventArgs, Type[] eventTypes)
+        internal void Invoke(object[] args, Type[] types)
         {
             if (target == null) return; // destroyed or missing target: skipped, as in Unity
-            object[] args;
-            Type[] types;
-            switch (mode)
-            {
-                case PersistentListenerMode.EventDefined: args = eventArgs; types = eventTypes; break;
-                case PersistentListenerMode.Void: args = new object[0]; types = Type.EmptyTypes; break;
-                case PersistentListenerMode.Object:
-                    args = new object[] { objectArgument == null ? null : objectArgument };
-                    types = new[] { objectArgument != null ? objectArgument.GetType() : typeof(Object) };
-                    break;
-                case PersistentListenerMode.Int: args = new object[] { intArgument }; types = new[] { typeof(int) }; break;
-                case PersistentListenerMode.Float: args = new object[] { floatArgument }; types = new[] { typeof(float) }; break;
-                case PersistentListenerMode.String: args = new object[] { stringArgument }; types = new[] { typeof(string) }; break;
-                default: args = new object[] { boolArgument }; types = new[] { typeof(bool) }; break;
-            }
             MethodInfo method = FindMethod(target.GetType(), methodName, types);
             if (method == null)
                 throw new MissingMethodException(target.GetType().Name, methodName);
@@ -86,22 +61,17 @@ namespace UnityEngine.Events
         List<Delegate> Runtime => m_RuntimeCalls ?? (m_RuntimeCalls = new List<Delegate>());
 
         protected void AddCall(Delegate call) { if (call != null) Runtime.Add(call); }
-        protected void RemoveCall(Delegate call) { Runtime.RemoveAll(d => d.Equals(call)); }
 
         // Removes the listeners added from code; the inspector-wired ones stay.
         public void RemoveAllListeners() { Runtime.Clear(); }
 
-        public int GetPersistentEventCount() => m_PersistentCalls.Count;
-
-        internal void AddPersistent(Delegate call, PersistentListenerMode mode, Action<PersistentCall> setArgument)
+        internal void AddPersistent(Delegate call)
         {
             if (call == null) throw new ArgumentNullException(nameof(call));
             if (!(call.Target is Object target))
                 throw new ArgumentException("Could not register callback " + call.Method.Name + " on " +
                                             call.Method.DeclaringType + ". The class does not derive from UnityEngine.Object");
-            var pc = new PersistentCall { target = target, methodName = call.Method.Name, mode = mode };
-            setArgument?.Invoke(pc);
-            m_PersistentCalls.Add(pc);
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = call.Method.Name });
         }
 
         protected void InvokeAll(object[] args)
@@ -126,7 +96,6 @@ namespace UnityEngine.Events
     {
         protected override Type[] EventTypes => Type.EmptyTypes;
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
         public void Invoke() => InvokeAll(new object[0]);
     }
 
@@ -135,17 +104,7 @@ namespace UnityEngine.Events
     {
         protected override Type[] EventTypes => new[] { typeof(T0) };
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        protected override Type[] EventTypes => new[] { typeof(T0), typeof(T1) };
-        public void AddListener(UnityAction<T0, T1> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveCall(call);
-        public void Invoke(T0 arg0, T1 arg1) => InvokeAll(new object[] { arg0, arg1 });
     }
 }
 
@@ -157,23 +116,6 @@ namespace UnityEditor.Events
     // Wires persistent (inspector) listeners: the call's target must be a UnityEngine.Object.
     public static class UnityEventTools
     {
-        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.EventDefined, null);
-        public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.EventDefined, null);
-        public static void AddPersistentListener<T0, T1>(UnityEvent<T0, T1> unityEvent, UnityAction<T0, T1> call) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.EventDefined, null);
-        public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.Void, null);
-        public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.Int, pc => pc.intArgument = argument);
-        public static void AddFloatPersistentListener(UnityEventBase unityEvent, UnityAction<float> call, float argument) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.Float, pc => pc.floatArgument = argument);
-        public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.String, pc => pc.stringArgument = argument);
-        public static void AddBoolPersistentListener(UnityEventBase unityEvent, UnityAction<bool> call, bool argument) =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.Bool, pc => pc.boolArgument = argument);
-        public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : Object =>
-            unityEvent.AddPersistent(call, PersistentListenerMode.Object, pc => pc.objectArgument = argument);
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => unityEvent.AddPersistent(call);
     }
 }

@@ -83,8 +83,6 @@ namespace UnityEngine
             SendToAll("OnApplicationQuit");
         }
 
-        public static void Pause(bool paused) => SendToAll("OnApplicationPause", paused);
-
         /// <summary>For tests: forgets every object, coroutine, timer, registration and saved pref.</summary>
         public static void Reset()
         {
@@ -305,19 +303,18 @@ namespace UnityEngine
                         s_DestroyQueue.RemoveAt(i--);
                     }
                 if (due.Count == 0) break;
-                foreach (var obj in due) DestroyNow(obj, false);
+                foreach (var obj in due) DestroyNow(obj);
                 Compact();
             }
         }
 
-        internal static void DestroyNow(Object obj, bool compact = true)
+        static void DestroyNow(Object obj)
         {
             if (obj.m_Destroyed) return;
             if (obj is GameObject go) { if (!go.m_Dying) DestroyGameObject(go); }
             else if (obj is Transform) Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
             else if (obj is Component c) DestroyComponent(c);
             else obj.m_Destroyed = true;
-            if (compact) Compact();
         }
 
         static void Compact()
@@ -344,7 +341,7 @@ namespace UnityEngine
             foreach (var mb in behaviours)
             {
                 Scheduler.StopAll(mb);
-                MonoBehaviour.CancelInvokes(mb, null);
+                MonoBehaviour.CancelInvokes(mb);
                 if (mb.m_OnEnableSent)
                 {
                     mb.m_OnEnableSent = false;
@@ -366,7 +363,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 Scheduler.StopAll(mb);
-                MonoBehaviour.CancelInvokes(mb, null);
+                MonoBehaviour.CancelInvokes(mb);
                 if (mb.m_OnEnableSent)
                 {
                     mb.m_OnEnableSent = false;
@@ -383,7 +380,7 @@ namespace UnityEngine
         {
             foreach (var go in s_Objects.ToArray())
                 if (go.IsLive && go.transform.m_Parent == null && !go.m_DontDestroyOnLoad)
-                    DestroyNow(go, false);
+                    DestroyNow(go);
             Compact();
         }
     }

@@ -51,8 +51,7 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName) =>
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName));
+        internal static void CancelInvokes(MonoBehaviour owner) => s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner));
 
         internal static void ClearInvokes() => s_Invokes.Clear();
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine (UnityEngine.CoreModule): PlayerPrefs, kept in memory for the process.
-// Each key holds one typed value (string, int or float); a getter of another type sees the default.
+// Each key holds one typed value (string or int); a getter of the other type sees the default.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { lock (values) values[key] = value ?? ""; }
         public static void SetInt(string key, int value) { lock (values) values[key] = value; }
-        public static void SetFloat(string key, float value) { lock (values) values[key] = value; }
 
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue)
@@ -24,13 +23,6 @@ namespace UnityEngine
             lock (values) return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue)
-        {
-            lock (values) return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        }
-
-        public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (values) values.Remove(key); }
         public static void DeleteAll() { lock (values) values.Clear(); }
 
