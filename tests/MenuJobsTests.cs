@@ -116,10 +116,8 @@ namespace Game.Tests
             Click("ConfirmNameButton");
             World.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 3, 5f, "the tutorial");
             Assert.Equal("Captain", PlayerPrefs.GetString("DisplayName"));
-            string shown = null;
-            PlayFabClientAPI.GetAccountInfo(new GetAccountInfoRequest(), r => shown = r.AccountInfo.TitleInfo.DisplayName, e => { });
-            World.Until(() => shown != null, 2f, "account info");
-            Assert.Equal("Captain", shown);
+            PlayFabPlayerStats.Instance.GetLeaderBoard();
+            World.Until(() => PlayFabPlayerStats.Instance.LeaderboardList.TryGetValue(PlayerPrefs.GetString("PlayfabID"), out string row) && row.Contains("\"Captain\""), 2f, "the name on the leaderboard");
         }
 
         [Fact]
@@ -417,9 +415,7 @@ namespace Game.Tests
         public void Social_TheClansListShowsThePlayersClan_TheSocialTabOpensOnChat()
         {
             Menu();
-            string groupId = null;
-            PlayFabGroupsAPI.CreateGroup(new PlayFab.GroupsModels.CreateGroupRequest { GroupName = "Turtles" }, r => groupId = r.Group.Id, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => groupId != null, 2f, "a clan");
+            PlayFabGroupsAPI.CreateGroupForTest("Turtles");
             Reload();
             Click("SocialTab");
             Assert.True(MenuManager.Instance.tabMenuSystem.ChatTabMenuGameObject.activeInHierarchy);
@@ -436,7 +432,7 @@ namespace Game.Tests
             PlayerPrefs.SetString("DisplayName", "Captain");
             Reload();
             ExitGames.Client.Photon.Chat.ChatChannel global = null;
-            World.Until(() => ChatManager.Instance.chatClient.TryGetChannel("global", out global) && global.MessageCount > 0, 5f, "the greeting");
+            World.Until(() => ChatManager.Instance.chatClient.TryGetChannel("global", out global) && global.Messages.Count > 0, 5f, "the greeting");
             Assert.Contains("says 'hi' from Captain", global.Messages.ConvertAll(m => m.ToString()));
         }
 
@@ -457,7 +453,7 @@ namespace Game.Tests
         static void Seed(string customId, string name, int score)
         {
             int done = 0;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = customId, CreateAccount = true }, r =>
+            PlayFabClientAPI.LoginWithAndroidDeviceID(new LoginWithAndroidDeviceIDRequest { AndroidDeviceId = customId, CreateAccount = true }, r =>
             {
                 PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = name }, u => done++, e => throw new Exception(e.GenerateErrorReport()));
                 PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest

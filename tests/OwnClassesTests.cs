@@ -8,7 +8,6 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using GroupsModels = PlayFab.GroupsModels;
 
 namespace Game.Tests
 {
@@ -38,7 +37,7 @@ namespace Game.Tests
         static void SeedPlayer(string customId, int leagueScore)
         {
             bool done = false;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = customId, CreateAccount = true },
+            PlayFabClientAPI.LoginWithAndroidDeviceID(new LoginWithAndroidDeviceIDRequest { AndroidDeviceId = customId, CreateAccount = true },
                 r => PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest
                 {
                     Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "LeagueScore", Value = leagueScore } }
@@ -279,10 +278,7 @@ namespace Game.Tests
             Assert.Empty(noClan.GroupNameById);
             Assert.Equal("", PlayerPrefs.GetString("MYGROUPID", "unset"));
 
-            string groupId = null;
-            PlayFabGroupsAPI.CreateGroup(new GroupsModels.CreateGroupRequest { GroupName = "Turtles" },
-                r => groupId = r.Group.Id, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => groupId != null, 2f, "CreateGroup");
+            string groupId = PlayFabGroupsAPI.CreateGroupForTest("Turtles");
 
             var clans = Place<ClanManager>("ClanManager");
             World.Until(() => clans.isCompleted, 2f, "clans");

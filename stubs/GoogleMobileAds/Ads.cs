@@ -6,19 +6,16 @@
 // a frame (UnityEngine.EngineLoop.NextFrame). EngineLoop.Reset drops pending events and the
 // RewardBasedVideoAd singleton.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        internal static string AppId;
-        internal static bool IOSAppPauseOnBackground;
+        // The stand-in service needs no app id, and this is no iOS build.
+        public static void Initialize(string appId) { }
 
-        public static void Initialize(string appId) => AppId = appId;
-
-        public static void SetiOSAppPauseOnBackground(bool pause) => IOSAppPauseOnBackground = pause;
+        public static void SetiOSAppPauseOnBackground(bool pause) { }
     }
 
     public enum Gender
@@ -47,26 +44,18 @@ namespace GoogleMobileAds.Api
     {
         public const string TestDeviceSimulator = "SIMULATOR";
 
-        internal readonly List<string> TestDevices = new List<string>();
-        internal readonly List<string> Keywords = new List<string>();
-        internal readonly Dictionary<string, string> Extras = new Dictionary<string, string>();
-        internal Gender? Gender;
-        internal DateTime? Birthday;
-        internal bool? ChildDirected;
-
         AdRequest() { }
 
+        // The stand-in service serves every request alike, so the builder keeps none of its settings.
         public class Builder
         {
-            readonly AdRequest request = new AdRequest();
-
-            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
-            public Builder AddKeyword(string keyword) { request.Keywords.Add(keyword); return this; }
-            public Builder SetGender(Gender gender) { request.Gender = gender; return this; }
-            public Builder SetBirthday(DateTime birthday) { request.Birthday = birthday; return this; }
-            public Builder TagForChildDirectedTreatment(bool tag) { request.ChildDirected = tag; return this; }
-            public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
-            public AdRequest Build() => request;
+            public Builder AddTestDevice(string deviceId) => this;
+            public Builder AddKeyword(string keyword) => this;
+            public Builder SetGender(Gender gender) => this;
+            public Builder SetBirthday(DateTime birthday) => this;
+            public Builder TagForChildDirectedTreatment(bool tag) => this;
+            public Builder AddExtra(string key, string value) => this;
+            public AdRequest Build() => new AdRequest();
         }
     }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Lexic name generator (Lexic.NameGenerator and its name-source classes): a plain
 // stand-in. namesSourceClass names a source class of namespace Lexic (e.g. "Lexic.KingNames");
 // a name is built from that source's syllables with UnityEngine.Random (so a seeded run gives the
-// same names) and kept as the current name.
+// same names).
 using System;
 using UnityEngine;
 
@@ -14,7 +14,6 @@ namespace Lexic
 
         NameSource source;
         string sourceClass;
-        string currentName;
 
         /// <summary>Sets up the source named by namesSourceClass and generates a first name.</summary>
         public string RandomNameGenerator()
@@ -36,8 +35,7 @@ namespace Lexic
                 Debug.LogError("NameGenerator: no name source class \"" + namesSourceClass + "\"");
                 return null;
             }
-            currentName = source.Generate();
-            return currentName;
+            return source.Generate();
         }
     }
 

@@ -16,12 +16,6 @@ namespace PlayFab.ClientModels
         public EntityKey Entity;
     }
 
-    public class LoginWithCustomIDRequest
-    {
-        public string CustomId;
-        public bool? CreateAccount;
-    }
-
     public class LoginWithAndroidDeviceIDRequest
     {
         public string AndroidDeviceId;
@@ -52,7 +46,6 @@ namespace PlayFab.ClientModels
     public class GetUserDataResult
     {
         public Dictionary<string, UserDataRecord> Data;
-        public uint DataVersion;
     }
 
     public class UpdateUserDataRequest
@@ -63,7 +56,6 @@ namespace PlayFab.ClientModels
 
     public class UpdateUserDataResult
     {
-        public uint DataVersion;
     }
 
     public class UpdateUserTitleDisplayNameRequest
@@ -74,30 +66,6 @@ namespace PlayFab.ClientModels
     public class UpdateUserTitleDisplayNameResult
     {
         public string DisplayName;
-    }
-
-    public class GetAccountInfoRequest
-    {
-        /// <summary>null: the logged-in player.</summary>
-        public string PlayFabId;
-    }
-
-    public class UserTitleInfo
-    {
-        public string DisplayName;
-        public DateTime Created;
-    }
-
-    public class UserAccountInfo
-    {
-        public string PlayFabId;
-        public DateTime Created;
-        public UserTitleInfo TitleInfo;
-    }
-
-    public class GetAccountInfoResult
-    {
-        public UserAccountInfo AccountInfo;
     }
 
     public class GetTimeRequest

@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab Unity SDK (PlayFab.GroupsModels): the request and response types of the
-// groups calls (ListMembership, CreateGroup). Plain data, as in the SDK.
+// groups call ListMembership. Plain data, as in the SDK.
 using System.Collections.Generic;
 
 namespace PlayFab.GroupsModels
@@ -25,18 +25,5 @@ namespace PlayFab.GroupsModels
     public class ListMembershipResponse
     {
         public List<GroupWithRoles> Groups;
-    }
-
-    public class CreateGroupRequest
-    {
-        public string GroupName;
-        /// <summary>The creator (becomes the group's first member); null: the logged-in player.</summary>
-        public EntityKey Entity;
-    }
-
-    public class CreateGroupResponse
-    {
-        public EntityKey Group;
-        public string GroupName;
     }
 }

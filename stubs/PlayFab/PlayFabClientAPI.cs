@@ -1,5 +1,5 @@
-// Stand-in for the PlayFab Unity SDK (PlayFab.PlayFabClientAPI, PlayFabError, PlayFabErrorCode,
-// PlayFabSettings): a plain stand-in answering from the in-memory title (Title.cs). Same
+// Stand-in for the PlayFab Unity SDK (PlayFab.PlayFabClientAPI, PlayFabError, PlayFabErrorCode): a
+// plain stand-in answering from the in-memory title (Title.cs). Same
 // signatures as the SDK; every call answers through its callbacks on a later frame, fails with
 // NotAuthenticated before login and with ServiceUnavailable while there is no internet.
 using System;
@@ -9,11 +9,6 @@ using PlayFab.ClientModels;
 
 namespace PlayFab
 {
-    public static class PlayFabSettings
-    {
-        public static string TitleId;
-    }
-
     public enum PlayFabErrorCode
     {
         InvalidParams = 1000,
@@ -54,36 +49,24 @@ namespace PlayFab
         const int DisplayNameMin = 3, DisplayNameMax = 25;
         const int LeaderboardDefaultSize = 10, LeaderboardMaxSize = 100;
 
-        public static bool IsClientLoggedIn() => Title.Session != null;
-
-        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
-        {
-            Title.Call("/Client/LoginWithCustomID", false,
-                () => Login("custom:", request.CustomId, request.CreateAccount), resultCallback, errorCallback);
-        }
-
         public static void LoginWithAndroidDeviceID(LoginWithAndroidDeviceIDRequest request, Action<LoginResult> resultCallback,
             Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
-            Title.Call("/Client/LoginWithAndroidDeviceID", false,
-                () => Login("android:", request.AndroidDeviceId, request.CreateAccount), resultCallback, errorCallback);
-        }
-
-        static LoginResult Login(string kind, string id, bool? createAccount)
-        {
-            if (string.IsNullOrEmpty(id))
-                throw new TitleError(PlayFabErrorCode.InvalidParams, 400, "Invalid input parameters: an id is required");
-            Title.Account account = Title.Login(kind + id, createAccount == true, out bool newlyCreated);
-            return new LoginResult
+            Title.Call("/Client/LoginWithAndroidDeviceID", false, () =>
             {
-                PlayFabId = account.PlayFabId,
-                NewlyCreated = newlyCreated,
-                EntityToken = new EntityTokenResponse
+                if (string.IsNullOrEmpty(request.AndroidDeviceId))
+                    throw new TitleError(PlayFabErrorCode.InvalidParams, 400, "Invalid input parameters: an id is required");
+                Title.Account account = Title.Login(request.AndroidDeviceId, request.CreateAccount == true, out bool newlyCreated);
+                return new LoginResult
                 {
-                    Entity = new EntityKey { Id = account.EntityId, Type = Title.PlayerEntityType }
-                }
-            };
+                    PlayFabId = account.PlayFabId,
+                    NewlyCreated = newlyCreated,
+                    EntityToken = new EntityTokenResponse
+                    {
+                        Entity = new EntityKey { Id = account.EntityId, Type = Title.PlayerEntityType }
+                    }
+                };
+            }, resultCallback, errorCallback);
         }
 
         /// <summary>Keys null: every key. PlayFabId null: the logged-in player; another id reads that
@@ -100,7 +83,7 @@ namespace PlayFab
                     if (request.Keys != null && !request.Keys.Contains(entry.Key)) continue;
                     data[entry.Key] = new UserDataRecord { Value = entry.Value.Value, LastUpdated = entry.Value.LastUpdated };
                 }
-                return new GetUserDataResult { Data = data, DataVersion = account.DataVersion };
+                return new GetUserDataResult { Data = data };
             }, resultCallback, errorCallback);
         }
 
@@ -124,8 +107,7 @@ namespace PlayFab
                     if (entry.Value == null) account.Data.Remove(key);
                     else account.Data[key] = new UserDataRecord { Value = entry.Value, LastUpdated = now };
                 }
-                account.DataVersion++;
-                return new UpdateUserDataResult { DataVersion = account.DataVersion };
+                return new UpdateUserDataResult();
             }, resultCallback, errorCallback);
         }
 
@@ -146,24 +128,6 @@ namespace PlayFab
                         throw new TitleError(PlayFabErrorCode.NameNotAvailable, 400, "Name not available");
                 Title.Session.DisplayName = name;
                 return new UpdateUserTitleDisplayNameResult { DisplayName = name };
-            }, resultCallback, errorCallback);
-        }
-
-        public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
-        {
-            Title.Call("/Client/GetAccountInfo", true, () =>
-            {
-                Title.Account account = Title.Find(request.PlayFabId);
-                return new GetAccountInfoResult
-                {
-                    AccountInfo = new UserAccountInfo
-                    {
-                        PlayFabId = account.PlayFabId,
-                        Created = account.Created,
-                        TitleInfo = new UserTitleInfo { DisplayName = account.DisplayName, Created = account.Created }
-                    }
-                };
             }, resultCallback, errorCallback);
         }
 

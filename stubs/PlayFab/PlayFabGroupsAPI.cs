@@ -1,6 +1,6 @@
 // Stand-in for the PlayFab Unity SDK (PlayFab.PlayFabGroupsAPI): a plain stand-in for the groups
-// (clans) of the in-memory title (Title.cs): ListMembership and CreateGroup, answered on a later
-// frame like the client calls.
+// (clans) of the in-memory title (Title.cs): ListMembership, answered on a later frame like the
+// client calls, and a test's own seeding of a group.
 using System;
 using System.Collections.Generic;
 using PlayFab.GroupsModels;
@@ -28,24 +28,15 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
-        /// <summary>Creates a group with the entity (null: the logged-in player) as its first member.</summary>
-        public static void CreateGroup(CreateGroupRequest request, Action<CreateGroupResponse> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        /// <summary>TEST ONLY: the game makes no group (its clans list only reads the player's groups),
+        /// so a test seeds one here: a group of that name with the logged-in player as its member.
+        /// Returns the group's id.</summary>
+        public static string CreateGroupForTest(string groupName)
         {
-            Title.Call("/Group/CreateGroup", true, () =>
-            {
-                if (string.IsNullOrWhiteSpace(request.GroupName))
-                    throw new TitleError(PlayFabErrorCode.InvalidParams, 400, "Invalid input parameters: GroupName is required");
-                string creator = MemberEntityId(request.Entity);
-                var group = new Title.Group { Id = Title.NewId(), Name = request.GroupName };
-                group.MemberEntityIds.Add(creator);
-                Title.Groups.Add(group);
-                return new CreateGroupResponse
-                {
-                    Group = new EntityKey { Id = group.Id, Type = Title.GroupEntityType },
-                    GroupName = group.Name
-                };
-            }, resultCallback, errorCallback);
+            var group = new Title.Group { Id = Title.NewId(), Name = groupName };
+            group.MemberEntityIds.Add(Title.Session.EntityId);
+            Title.Groups.Add(group);
+            return group.Id;
         }
 
         static string MemberEntityId(EntityKey entity)

@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab service (a game's server): a plain stand-in. The title lives in memory
-// for the process: accounts (by custom id or Android device id), the logged-in session, user data,
+// for the process: accounts (by Android device id), the logged-in session, user data,
 // title display names, statistics and groups. Answers are queued and delivered through the
 // caller's callbacks at the start of a later frame (UnityEngine.EngineLoop.NextFrame).
 // EngineLoop.Reset clears the title.
@@ -33,10 +33,8 @@ namespace PlayFab
         {
             internal string PlayFabId;
             internal string EntityId;
-            internal DateTime Created;
             internal string DisplayName;
             internal readonly Dictionary<string, UserDataRecord> Data = new Dictionary<string, UserDataRecord>();
-            internal uint DataVersion;
             internal readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
             // When each statistic got its value (earlier ranks first among equal values).
             internal readonly Dictionary<string, long> StatisticStamp = new Dictionary<string, long>();
@@ -72,7 +70,7 @@ namespace PlayFab
             {
                 if (!create)
                     throw new TitleError(PlayFabErrorCode.AccountNotFound, 400, "User not found");
-                account = new Account { PlayFabId = NewId(), EntityId = NewId(), Created = DateTime.UtcNow };
+                account = new Account { PlayFabId = NewId(), EntityId = NewId() };
                 byLogin[loginKey] = account;
                 byPlayFabId[account.PlayFabId] = account;
                 newlyCreated = true;

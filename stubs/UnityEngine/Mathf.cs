@@ -16,9 +16,8 @@ namespace UnityEngine
 
         public static float Abs(float f) => Math.Abs(f);
 
-        // Unity rounds halves to even (it uses Math.Round).
-        public static float Round(float f) => (float)Math.Round(f);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
+        // Unity rounds halves to even (it uses Math.Round).
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
