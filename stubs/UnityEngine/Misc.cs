@@ -109,19 +109,15 @@ namespace UnityEngine
     public static class Application
     {
         public static NetworkReachability internetReachability { get; private set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = -1;
+        // Set by the game, read by nothing here: the host's loop keeps its own frame rate.
+        public static int targetFrameRate { get; set; }
         public static bool runInBackground { get; set; }
 
         public static void SetInternetReachability(NetworkReachability value) => internetReachability = value;
 
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 
-        internal static void Reset()
-        {
-            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            targetFrameRate = -1;
-            runInBackground = false;
-        }
+        internal static void Reset() => internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
     public static class SystemInfo
