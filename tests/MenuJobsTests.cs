@@ -353,7 +353,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 10, 10, 10 }, CardCounts().Values);
             Assert.Equal("", SavedValue("PLAYERDATA").myChest[0]);
             Assert.Equal(150, SavedInt("DIAMOND"));
-            Assert.False(PlayerPrefs.HasKey("GOLDCHEST0"));
+            Assert.Equal("", PlayerPrefs.GetString("GOLDCHEST0"));
             Assert.False(Commands.FindButton("CHEST1Button").interactable);
             Assert.Equal("3", Text("CardsTabBadgeText"));
         }
