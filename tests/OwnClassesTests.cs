@@ -8,7 +8,6 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using GroupsModels = PlayFab.GroupsModels;
 
 namespace Game.Tests
 {
@@ -38,7 +37,7 @@ namespace Game.Tests
         static void SeedPlayer(string customId, int leagueScore)
         {
             bool done = false;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = customId, CreateAccount = true },
+            PlayFabClientAPI.LoginWithAndroidDeviceID(new LoginWithAndroidDeviceIDRequest { AndroidDeviceId = customId, CreateAccount = true },
                 r => PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest
                 {
                     Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "LeagueScore", Value = leagueScore } }
@@ -73,7 +72,7 @@ namespace Game.Tests
 
             Assert.False(chest._timerIsReady);
             Assert.Equal(TimeSpan.Zero, chest._remainingTime);
-            Assert.False(PlayerPrefs.HasKey("ActiveChest"));
+            Assert.Equal("", PlayerPrefs.GetString("ActiveChest"));
         }
 
         [Fact]
@@ -115,7 +114,7 @@ namespace Game.Tests
 
             Assert.False(chest._timerIsReady);
             Assert.Equal(TimeSpan.Zero, chest._remainingTime);
-            Assert.False(PlayerPrefs.HasKey("ActiveChest"));
+            Assert.Equal("", PlayerPrefs.GetString("ActiveChest"));
         }
 
         // Only the time of day is kept: a start later in the day than now was yesterday, before
@@ -168,7 +167,7 @@ namespace Game.Tests
             PlayerPrefs.DeleteKey("MainSCORE");
             PlayerPrefs.DeleteKey("TOP110");
             call();
-            World.Until(() => PlayerPrefs.HasKey("TOP110"), 2f, "the leaderboard");
+            World.Until(() => PlayerPrefs.GetString("TOP110") != "", 2f, "the leaderboard");
         }
 
         [Fact]
@@ -260,7 +259,7 @@ namespace Game.Tests
             World.Seconds(12);
 
             Assert.False(auth.isHavePlayfabID);
-            Assert.False(PlayerPrefs.HasKey("PlayfabID"));
+            Assert.Equal("", PlayerPrefs.GetString("PlayfabID"));
 
             Application.SetInternetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
             World.Until(() => auth.isHavePlayfabID, 10f, "login after the internet came back");
@@ -279,10 +278,7 @@ namespace Game.Tests
             Assert.Empty(noClan.GroupNameById);
             Assert.Equal("", PlayerPrefs.GetString("MYGROUPID", "unset"));
 
-            string groupId = null;
-            PlayFabGroupsAPI.CreateGroup(new GroupsModels.CreateGroupRequest { GroupName = "Turtles" },
-                r => groupId = r.Group.Id, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => groupId != null, 2f, "CreateGroup");
+            string groupId = PlayFabGroupsAPI.CreateGroupForTest("Turtles");
 
             var clans = Place<ClanManager>("ClanManager");
             World.Until(() => clans.isCompleted, 2f, "clans");

@@ -13,9 +13,9 @@ namespace Game.Tests
 {
     public class TutorialTests : IDisposable
     {
-        readonly System.IO.TextWriter savedLog = Debug.LogWriter;
-        public TutorialTests() { Debug.LogWriter = System.IO.TextWriter.Null; }
-        public void Dispose() { Debug.LogWriter = savedLog; }
+        readonly System.IO.TextWriter savedLog = Console.Error;
+        public TutorialTests() { Console.SetError(System.IO.TextWriter.Null); }
+        public void Dispose() { Console.SetError(savedLog); }
 
         static TutorialManager Tutorial()
         {
@@ -24,7 +24,7 @@ namespace Game.Tests
             Commands.Type("NameInput", "Captain");
             Click("ConfirmNameButton");
             World.Until(() => SceneManager.GetActiveScene().buildIndex == 3, 5f, "the tutorial");
-            var tm = UnityEngine.Object.FindObjectOfType<TutorialManager>();
+            var tm = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
             World.Until(() => !string.IsNullOrEmpty(ArrowShown()), 8f, "the first step");
             return tm;
         }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (MonoBehaviour): coroutines, Invoke/InvokeRepeating by method name, print.
+// Stand-in for UnityEngine (MonoBehaviour): coroutines, InvokeRepeating by method name, print.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,15 +27,6 @@ namespace UnityEngine
             return Scheduler.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this) Scheduler.Stop(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine) => Scheduler.Stop(this, routine);
-
-        public void StopAllCoroutines() => Scheduler.StopAll(this);
-
         // ---- Invoke ----
 
         sealed class InvokeEntry
@@ -47,8 +38,6 @@ namespace UnityEngine
         }
 
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-
-        public void Invoke(string methodName, float time) => AddInvoke(methodName, time, -1f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
@@ -62,14 +51,7 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { owner = this, method = methodName, due = Time.time + time, repeat = repeat });
         }
 
-        public void CancelInvoke() => CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => CancelInvokes(this, methodName);
-
-        public bool IsInvoking() => s_Invokes.Exists(e => ReferenceEquals(e.owner, this));
-        public bool IsInvoking(string methodName) => s_Invokes.Exists(e => ReferenceEquals(e.owner, this) && e.method == methodName);
-
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName) =>
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName));
+        internal static void CancelInvokes(MonoBehaviour owner) => s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner));
 
         internal static void ClearInvokes() => s_Invokes.Clear();
 
