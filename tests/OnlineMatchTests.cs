@@ -317,7 +317,7 @@ namespace Game.Tests
 
                 Click("OrtakDoubleShotButton_py1");
                 Shoot(ScreenPointOf(GameObject.FindGameObjectWithTag("Turret1")), 28);
-                Play(() => UnityEngine.Object.FindObjectOfType<BulletManager>() != null, 1f, "the shell");
+                Play(() => UnityEngine.Object.FindObjectsOfType<BulletManager>().Length > 0, 1f, "the shell");
                 PlayFor(0.3f);
                 Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BulletManager>(), b => b.name.Contains("_mini"));
                 Commands.Touch(960, 540, TouchPhase.Began); EngineLoop.Tick(1f / 60f);
