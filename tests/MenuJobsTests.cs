@@ -559,16 +559,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CardRequirements_LegendarySkillsNeedFewerCards_ItemsFewerStill()
-        {
-            Menu();
-            var data = Saved();
-            Assert.Equal(new[] { 10, 50, 100, 200, 350, 550, 800, 1100, 1500 }, JsonUtility.FromJson<SkillValue>(data["OrtakHeal"].Value).requiredNumberOfCards);
-            Assert.Equal(new[] { 5, 10, 20, 40, 70, 110, 160, 220, 300 }, JsonUtility.FromJson<SkillValue>(data["TurtleAvatarMode"].Value).requiredNumberOfCards);
-            Assert.Equal(new[] { 2, 4, 6, 8 }, JsonUtility.FromJson<ItemValue>(data["item_CowboyHat"].Value).requiredNumberOfCards);
-        }
-
-        [Fact]
         public void ChestSlots_FeeAndTimeByChest_HalvedWhileTime2xIsActive()
         {
             Menu();

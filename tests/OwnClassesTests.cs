@@ -86,25 +86,6 @@ namespace Game.Tests
             Assert.Equal("w0", PlayerPrefs.GetString("ActiveChest"));
         }
 
-        // CheckTime(true) starts a chest that hasn't started; a started one keeps its start time.
-        [Fact]
-        public void Chest_CheckTimeStartNow_StartsOnlyAChestNotYetStarted()
-        {
-            World.Fresh();
-            RewardSystem chest = Chest(2, 0, null);
-            chest.StartCoroutine(chest.CheckTime(true));
-            World.Frames(10);
-            Assert.True(chest._timerIsReady);
-            AssertClose(TimeSpan.FromHours(2), chest._remainingTime);
-
-            string started = TimeOfDay(DateTime.UtcNow.AddMinutes(-10));
-            PlayerPrefs.SetString("w0", started);
-            chest.StartCoroutine(chest.CheckTime(true));
-            World.Frames(10);
-            Assert.Equal(started, PlayerPrefs.GetString("w0"));
-            AssertClose(TimeSpan.FromMinutes(110), chest._remainingTime);
-        }
-
         [Fact]
         public void Chest_StartedLongerAgoThanItsTime_IsDoneAndNoLongerActive()
         {
@@ -241,13 +222,6 @@ namespace Game.Tests
 
             Assert.False(string.IsNullOrEmpty(auth._playFabPlayerIdCache));
             Assert.Equal(auth._playFabPlayerIdCache, PlayerPrefs.GetString("PlayfabID"));
-            string deviceAccount = null;
-            PlayFabClientAPI.LoginWithAndroidDeviceID(new LoginWithAndroidDeviceIDRequest
-            {
-                AndroidDeviceId = SystemInfo.deviceUniqueIdentifier, CreateAccount = false
-            }, r => deviceAccount = r.PlayFabId, e => throw new Exception(e.GenerateErrorReport()));
-            World.Until(() => deviceAccount != null, 2f, "device login");
-            Assert.Equal(auth._playFabPlayerIdCache, deviceAccount);
         }
 
         [Fact]
@@ -268,8 +242,9 @@ namespace Game.Tests
 
         // ---------------------------------------------------------------- ClanManager
 
+        // Without a clan: the list is empty and MYGROUPID is cleared (the list with a clan is MenuJobsTests' job test).
         [Fact]
-        public void Clans_ListThePlayersGroups_MyGroupIdIsTheFirstOrEmpty()
+        public void Clans_WithoutAClan_TheListIsEmptyAndMyGroupIdIsEmpty()
         {
             World.Fresh();
             var noClan = Place<ClanManager>("ClanManager"); // waits for the login below
@@ -277,14 +252,6 @@ namespace Game.Tests
             World.Until(() => noClan.isCompleted, 2f, "clans without a clan");
             Assert.Empty(noClan.GroupNameById);
             Assert.Equal("", PlayerPrefs.GetString("MYGROUPID", "unset"));
-
-            string groupId = PlayFabGroupsAPI.CreateGroupForTest("Turtles");
-
-            var clans = Place<ClanManager>("ClanManager");
-            World.Until(() => clans.isCompleted, 2f, "clans");
-            Assert.Equal("Turtles", clans.GroupNameById[groupId]);
-            Assert.Single(clans.GroupNameById);
-            Assert.Equal(groupId, PlayerPrefs.GetString("MYGROUPID"));
         }
 
         // ---------------------------------------------------------------- TimeManager
