@@ -1362,7 +1362,7 @@ public class PlayerSkillsAI : MonoBehaviour
             print("FREEEZED11");
             GameObject.FindWithTag("AITurret").GetComponent<AITurretManager>().rotate_speed = 5;
             yield return new WaitForSeconds(_effectDuration);
-            GameObject.FindWithTag("AITurret").GetComponent<AITurretManager>().rotate_speed = 5;
+            GameObject.FindWithTag("AITurret").GetComponent<AITurretManager>().rotate_speed = 30;
             print("FREEEZED222");
         }
         else if (tag == "PlayerAI")

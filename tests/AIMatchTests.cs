@@ -187,7 +187,8 @@ namespace Game.Tests
             var aiCannon = GameManagerAI.Instance.AICannon.GetComponent<AITurretManager>();
             Assert.Equal(30f, aiCannon.rotate_speed);
             Click("OrtakFreeze_py1");
-            Assert.Equal(5f, aiCannon.rotate_speed);   // slowed
+            Assert.Equal(5f, aiCannon.rotate_speed);   // slowed, then back to its speed
+            World.Until(() => aiCannon.rotate_speed == 30f, 20f, "the freeze to end");
             Click("OrtakDoubleShot_py1");
             HoldAndFire();
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<AIBulletManager>(), b => b.owner == "Turret1" && b.name.Contains("OrtakDoubleShot"));
