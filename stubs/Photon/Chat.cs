@@ -17,7 +17,6 @@ namespace ExitGames.Client.Photon.Chat
         void OnPrivateMessage(string sender, object message, string channelName);
         void OnSubscribed(string[] channels, bool[] results);
         void OnUnsubscribed(string[] channels);
-        void OnStatusUpdate(string user, int status, bool gotMessage, object message);
     }
 
     public enum ChatState { Uninitialized, ConnectingToFrontEnd, ConnectedToFrontEnd, Disconnecting, Disconnected }
@@ -33,25 +32,13 @@ namespace ExitGames.Client.Photon.Chat
 
     public static class ChatUserStatus
     {
-        public const int Offline = 0, Invisible = 1, Online = 2, Away = 3, DND = 4, LFG = 5, Playing = 6;
+        public const int Online = 2;
     }
 
     /// <summary>A channel's messages as this client received them (read only for the game).</summary>
     public class ChatChannel
     {
-        public readonly string Name;
-        public readonly List<string> Senders = new List<string>();
         public readonly List<object> Messages = new List<object>();
-
-        internal ChatChannel(string name) { Name = name; }
-
-        public int MessageCount { get { return Messages.Count; } }
-
-        internal void Add(string[] senders, object[] messages)
-        {
-            Senders.AddRange(senders);
-            Messages.AddRange(messages);
-        }
     }
 
     public class ChatClient
@@ -61,10 +48,8 @@ namespace ExitGames.Client.Photon.Chat
         readonly Dictionary<string, ChatChannel> publicChannels = new Dictionary<string, ChatChannel>();
         readonly Dictionary<string, ChatChannel> privateChannels = new Dictionary<string, ChatChannel>();
         internal string UserId, Scope;
-        internal int Status;
-        internal object StatusMessage;
 
-        public ChatClient(IChatClientListener listener, ConnectionProtocol protocol = ConnectionProtocol.Udp)
+        public ChatClient(IChatClientListener listener)
         {
             this.listener = listener;
             ChatService.Hook();
@@ -126,9 +111,8 @@ namespace ExitGames.Client.Photon.Chat
             });
         }
 
-        /// <summary>OnSubscribed on a later Service(), then (messagesFromHistory: -1 all, n the last n)
-        /// the channel's earlier messages through OnGetMessages.</summary>
-        public bool Subscribe(string[] channels, int messagesFromHistory = 0)
+        /// <summary>OnSubscribed on a later Service(); the channel's earlier messages are not sent.</summary>
+        public bool Subscribe(string[] channels)
         {
             if (!CanChat) return Error("Subscribe called while not connected to front end server.");
             if (channels == null || channels.Length == 0) return Error("Subscribe can't be called for empty or null channels-list.");
@@ -137,18 +121,13 @@ namespace ExitGames.Client.Photon.Chat
             {
                 if (!CanChat) return;
                 var results = new bool[names.Length];
-                var earlierSenders = new string[names.Length][];
-                var earlierMessages = new object[names.Length][];
                 for (int i = 0; i < names.Length; i++)
                 {
-                    ChatService.History(Scope, names[i], messagesFromHistory, out earlierSenders[i], out earlierMessages[i]);
                     ChatService.Subscribe(this, names[i]);
-                    if (!publicChannels.ContainsKey(names[i])) publicChannels[names[i]] = new ChatChannel(names[i]);
+                    if (!publicChannels.ContainsKey(names[i])) publicChannels[names[i]] = new ChatChannel();
                     results[i] = true;
                 }
                 listener.OnSubscribed(names, results);
-                for (int i = 0; i < names.Length; i++)
-                    if (earlierMessages[i].Length > 0) Receive(names[i], earlierSenders[i], earlierMessages[i]);
             });
             return true;
         }
@@ -173,7 +152,7 @@ namespace ExitGames.Client.Photon.Chat
 
         /// <summary>Sends to every subscriber of the channel (this client too): OnGetMessages on their
         /// next Service(). The channel must be subscribed.</summary>
-        public bool PublishMessage(string channelName, object message, bool forwardAsWebhook = false)
+        public bool PublishMessage(string channelName, object message)
         {
             if (!CanChat) return Error("PublishMessage called while not connected to front end server.");
             if (string.IsNullOrEmpty(channelName) || message == null) return Error("PublishMessage parameters must be non-null and not empty.");
@@ -184,7 +163,7 @@ namespace ExitGames.Client.Photon.Chat
 
         /// <summary>Sends to the user (if online in this app) and a copy to this client:
         /// OnPrivateMessage(sender, message, "thisUser:otherUser") on their next Service().</summary>
-        public bool SendPrivateMessage(string target, object message, bool forwardAsWebhook = false)
+        public bool SendPrivateMessage(string target, object message)
         {
             if (!CanChat) return Error("SendPrivateMessage called while not connected to front end server.");
             if (string.IsNullOrEmpty(target) || message == null) return Error("SendPrivateMessage parameters must be non-null and not empty.");
@@ -193,12 +172,10 @@ namespace ExitGames.Client.Photon.Chat
         }
 
         /// <summary>Sets this user's status (ChatUserStatus) and message. Only users who added this one as
-        /// a friend would get OnStatusUpdate; the game adds no friends, so nobody is told.</summary>
-        public bool SetOnlineStatus(int status, object message = null, bool skipMessage = false)
+        /// a friend would be told; the game adds no friends, so the stand-in keeps neither.</summary>
+        public bool SetOnlineStatus(int status, object message = null)
         {
             if (!CanChat) return Error("SetOnlineStatus called while not connected to front end server.");
-            Status = status;
-            if (!skipMessage) StatusMessage = message;
             return true;
         }
 
@@ -234,15 +211,15 @@ namespace ExitGames.Client.Photon.Chat
         {
             ChatChannel channel;
             if (!publicChannels.TryGetValue(channelName, out channel)) return;
-            channel.Add(senders, messages);
+            channel.Messages.AddRange(messages);
             listener.OnGetMessages(channelName, senders, messages);
         }
 
         internal void ReceivePrivate(string sender, object message, string channelName)
         {
             ChatChannel channel;
-            if (!privateChannels.TryGetValue(channelName, out channel)) privateChannels[channelName] = channel = new ChatChannel(channelName);
-            channel.Add(new[] { sender }, new[] { message });
+            if (!privateChannels.TryGetValue(channelName, out channel)) privateChannels[channelName] = channel = new ChatChannel();
+            channel.Messages.Add(message);
             listener.OnPrivateMessage(sender, message, channelName);
         }
 
@@ -254,13 +231,11 @@ namespace ExitGames.Client.Photon.Chat
         }
     }
 
-    /// <summary>The chat server of this process: online clients, channel subscribers and history.</summary>
+    /// <summary>The chat server of this process: online clients and channel subscribers.</summary>
     internal static class ChatService
     {
-        const int HistoryLength = 100;
         static readonly List<ChatClient> online = new List<ChatClient>();
         static readonly Dictionary<string, List<ChatClient>> subscribers = new Dictionary<string, List<ChatClient>>();
-        static readonly Dictionary<string, List<KeyValuePair<string, object>>> history = new Dictionary<string, List<KeyValuePair<string, object>>>();
 
         public static void Hook()
         {
@@ -273,7 +248,6 @@ namespace ExitGames.Client.Photon.Chat
             foreach (ChatClient c in online) c.Forget();
             online.Clear();
             subscribers.Clear();
-            history.Clear();
         }
 
         static string Key(string scope, string channel) { return scope + "#" + channel; }
@@ -302,12 +276,7 @@ namespace ExitGames.Client.Photon.Chat
         public static bool Publish(ChatClient from, string channel, object message)
         {
             List<ChatClient> list;
-            string key = Key(from.Scope, channel);
-            if (!subscribers.TryGetValue(key, out list) || !list.Contains(from)) return false;
-            List<KeyValuePair<string, object>> kept;
-            if (!history.TryGetValue(key, out kept)) history[key] = kept = new List<KeyValuePair<string, object>>();
-            kept.Add(new KeyValuePair<string, object>(from.UserId, message));
-            if (kept.Count > HistoryLength) kept.RemoveAt(0);
+            if (!subscribers.TryGetValue(Key(from.Scope, channel), out list) || !list.Contains(from)) return false;
             string sender = from.UserId;
             foreach (ChatClient c in list.ToArray())
             {
@@ -315,21 +284,6 @@ namespace ExitGames.Client.Photon.Chat
                 to.Deliver(() => to.Receive(channel, new[] { sender }, new[] { message }));
             }
             return true;
-        }
-
-        /// <summary>The channel's last count messages (count -1: all kept, 0: none).</summary>
-        public static void History(string scope, string channel, int count, out string[] senders, out object[] messages)
-        {
-            List<KeyValuePair<string, object>> kept;
-            history.TryGetValue(Key(scope, channel), out kept);
-            int n = kept == null ? 0 : count < 0 ? kept.Count : Math.Min(count, kept.Count);
-            senders = new string[n];
-            messages = new object[n];
-            for (int i = 0; i < n; i++)
-            {
-                senders[i] = kept[kept.Count - n + i].Key;
-                messages[i] = kept[kept.Count - n + i].Value;
-            }
         }
 
         public static void SendPrivate(ChatClient from, string target, object message)

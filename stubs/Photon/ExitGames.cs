@@ -1,5 +1,5 @@
-// Stand-in for Photon3Unity3D (ExitGames.Client.Photon): the Hashtable used for custom properties,
-// DebugLevel and ConnectionProtocol.
+// Stand-in for Photon3Unity3D (ExitGames.Client.Photon): the Hashtable used for custom properties
+// and DebugLevel.
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon
@@ -15,16 +15,7 @@ namespace ExitGames.Client.Photon
             get { object value; return TryGetValue(key, out value) ? value : null; }
             set { base[key] = value; }
         }
-
-        public override string ToString()
-        {
-            var parts = new List<string>();
-            foreach (var pair in this) parts.Add("(" + pair.Key + ")=" + (pair.Value ?? "null"));
-            return "{" + string.Join(", ", parts) + "}";
-        }
     }
 
-    public enum DebugLevel : byte { OFF = 0, ERROR = 1, WARNING = 2, INFO = 3, ALL = 5 }
-
-    public enum ConnectionProtocol : byte { Udp = 0, Tcp = 1 }
+    public enum DebugLevel : byte { ERROR = 1, WARNING = 2 }
 }

@@ -35,7 +35,7 @@ public static class PhotonNetwork
     static readonly Stopwatch localClock = Stopwatch.StartNew();
     static State state;
     static RelayConnection connection;
-    static PhotonPlayer localPlayer = new PhotonPlayer(true, -1, "");
+    static PhotonPlayer localPlayer = new PhotonPlayer(-1);
     static Room currentRoom;
     static int masterId, playersOnServer, lastSubId, lastSceneId;
     static double clockOffset;
@@ -87,7 +87,7 @@ public static class PhotonNetwork
             });
             return true;
         }
-        connection.Send(new object[] { "hello", gameVersion ?? "", localPlayer.NickName });
+        connection.Send(new object[] { "hello", gameVersion ?? "" });
         return true;
     }
 
@@ -118,22 +118,7 @@ public static class PhotonNetwork
     {
         if (!ReadyForMatchmaking("CreateRoom")) return false;
         RoomOptions options = roomOptions ?? new RoomOptions();
-        SendToRelay("create", roomName, (int)options.MaxPlayers, options.IsOpen, options.IsVisible, localPlayer.CustomProperties);
-        return true;
-    }
-
-    /// <summary>Joins the named room, or creates it when it doesn't exist; a full or closed room gives
-    /// OnPhotonJoinRoomFailed.</summary>
-    public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
-    {
-        if (string.IsNullOrEmpty(roomName))
-        {
-            Debug.LogError("JoinOrCreateRoom failed. A roomname is required. If you don't know one, how will you join?");
-            return false;
-        }
-        if (!ReadyForMatchmaking("JoinOrCreateRoom")) return false;
-        RoomOptions options = roomOptions ?? new RoomOptions();
-        SendToRelay("joinOrCreate", roomName, (int)options.MaxPlayers, options.IsOpen, options.IsVisible, localPlayer.CustomProperties);
+        SendToRelay("create", roomName, (int)options.MaxPlayers, localPlayer.CustomProperties);
         return true;
     }
 
@@ -167,14 +152,14 @@ public static class PhotonNetwork
 
     /// <summary>Instantiates the Resources prefab here and on the others (and on later joiners) with
     /// the same view ids, owned by this player.</summary>
-    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data = null)
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
     {
         if (!inRoom)
         {
             Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current state: " + state);
             return null;
         }
-        return NetworkInstantiate(prefabName, position, rotation, group, data, localPlayer.ID);
+        return NetworkInstantiate(prefabName, position, rotation, localPlayer.ID);
     }
 
     /// <summary>Master client only: a networked object that belongs to the room (it stays when its
@@ -191,17 +176,17 @@ public static class PhotonNetwork
             Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room.");
             return null;
         }
-        return NetworkInstantiate(prefabName, position, rotation, group, data, 0);
+        return NetworkInstantiate(prefabName, position, rotation, 0);
     }
 
-    static GameObject NetworkInstantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data, int ownerId)
+    static GameObject NetworkInstantiate(string prefabName, Vector3 position, Quaternion rotation, int ownerId)
     {
         GameObject prefab = LoadPrefab(prefabName);
         if (prefab == null) return null;
         var ids = new int[prefab.GetComponentsInChildren<PhotonView>(true).Length];
         for (int i = 0; i < ids.Length; i++) ids[i] = AllocateViewId(ownerId);
-        SendToRelay("instantiate", prefabName, position, rotation, group, data, ids, ownerId);
-        return DoInstantiate(prefab, position, rotation, ids, ownerId, data);
+        SendToRelay("instantiate", prefabName, position, rotation, ids, ownerId);
+        return DoInstantiate(prefab, position, rotation, ids, ownerId);
     }
 
     static GameObject LoadPrefab(string prefabName)
@@ -241,7 +226,7 @@ public static class PhotonNetwork
 
     /// <summary>The ids and owner are put on the prefab's views for the copy, so that the clone's
     /// Awake already sees them (isMine, owner), then taken off the prefab again.</summary>
-    static GameObject DoInstantiate(GameObject prefab, Vector3 position, Quaternion rotation, int[] ids, int ownerId, object[] data)
+    static GameObject DoInstantiate(GameObject prefab, Vector3 position, Quaternion rotation, int[] ids, int ownerId)
     {
         PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
         for (int i = 0; i < prefabViews.Length && i < ids.Length; i++)
@@ -261,7 +246,6 @@ public static class PhotonNetwork
             goViews[i].viewIdField = ids[i];
             goViews[i].ownerId = ownerId;
             goViews[i].isRuntimeInstantiated = true;
-            goViews[i].instantiationData = data;
             RegisterView(goViews[i]);
         }
         return go;
@@ -348,13 +332,13 @@ public static class PhotonNetwork
         bool buffered = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered;
         if (target != PhotonTargets.MasterClient || !isMasterClient)
             SendToRelay("rpc", view.viewID, methodName, args, target == PhotonTargets.MasterClient, buffered);
-        if (here) ExecuteRpc(view, methodName, args, localPlayer, time, true);
+        if (here) ExecuteRpc(view, methodName, args, time, true);
     }
 
     /// <summary>Calls every [PunRPC] method of that name whose parameters fit, on all MonoBehaviours of
     /// the view's GameObject (a trailing PhotonMessageInfo parameter is filled in; an IEnumerator
     /// result is started as a coroutine).</summary>
-    static void ExecuteRpc(PhotonView view, string methodName, object[] args, PhotonPlayer sender, double timestamp, bool local)
+    static void ExecuteRpc(PhotonView view, string methodName, object[] args, double timestamp, bool local)
     {
         bool found = false;
         foreach (MonoBehaviour component in view.GetComponents<MonoBehaviour>())
@@ -368,7 +352,7 @@ public static class PhotonNetwork
                 {
                     callArgs = new object[args.Length + 1];
                     args.CopyTo(callArgs, 0);
-                    callArgs[args.Length] = new PhotonMessageInfo(sender, timestamp, view);
+                    callArgs[args.Length] = new PhotonMessageInfo(timestamp);
                 }
                 if (!Fits(ps, callArgs)) continue;
                 found = true;
@@ -438,11 +422,11 @@ public static class PhotonNetwork
         lastSerializeTime = now;
         foreach (PhotonView view in new List<PhotonView>(views.Values))
         {
-            if (view == null || view.synchronization == ViewSynchronization.Off || view.ObservedComponents == null
+            if (view == null || view.ObservedComponents == null
                 || view.ObservedComponents.Count == 0 || !view.isMine || !view.gameObject.activeInHierarchy)
                 continue;
             var stream = new PhotonStream(true, null);
-            var info = new PhotonMessageInfo(localPlayer, time, view);
+            var info = new PhotonMessageInfo(time);
             foreach (Component observed in view.ObservedComponents) CallSerializeView(observed, stream, info);
             if (stream.Count > 0) SendToRelay("serialize", view.viewID, stream.ToArray());
         }
@@ -508,7 +492,7 @@ public static class PhotonNetwork
         players.Clear();
         views.Clear();
         masterId = playersOnServer = lastSubId = lastSceneId = 0;
-        localPlayer = new PhotonPlayer(true, -1, "");
+        localPlayer = new PhotonPlayer(-1);
         autoJoinLobby = true;
         lastSerializeTime = float.NegativeInfinity;
     }
@@ -578,20 +562,19 @@ public static class PhotonNetwork
             {
                 state = State.OnMaster;
                 string kind = (string)m[1];
-                string callback = kind == "random" ? "OnPhotonRandomJoinFailed" : kind == "create" ? "OnPhotonCreateRoomFailed" : "OnPhotonJoinRoomFailed";
-                Callback(callback, (object)new object[] { m[2], m[3] });
+                Callback(kind == "random" ? "OnPhotonRandomJoinFailed" : "OnPhotonCreateRoomFailed", (object)new object[] { m[2], m[3] });
                 return;
             }
             case "joined":
             {
-                // joined created name maxPlayers open visible roomProps myId masterId players
+                // joined created name open visible roomProps myId masterId players
                 state = State.Joined;
-                localPlayer.ID = (int)m[7];
-                masterId = (int)m[8];
-                currentRoom = new Room((string)m[2], (int)m[3], (bool)m[4], (bool)m[5], (Hashtable)m[6]);
+                localPlayer.ID = (int)m[6];
+                masterId = (int)m[7];
+                currentRoom = new Room((string)m[2], (bool)m[3], (bool)m[4], (Hashtable)m[5]);
                 players.Clear();
-                foreach (object[] p in (object[])m[9])
-                    players[(int)p[0]] = (int)p[0] == localPlayer.ID ? localPlayer : NewPlayer(p[0], p[1], p[2]);
+                foreach (object[] p in (object[])m[8])
+                    players[(int)p[0]] = (int)p[0] == localPlayer.ID ? localPlayer : NewPlayer(p[0], p[1]);
                 lastSubId = 0;
                 if ((bool)m[1]) Callback("OnCreatedRoom");
                 Callback("OnJoinedRoom");
@@ -608,7 +591,7 @@ public static class PhotonNetwork
         {
             case "playerJoined":
             {
-                PhotonPlayer p = NewPlayer(m[1], m[2], m[3]);
+                PhotonPlayer p = NewPlayer(m[1], m[2]);
                 players[p.ID] = p;
                 Callback("OnPhotonPlayerConnected", p);
                 break;
@@ -651,19 +634,19 @@ public static class PhotonNetwork
             }
             case "rpc":
             {
-                // rpc sender viewId method args timestamp
-                PhotonView view = FindView((int)m[2]);
-                if (view == null) Debug.LogWarning("Received RPC \"" + m[3] + "\" for viewID " + m[2] + " but this PhotonView does not exist!");
-                else ExecuteRpc(view, (string)m[3], (object[])m[4], FindPlayer((int)m[1]), (double)m[5], false);
+                // rpc viewId method args timestamp
+                PhotonView view = FindView((int)m[1]);
+                if (view == null) Debug.LogWarning("Received RPC \"" + m[2] + "\" for viewID " + m[1] + " but this PhotonView does not exist!");
+                else ExecuteRpc(view, (string)m[2], (object[])m[3], (double)m[4], false);
                 break;
             }
             case "instantiate":
             {
-                // instantiate sender prefab position rotation group data viewIds ownerId timestamp
-                var ids = (int[])m[7];
+                // instantiate prefab position rotation viewIds ownerId
+                var ids = (int[])m[4];
                 if (ids.Length > 0 && FindView(ids[0]) != null) break;
-                GameObject prefab = LoadPrefab((string)m[2]);
-                if (prefab != null) DoInstantiate(prefab, (Vector3)m[3], (Quaternion)m[4], ids, (int)m[8], (object[])m[6]);
+                GameObject prefab = LoadPrefab((string)m[1]);
+                if (prefab != null) DoInstantiate(prefab, (Vector3)m[2], (Quaternion)m[3], ids, (int)m[5]);
                 break;
             }
             case "destroy":
@@ -677,20 +660,20 @@ public static class PhotonNetwork
                 break;
             case "serialize":
             {
-                // serialize sender viewId values timestamp
-                PhotonView view = FindView((int)m[2]);
+                // serialize viewId values timestamp
+                PhotonView view = FindView((int)m[1]);
                 if (view == null || view.ObservedComponents == null) break;
-                var stream = new PhotonStream(false, (object[])m[3]);
-                var info = new PhotonMessageInfo(FindPlayer((int)m[1]), (double)m[4], view);
+                var stream = new PhotonStream(false, (object[])m[2]);
+                var info = new PhotonMessageInfo((double)m[3]);
                 foreach (Component observed in view.ObservedComponents) CallSerializeView(observed, stream, info);
                 break;
             }
         }
     }
 
-    static PhotonPlayer NewPlayer(object id, object nickName, object props)
+    static PhotonPlayer NewPlayer(object id, object props)
     {
-        var p = new PhotonPlayer(false, (int)id, (string)nickName);
+        var p = new PhotonPlayer((int)id);
         p.CustomProperties = (Hashtable)props ?? new Hashtable();
         return p;
     }

@@ -1,37 +1,15 @@
 // Stand-in for Photon PUN classic: PhotonView, Photon.MonoBehaviour and Photon.PunBehaviour.
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using UnityEngine;
 
 namespace Photon
 {
-    /// <summary>PUN's MonoBehaviour with a photonView shortcut.</summary>
-    public class MonoBehaviour : UnityEngine.MonoBehaviour
-    {
-        public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
-    }
+    /// <summary>PUN's MonoBehaviour (its photonView shortcut is not used here).</summary>
+    public class MonoBehaviour : UnityEngine.MonoBehaviour { }
 
-    /// <summary>A MonoBehaviour with every PUN callback the stand-in raises, as empty virtuals.</summary>
-    public class PunBehaviour : MonoBehaviour
-    {
-        public virtual void OnConnectedToPhoton() { }
-        public virtual void OnConnectedToMaster() { }
-        public virtual void OnJoinedLobby() { }
-        public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { }
-        public virtual void OnConnectionFail(DisconnectCause cause) { }
-        public virtual void OnDisconnectedFromPhoton() { }
-        public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
-        public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg) { }
-        public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg) { }
-        public virtual void OnCreatedRoom() { }
-        public virtual void OnJoinedRoom() { }
-        public virtual void OnLeftRoom() { }
-        public virtual void OnPhotonPlayerConnected(PhotonPlayer newPlayer) { }
-        public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer) { }
-        public virtual void OnMasterClientSwitched(PhotonPlayer newMasterClient) { }
-        public virtual void OnPhotonCustomRoomPropertiesChanged(Hashtable propertiesThatChanged) { }
-        public virtual void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps) { }
-    }
+    /// <summary>PUN's base for callback receivers. The callbacks are sent by name to every
+    /// MonoBehaviour (EngineLoop.SendToAll), so it declares none.</summary>
+    public class PunBehaviour : MonoBehaviour { }
 }
 
 /// <summary>Identifies a networked object: view id (owner actor * 1000 + n; scene objects below 1000,
@@ -42,25 +20,12 @@ public class PhotonView : Photon.MonoBehaviour
     public int ownerId;
     /// <summary>Backing field of viewID (public so that a clone copies it before its Awake).</summary>
     public int viewIdField;
-    public ViewSynchronization synchronization = ViewSynchronization.UnreliableOnChange;
     /// <summary>Components whose OnPhotonSerializeView runs ~10 times a second (owner writes, others read).</summary>
     public List<Component> ObservedComponents = new List<Component>();
 
     internal bool isRuntimeInstantiated;
-    internal object[] instantiationData;
-    bool didAwake;
 
-    public int viewID
-    {
-        get { return viewIdField; }
-        set
-        {
-            if (didAwake && viewIdField != 0) PhotonNetwork.UnregisterView(this);
-            ownerId = value / PhotonNetwork.MAX_VIEW_IDS;
-            viewIdField = value;
-            if (didAwake && value != 0) PhotonNetwork.RegisterView(this);
-        }
-    }
+    public int viewID { get { return viewIdField; } }
 
     /// <summary>True for the owner's copy; a scene object (or one whose owner left) is the master client's.</summary>
     public bool isMine
@@ -83,7 +48,6 @@ public class PhotonView : Photon.MonoBehaviour
 
     void Awake()
     {
-        didAwake = true;
         if (viewIdField != 0) PhotonNetwork.RegisterView(this);
     }
 

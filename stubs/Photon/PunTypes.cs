@@ -1,6 +1,6 @@
 // Stand-in for Photon PUN classic (1.8x/1.9x): the small global types — PhotonPlayer, Room,
 // RoomOptions, TypedLobby, PhotonTargets, PunRPC, PhotonStream, PhotonMessageInfo,
-// AuthenticationValues, ServerSettings, SceneManagerHelper, DisconnectCause, ViewSynchronization.
+// AuthenticationValues, ServerSettings, SceneManagerHelper and DisconnectCause.
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
@@ -8,26 +8,14 @@ using ExitGames.Client.Photon;
 /// <summary>A player: the local one (PhotonNetwork.player) or another one in the room.</summary>
 public class PhotonPlayer
 {
-    readonly bool isLocal;
-    string nickName;
-
-    internal PhotonPlayer(bool isLocal, int id, string nickName)
+    internal PhotonPlayer(int id)
     {
-        this.isLocal = isLocal;
         ID = id;
-        this.nickName = nickName ?? "";
         CustomProperties = new Hashtable();
     }
 
     /// <summary>The actor number in the room (1, 2, …); -1 outside a room.</summary>
     public int ID { get; internal set; }
-
-    /// <summary>The name others see. The local player's name is sent with each room join.</summary>
-    public string NickName
-    {
-        get { return nickName; }
-        set { if (isLocal) nickName = value ?? ""; }
-    }
 
     public bool IsMasterClient
     {
@@ -37,24 +25,20 @@ public class PhotonPlayer
     public Hashtable CustomProperties { get; internal set; }
 
     /// <summary>Merges the values into this player's properties (null deletes a key) and syncs them
-    /// to the room. Without expectedValues the change shows at once here and
-    /// OnPhotonPlayerPropertiesChanged is raised here at once and on the others when they receive it;
-    /// with expectedValues the relay checks them first and everyone (this client too) gets the change.</summary>
-    public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)
+    /// to the room; OnPhotonPlayerPropertiesChanged is raised here at once and on the others when
+    /// they receive it.</summary>
+    public void SetCustomProperties(Hashtable propertiesToSet)
     {
         if (propertiesToSet == null) return;
         Hashtable props = PhotonNetwork.StringKeysOnly(propertiesToSet);
-        bool checkAndSwap = expectedValues != null && expectedValues.Count > 0;
-        if (!checkAndSwap) PhotonNetwork.Merge(CustomProperties, props);
-        if (PhotonNetwork.inRoom && PhotonNetwork.FindPlayer(ID) == this)
-            PhotonNetwork.SendToRelay("playerProps", ID, props, checkAndSwap ? PhotonNetwork.StringKeysOnly(expectedValues) : null);
-        if (!checkAndSwap)
-            PhotonNetwork.Callback("OnPhotonPlayerPropertiesChanged", (object)new object[] { this, props });
+        PhotonNetwork.Merge(CustomProperties, props);
+        if (PhotonNetwork.inRoom && PhotonNetwork.FindPlayer(ID) == this) PhotonNetwork.SendToRelay("playerProps", ID, props);
+        PhotonNetwork.Callback("OnPhotonPlayerPropertiesChanged", (object)new object[] { this, props });
     }
 
     public override string ToString()
     {
-        return string.Format("#{0:00} '{1}'{2}", ID, NickName, IsMasterClient ? "(master)" : "");
+        return string.Format("#{0:00}{1}", ID, IsMasterClient ? "(master)" : "");
     }
 }
 
@@ -63,17 +47,15 @@ public class Room
 {
     bool isOpen, isVisible;
 
-    internal Room(string name, int maxPlayers, bool open, bool visible, Hashtable props)
+    internal Room(string name, bool open, bool visible, Hashtable props)
     {
         Name = name;
-        MaxPlayers = maxPlayers;
         isOpen = open;
         isVisible = visible;
         CustomProperties = props ?? new Hashtable();
     }
 
     public string Name { get; private set; }
-    public int MaxPlayers { get; private set; }
     public int PlayerCount { get { return PhotonNetwork.playerList.Length; } }
     public Hashtable CustomProperties { get; private set; }
 
@@ -98,25 +80,16 @@ public class Room
         if (PhotonNetwork.room == this) PhotonNetwork.SendToRelay("roomFlags", isOpen, isVisible);
     }
 
-    /// <summary>Merges the values into the room's properties (null deletes a key) and syncs them.
-    /// Without expectedValues the change shows at once here and OnPhotonCustomRoomPropertiesChanged
-    /// is raised here at once and on the others when they receive it; with expectedValues the relay
-    /// checks them first and everyone (this client too) gets the change.</summary>
-    public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)
+    /// <summary>Merges the values into the room's properties (null deletes a key) and syncs them;
+    /// OnPhotonCustomRoomPropertiesChanged is raised here at once and on the others when they
+    /// receive it.</summary>
+    public void SetCustomProperties(Hashtable propertiesToSet)
     {
         if (propertiesToSet == null) return;
         Hashtable props = PhotonNetwork.StringKeysOnly(propertiesToSet);
-        bool checkAndSwap = expectedValues != null && expectedValues.Count > 0;
-        if (!checkAndSwap) PhotonNetwork.Merge(CustomProperties, props);
-        if (PhotonNetwork.room == this)
-            PhotonNetwork.SendToRelay("roomProps", props, checkAndSwap ? PhotonNetwork.StringKeysOnly(expectedValues) : null);
-        if (!checkAndSwap)
-            PhotonNetwork.Callback("OnPhotonCustomRoomPropertiesChanged", props);
-    }
-
-    public override string ToString()
-    {
-        return string.Format("Room: '{0}' {1},{2} {3}/{4}", Name, visible ? "visible" : "hidden", open ? "open" : "closed", PlayerCount, MaxPlayers);
+        PhotonNetwork.Merge(CustomProperties, props);
+        if (PhotonNetwork.room == this) PhotonNetwork.SendToRelay("roomProps", props);
+        PhotonNetwork.Callback("OnPhotonCustomRoomPropertiesChanged", props);
     }
 }
 
@@ -124,19 +97,14 @@ public class RoomOptions
 {
     /// <summary>0 means no limit.</summary>
     public byte MaxPlayers;
-    public bool IsVisible = true;
-    public bool IsOpen = true;
 }
 
 public class TypedLobby
 {
     public static readonly TypedLobby Default = new TypedLobby();
-    public string Name = "";
 }
 
-public enum PhotonTargets { All = 0, Others = 1, MasterClient = 2, AllBuffered = 3, OthersBuffered = 4 }
-
-public enum ViewSynchronization { Off, ReliableDeltaCompressed, Unreliable, UnreliableOnChange }
+public enum PhotonTargets { All = 0, MasterClient = 2, AllBuffered = 3, OthersBuffered = 4 }
 
 public enum DisconnectCause
 {
@@ -166,7 +134,6 @@ public class PhotonStream
     }
 
     public bool isWriting { get { return writing; } }
-    public bool isReading { get { return !writing; } }
     internal int Count { get { return data.Count; } }
     internal object[] ToArray() { return data.ToArray(); }
 
@@ -183,18 +150,14 @@ public class PhotonStream
     }
 }
 
-/// <summary>Who sent an RPC or serialization, when (relay time, PhotonNetwork.time) and for which view.</summary>
+/// <summary>When an RPC or serialization was sent (relay time, PhotonNetwork.time).</summary>
 public struct PhotonMessageInfo
 {
     readonly double time;
-    public readonly PhotonPlayer sender;
-    public readonly PhotonView photonView;
 
-    internal PhotonMessageInfo(PhotonPlayer player, double timestamp, PhotonView view)
+    internal PhotonMessageInfo(double timestamp)
     {
-        sender = player;
         time = timestamp;
-        photonView = view;
     }
 
     public double timestamp { get { return time; } }
