@@ -59,12 +59,6 @@ namespace Host
             return go;
         }
 
-        static GameObject Reg(string path, GameObject go)
-        {
-            Resources.Register(path, go);
-            return go;
-        }
-
         // ---------------------------------------------------------------- effects (blank)
 
         // The effect prefabs loaded by name (GAPS e7, e1): blank objects that remove themselves.

@@ -24,13 +24,6 @@ namespace Host
             Application.SetInternetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
             SceneManager.LoadScene(0);
         }
-
-        // Runs frames for the given game seconds as fast as possible (for tests).
-        public static void Run(float seconds)
-        {
-            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
-            for (int i = 0; i < frames; i++) EngineLoop.Tick(FrameTime);
-        }
     }
 
     public static class Program
@@ -99,7 +92,7 @@ namespace Host
     // TryParseWait / IsQuit recognise them; Run executes every other command at once.
     public static class Commands
     {
-        public static System.IO.TextWriter Out = Console.Out;
+        static readonly System.IO.TextWriter Out = Console.Out;
 
         public static bool TryParseWait(string line, out float seconds)
         {
@@ -147,11 +140,6 @@ namespace Host
                 case "net":
                     if (p.Length == 2 && (p[1] == "on" || p[1] == "off")) { Net(p[1] == "on"); return true; }
                     return Fail("usage: net on|off");
-                case "wait":
-                    return TryParseWait(line, out _);
-                case "quit":
-                    EngineLoop.Quit();
-                    return true;
             }
             return Fail("unknown command: " + line);
         }
