@@ -30,14 +30,10 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        readonly string name;
-
-        AdSize(string name) { this.name = name; }
+        AdSize() { }
 
         /// <summary>Screen width, height chosen by the device.</summary>
-        public static readonly AdSize SmartBanner = new AdSize("SmartBanner");
-
-        public override string ToString() => name;
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public class AdRequest

@@ -50,7 +50,7 @@ namespace PlayFab
         const int LeaderboardDefaultSize = 10, LeaderboardMaxSize = 100;
 
         public static void LoginWithAndroidDeviceID(LoginWithAndroidDeviceIDRequest request, Action<LoginResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/LoginWithAndroidDeviceID", false, () =>
             {
@@ -72,7 +72,7 @@ namespace PlayFab
         /// <summary>Keys null: every key. PlayFabId null: the logged-in player; another id reads that
         /// player's data.</summary>
         public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/GetUserData", true, () =>
             {
@@ -89,7 +89,7 @@ namespace PlayFab
 
         /// <summary>Writes the given keys of the logged-in player; a null value removes its key.</summary>
         public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/UpdateUserData", true, () =>
             {
@@ -114,8 +114,7 @@ namespace PlayFab
         /// <summary>PlayFab's rules: 3 to 25 characters (InvalidParams), unique in the title regardless
         /// of case (NameNotAvailable).</summary>
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request,
-            Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback,
-            object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/UpdateUserTitleDisplayName", true, () =>
             {
@@ -132,7 +131,7 @@ namespace PlayFab
         }
 
         public static void GetTime(GetTimeRequest request, Action<GetTimeResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/GetTime", true, () => new GetTimeResult { Time = DateTime.UtcNow },
                 resultCallback, errorCallback);
@@ -140,8 +139,7 @@ namespace PlayFab
 
         /// <summary>Sets the logged-in player's statistics (the last value written counts).</summary>
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request,
-            Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback,
-            object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/UpdatePlayerStatistics", true, () =>
             {
@@ -162,8 +160,7 @@ namespace PlayFab
         /// <summary>The logged-in player's statistics; StatisticNames null: all of them. A statistic the
         /// player has no value for is left out.</summary>
         public static void GetPlayerStatistics(GetPlayerStatisticsRequest request,
-            Action<GetPlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback,
-            object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<GetPlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/GetPlayerStatistics", true, () =>
             {
@@ -178,7 +175,7 @@ namespace PlayFab
         /// <summary>Every player with a value for the statistic, highest first (equal values: the
         /// earlier one first), from StartPosition, at most MaxResultsCount (10 if unset, 100 at most).</summary>
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Client/GetLeaderboard", true, () =>
             {

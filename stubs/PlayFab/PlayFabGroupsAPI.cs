@@ -11,7 +11,7 @@ namespace PlayFab
     {
         /// <summary>The groups the entity (null: the logged-in player) is a member of.</summary>
         public static void ListMembership(ListMembershipRequest request, Action<ListMembershipResponse> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+            Action<PlayFabError> errorCallback)
         {
             Title.Call("/Group/ListMembership", true, () =>
             {

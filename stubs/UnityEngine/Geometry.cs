@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine (UnityEngine.CoreModule): Ray.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Ray
@@ -17,8 +15,5 @@ namespace UnityEngine
 
         public Vector3 origin => m_Origin;
         public Vector3 direction => m_Direction;
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
     }
 }

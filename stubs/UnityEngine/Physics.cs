@@ -106,7 +106,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
+        const int DefaultRaycastLayers = ~(1 << 2);
 
         public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
@@ -186,28 +186,28 @@ namespace UnityEngine
 
         // ---- queries (triggers are hit too, like Unity's default) ----
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(origin, direction, out _, maxDistance, layerMask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) =>
+            Raycast(origin, direction, out _, maxDistance);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
-            var hits = Cast(origin, direction, 0f, maxDistance, layerMask);
+            var hits = Cast(origin, direction, 0f, maxDistance);
             hitInfo = hits.Count > 0 ? hits[0] : default;
             return hits.Count > 0;
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Cast(ray.origin, ray.direction, 0f, maxDistance, layerMask).ToArray();
+        public static RaycastHit[] RaycastAll(Ray ray) =>
+            Cast(ray.origin, ray.direction, 0f, float.PositiveInfinity).ToArray();
 
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
-            var hits = Cast(ray.origin, ray.direction, radius, maxDistance, layerMask);
+            var hits = Cast(ray.origin, ray.direction, radius, maxDistance);
             hitInfo = hits.Count > 0 ? hits[0] : default;
             return hits.Count > 0;
         }
 
         /// <summary>Hits sorted by distance; a collider that already contains the start is not hit (as in Unity).</summary>
-        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask)
+        static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float radius, float maxDistance)
         {
             var hits = new List<RaycastHit>();
             float len = direction.magnitude;
@@ -216,7 +216,7 @@ namespace UnityEngine
             var r = new Vector3(radius, radius, radius);
             foreach (var c in Live<Collider>())
             {
-                if (!c.enabled || ((1 << c.gameObject.layer) & layerMask) == 0) continue;
+                if (!c.enabled || ((1 << c.gameObject.layer) & DefaultRaycastLayers) == 0) continue;
                 c.GetBounds(out var min, out var max);
                 if (!RayBox(origin, d, min - r, max + r, out float t) || t > maxDistance) continue;
                 hits.Add(new RaycastHit { distance = t, collider = c });
