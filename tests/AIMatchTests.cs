@@ -151,9 +151,9 @@ namespace Game.Tests
             // The computer searches, aims and fires at the player.
             AIBulletManager theirs = null;
             World.Until(() => (theirs = UnityEngine.Object.FindObjectsOfType<AIBulletManager>().FirstOrDefault(b => b.owner == "AITurret")) != null, 15f, "the computer's shot");
-            float x = theirs.transform.position.x;
+            // (it may have been fired while the player's shell flew: then it is found further on)
             World.Frames(20);
-            Assert.True(!theirs || theirs.transform.position.x < x, "the computer's shell flies towards the player");
+            Assert.True(!theirs || theirs.transform.position.x < gm.AICannon.transform.position.x - 5, "the computer's shell flies towards the player");
             Assert.True(AI.ammo < AI.ammoAtStart);
         }
 
