@@ -15,12 +15,8 @@ using static Game.Tests.World;
 
 namespace Game.Tests
 {
-    public class AIMatchTests : IDisposable
+    public class AIMatchTests : QuietLog
     {
-        // The match logs every frame; the tests don't read it (and it halves their speed).
-        readonly System.IO.TextWriter savedLog = Console.Error;
-        public AIMatchTests() { Console.SetError(System.IO.TextWriter.Null); }
-        public void Dispose() { Console.SetError(savedLog); }
 
         // ---------------------------------------------------------------- helpers
 

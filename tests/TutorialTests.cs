@@ -11,11 +11,8 @@ using static Game.Tests.World;
 
 namespace Game.Tests
 {
-    public class TutorialTests : IDisposable
+    public class TutorialTests : QuietLog
     {
-        readonly System.IO.TextWriter savedLog = Console.Error;
-        public TutorialTests() { Console.SetError(System.IO.TextWriter.Null); }
-        public void Dispose() { Console.SetError(savedLog); }
 
         static TutorialManager Tutorial()
         {

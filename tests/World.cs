@@ -66,4 +66,12 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("PHOTON_RELAY_PORT", port.ToString());
         }
     }
+
+    // The matches log every frame; their tests don't read it (and it halves their speed).
+    public abstract class QuietLog : IDisposable
+    {
+        readonly System.IO.TextWriter savedLog = Console.Error;
+        protected QuietLog() { Console.SetError(System.IO.TextWriter.Null); }
+        public void Dispose() { Console.SetError(savedLog); }
+    }
 }
