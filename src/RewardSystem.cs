@@ -162,11 +162,6 @@ public class RewardSystem : MonoBehaviour
     /// </summary>
     public void OpenChest(int _paidDiamond)
     {
-        PlayerPrefs.DeleteKey(saveThisName);
-        if (PlayerPrefs.GetString("ActiveChest") == saveThisName)
-        {
-            PlayerPrefs.DeleteKey("ActiveChest");
-        }
         chestPopup.SetActive(false);
 
         //kayitlar sunucudan yeniden okunur: menunun SERVERDATA'si az once yapilan bir upgrade'in gerisinde kalabilir
@@ -233,6 +228,12 @@ public class RewardSystem : MonoBehaviour
         result =>
         {
             Debug.Log("Successfully OpenChest " + saveThisName);
+            //sayac ancak sandik acilip kaydedilince silinir: basarisiz bir acilista beklenen sure kaybolmasin
+            PlayerPrefs.DeleteKey(saveThisName);
+            if (PlayerPrefs.GetString("ActiveChest") == saveThisName)
+            {
+                PlayerPrefs.DeleteKey("ActiveChest");
+            }
             PlayerPrefs.SetInt("CardsNotification", PlayerPrefs.GetInt("CardsNotification") + _newCards);
 
             //kartlar yeni sayilarini bir sonraki Update'te sunucudan okusun

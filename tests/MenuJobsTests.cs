@@ -612,6 +612,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChestOpenNow_WithoutInternet_OpensNothingAndKeepsItsTime_OpensOnceItIsBack()
+        {
+            Menu();
+            BuyGoldChest();
+            string started = PlayerPrefs.GetString("GOLDCHEST0");
+            Application.SetInternetReachability(NetworkReachability.NotReachable);
+            Click("CHEST1PopupOpenButton");
+            World.Frames(10);
+            Application.SetInternetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
+            Loaded();
+            Assert.Equal((150, "GOLDCHEST"), (SavedInt("DIAMOND"), SavedValue("PLAYERDATA").myChest[0]));
+            Assert.Equal(started, PlayerPrefs.GetString("GOLDCHEST0"));
+            Click("CHEST1Button");
+            World.Frames(10);
+            Click("CHEST1PopupOpenButton");
+            World.Frames(10);
+            Assert.Equal((70, ""), (SavedInt("DIAMOND"), SavedValue("PLAYERDATA").myChest[0]));
+            Assert.Equal("", PlayerPrefs.GetString("GOLDCHEST0"));
+        }
+
+        [Fact]
         public void Boosters_EachBoughtOneTakesASlot_RefusedWithoutDiamonds()
         {
             Menu();
