@@ -37,6 +37,7 @@ public class AIHeroManager : MonoBehaviour {
     private string _tempAnimationName = "NO";
     AIPlayerManager aIplayerManager;
     public bool needtoHeal = true;
+    private bool healListenerRunning = false;
     public bool debugheal;
     public bool skill_is_used_for_once = false;
     //kalkanlar
@@ -116,8 +117,8 @@ public class AIHeroManager : MonoBehaviour {
 				{
 					// The full-size double shot gives control back to the shooter's turret when it
 					// lands. The "mini" copies do not, so this happens once per volley.
-					HeroCannon.GetComponent<AITurretManager> ().abletoFire = true;
-					HeroCannon.GetComponent<AITurretManager> ().movable = true;
+					EnemyCannon.GetComponent<AITurretManager> ().abletoFire = true;
+					EnemyCannon.GetComponent<AITurretManager> ().movable = true;
 
 				}
 				if (tag == "Player1") {
@@ -155,7 +156,7 @@ public class AIHeroManager : MonoBehaviour {
 				}
 
 				if (tag == "PlayerAI") {
-					if (!WarManagerAI.Instance.playerUser_Value.YumyIsActive) {
+					if (!WarManagerAI.Instance.playerAI_Value.YumyIsActive) {
 						Damage (damageAmount_of_bullet);
 
                         if (WarManagerAI.Instance.playerUser_Value.HealtyEggSkillPercentiles > 0f && other.name.Contains("bullet_default_AI(Clone)"))
@@ -330,7 +331,7 @@ public class AIHeroManager : MonoBehaviour {
 			if (WarManagerAI.Instance.playerAI_Value.currentHealth- gettingDamageAmount > 0) {
 				WarManagerAI.Instance.playerAI_Value.currentHealth -= gettingDamageAmount;
 
-					// Each hit that the AI survives restarts the heal listener when health-based
+					// Each hit that the AI survives makes sure the heal listener runs when health-based
 					// skills are on. needtoHeal keeps that coroutine looping until Heal clears it.
 					if (aIplayerManager.health_bazli_skill) {
 
@@ -351,10 +352,8 @@ public class AIHeroManager : MonoBehaviour {
                     }else
                     {
                         WarManagerAI.Instance.playerAI_Value.currentHealth = 0f;
+                        GameManagerAI.Instance.GameFinished();
                     }
-                    // This call sits outside the Immortal check, so it runs on both revival and
-                    // death here.
-                    GameManagerAI.Instance.GameFinished();
 
 				}
 			}else{
@@ -960,6 +959,8 @@ public class AIHeroManager : MonoBehaviour {
         // After a heal is started, the listener waits the skill's cooldown + 1 s. Otherwise it
         // waits 1.01 s between checks.
         float heal_skill_cd = 0.01f;
+        if (healListenerRunning) yield break;
+        healListenerRunning = true;
         while (needtoHeal)
         {
             print("HEAL ATMALIIIII ");
@@ -995,6 +996,7 @@ public class AIHeroManager : MonoBehaviour {
             yield return new WaitForSeconds(heal_skill_cd + 1f);
             heal_skill_cd = 0.01f;
         }
+        healListenerRunning = false;
     }
 
 
