@@ -347,7 +347,7 @@ public partial class AIPlayerManager: MonoBehaviour
         }
 
         // Start above any realistic hit count so the first ball size with results is always
-        // selected. If no size has a candidate, bullet_size_results[i][0] throws.
+        // selected. Sizes with no candidate are skipped.
         float best_hit_count = 100;
         for (int i = 0; i < bullet_size_results.Count; i++)
         {
@@ -355,7 +355,7 @@ public partial class AIPlayerManager: MonoBehaviour
             // so size 1 gets +1, size 3 gets 0 and size 5 gets -1. Example: size 1 with 2 hits
             // scores 3, size 5 with 3 hits scores 2, so the bigger ball wins. Each inner list is
             // sorted ascending, so element 0 is its fewest-hit shot.
-            if (bullet_size_results[i][0][2] + ((i+1 - 3) * -0.5f) < best_hit_count)
+            if (bullet_size_results[i].Count > 0 && bullet_size_results[i][0][2] + ((i+1 - 3) * -0.5f) < best_hit_count)
             {
                 best_hit_count = bullet_size_results[i][0][2] + ((i+1 - 3) * -0.5f);
                 selected_angle = bullet_size_results[i][0][0];
@@ -663,8 +663,8 @@ public partial class AIPlayerManager: MonoBehaviour
         // last matching index wins.
         for (int i = selected_bullet_size+1; i <= bullet_size_results.Count; i++)
         {
-            // Here the power uses the stored hundredths value without dividing by 100.
-            launchArcRay.dm = (float)this.selected_dm;
+            // Here the power converts the stored hundredths value back to launch power.
+            launchArcRay.dm = (float)this.selected_dm / 100;
             transform.eulerAngles = new Vector3(-selected_angle, transform.eulerAngles.y, transform.eulerAngles.z);
             obje_list_2 = launchArcRay.check_for_Obstacles();
 
