@@ -338,7 +338,7 @@ public class AITurretManager : MonoBehaviour
                         else
                         {
                             // The default bullet is picked by hero name: Penguin uses 0, Monkey 1,
-                            // Turtle 2, Bird 3. A name matching none of these fires nothing.
+                            // Turtle 2, Bird or Ostrich1 3. A name matching none of these fires nothing.
                             if (turretOwner.name.Contains("Penguin"))
                             {
                                 StartCoroutine(CheckFireSystem(bullet[0], topAtar_Power, bullet_size));
@@ -351,7 +351,7 @@ public class AITurretManager : MonoBehaviour
                             {
                                 StartCoroutine(CheckFireSystem(bullet[2], topAtar_Power, bullet_size));
                             }
-                            else if (turretOwner.name.Contains("Bird"))
+                            else if (turretOwner.name.Contains("Bird") || turretOwner.name.Contains("Ostrich1"))
                             {
                                 StartCoroutine(CheckFireSystem(bullet[3], topAtar_Power, bullet_size));
                             }
