@@ -10,6 +10,7 @@ public class AnimationPunchForUI : MonoBehaviour
 
     public void PunchStart()
     {
+        if (this.punching) return;
         StartCoroutine(Punch(time, distance, transform.forward));
     }
 
@@ -24,9 +25,9 @@ public class AnimationPunchForUI : MonoBehaviour
 
         while (timer <= time)
         {
-            // The offset runs from 1 up to 2 and back to 1 along the direction, ignoring distance.
+            // The offset runs from 0 up to distance and back to 0 along the direction.
             // It snaps back to the origin at the end.
-            this.transform.position = orgPos + ((Mathf.Sin(timer / time * Mathf.PI) + 1f) * direction);
+            this.transform.position = orgPos + (Mathf.Sin(timer / time * Mathf.PI) * distance * direction);
             yield return null;
             timer += Time.deltaTime;
         }
