@@ -10,7 +10,11 @@ public static class AspectRatioHelper
 {
     public static Vector2 GetAspectRatio(int x, int y)
     {
-        // A y of 0 gives infinity or NaN, and the loop below never finds a match.
+        // A y of 0 would give infinity or NaN, which the loop below never matches, so it returns zero.
+        if (y == 0)
+        {
+            return Vector2.zero;
+        }
         float floatRatio = (float)x / (float)y; //1.77777779  
 
         int multiplier = 0; //y = 9 of 16 : 9
@@ -26,6 +30,10 @@ public static class AspectRatioHelper
 
     public static Vector2 GetAspectRatio(Vector2 xy)
     {
+        if (xy.y == 0)
+        {
+            return Vector2.zero;
+        }
         float floatRatio = xy.x / xy.y; 
 
         int multiplier = 0; //y = 9 of 16 : 9
@@ -39,6 +47,10 @@ public static class AspectRatioHelper
 
     public static Vector2 GetAspectRatio(int x, int y, bool debug)
     {
+        if (y == 0)
+        {
+            return Vector2.zero;
+        }
         float floatRatio = (float)x / (float)y; 
 
         int multiplier = 0; //y = 9 of 16 : 9
@@ -57,6 +69,10 @@ public static class AspectRatioHelper
 
     public static Vector2 GetAspectRatio(Vector2 xy, bool debug)
     {
+        if (xy.y == 0)
+        {
+            return Vector2.zero;
+        }
         float floatRatio = xy.x / xy.y; //1.77777779
 
         int multiplier = 0; //y = 9 of 16 : 9
