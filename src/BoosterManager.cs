@@ -205,7 +205,16 @@ public class BoosterManager : MonoBehaviour
             {
                 Debug.Log("Day has passed");
                 
-                enableButton(false);
+                if (currentDate - _int_oldTime == 1 &&
+                    TimeSpan.Parse(TimeManager.sharedInstance.getCurrentTimeNow()) <
+                    TimeSpan.Parse(PlayerPrefs.GetString(saveThisBoosterName)))
+                {
+                    _configTimerSettings();
+                }
+                else
+                {
+                    enableButton(false);
+                }
             }
             else if (currentDate == _int_oldTime)
             {
@@ -235,6 +244,10 @@ public class BoosterManager : MonoBehaviour
 
         //her iki zaman arasındaki farkı aliyoruz - _remainingTime
         TimeSpan _timeForChangeSec = mockTime.Subtract(_startTime);
+        if (_timeForChangeSec < TimeSpan.Zero)
+        {
+            _timeForChangeSec = _timeForChangeSec.Add(TimeSpan.FromDays(1));
+        }
         
         //contsan sure barindan toplam sure cikticaak içine sadece saat girmemiz yeterli
         _remainingTime = _endTime.Subtract(_timeForChangeSec);
