@@ -513,10 +513,16 @@ public partial class BulletManager : Photon.PunBehaviour {
 			// skill active ends the coroutine with no damage.
 			if (_fireFieldGreen.transform.position.x < 0 ) {//player1
 				if(!PhotonNetwork.isMasterClient && player.GetComponent<PlayerSkills>().CheckUseSkillForSpecialOpsAndShield()) {
+					Destroy (_superEvilDeath, 10f);
+					Destroy (_fireFieldGreen, 10f);
+					Destroy (this.gameObject);//bullet dies here
 					yield break;
 				}
 			} else {
 				if(PhotonNetwork.isMasterClient && player.GetComponent<PlayerSkills>().CheckUseSkillForSpecialOpsAndShield()) {
+					Destroy (_superEvilDeath, 10f);
+					Destroy (_fireFieldGreen, 10f);
+					Destroy (this.gameObject);//bullet dies here
 					yield break;
 				}
 			}
@@ -537,7 +543,7 @@ public partial class BulletManager : Photon.PunBehaviour {
 				yield return new WaitForSeconds (2f);
 			}
 			// The effects and the bullet are removed only after all ticks finish; if the coroutine
-			// exits early for a shield, they are not destroyed here.
+			// exits early for a shield, they are destroyed before it exits.
 			Destroy (_superEvilDeath);
 			Destroy (_fireFieldGreen);
 			Destroy (this.gameObject);//bullet dies here
