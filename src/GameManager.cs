@@ -1396,8 +1396,9 @@ public class GameManager : MonoBehaviour
         }
 
         // GOLD STATU  //
-        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("_GameManagerTempGOLD")))
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("_GameManagerTempGOLD")) && !isTakeGold)
         {
+            isTakeGold = true;
             var _temp = int.Parse(PlayerPrefs.GetString("_GameManagerTempGOLD"));
             _temp = _temp + LOSTGOLD;
             GoldText.text = LOSTGOLD.ToString();
@@ -1664,6 +1665,7 @@ public class GameManager : MonoBehaviour
                 {
                     Debug.Log("Got error retrieving user data:");
                     Debug.Log(error.GenerateErrorReport());
+                    ErrorPopUp(true);
                 }
             );
         }
@@ -1718,6 +1720,10 @@ public class GameManager : MonoBehaviour
         {
             Debug.Log("Got error setting user data MENU MANAGER");
             Debug.Log(error.GenerateErrorReport());
+            if (_isClick)
+            {
+                PREPARYCANVAS.SetActive(false);
+            }
         });
     }
 
