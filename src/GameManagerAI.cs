@@ -536,7 +536,8 @@ public class GameManagerAI : MonoBehaviour
         }
         catch (Exception e)
         {
-            LOADPLAYERDATA();
+            Debug.LogError("hero data process error -> " + e);
+            ErrorPopUp(true);
         }
     }
 
@@ -1840,14 +1841,22 @@ public class GameManagerAI : MonoBehaviour
         PlayFabPlayerStats.Instance.SaveStats(
             int.Parse(JsonUtility.FromJson<PlayerValue>(PlayerPrefs.GetString("_GameManagerTempPLAYERDATA")).myLeagueScore));
 
+        var saveData = new Dictionary<string, string>()
+        {
+            {"PLAYERDATA", PlayerPrefs.GetString("_GameManagerTempPLAYERDATA")}
+        };
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("_GameManagerTempGOLD")))
+        {
+            saveData["GOLD"] = PlayerPrefs.GetString("_GameManagerTempGOLD");
+        }
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("_GameManagerTempDIAMOND")))
+        {
+            saveData["DIAMOND"] = PlayerPrefs.GetString("_GameManagerTempDIAMOND");
+        }
+
         PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest()
             {
-                Data = new Dictionary<string, string>()
-                {
-                    {"PLAYERDATA", PlayerPrefs.GetString("_GameManagerTempPLAYERDATA")},
-                    {"GOLD", PlayerPrefs.GetString("_GameManagerTempGOLD")},
-                    {"DIAMOND", PlayerPrefs.GetString("_GameManagerTempDIAMOND")}
-                }
+                Data = saveData
             }, result =>
             {
                 
@@ -1874,6 +1883,10 @@ public class GameManagerAI : MonoBehaviour
             {
                 Debug.Log("Got error setting user data MENU MANAGER");
                 Debug.Log(error.GenerateErrorReport());
+                if (_isClick)
+                {
+                    PREPARYCANVAS.SetActive(false);
+                }
             }
         );
     }
