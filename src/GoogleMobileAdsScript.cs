@@ -37,12 +37,24 @@ public class GoogleMobileAdsScript : MonoBehaviour
         this.rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
     }
 
+    void OnDestroy()
+    {
+        if (this.rewardBasedVideo == null) return;
+        this.rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        this.rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        this.rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+        this.rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+        this.rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        this.rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        this.rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+    }
+
     public IEnumerator ShowRewardPrepare(bool _isChest)
     {
         RequestRewardBasedVideo(_isChest);
 
         yield return new WaitForSeconds(3f);
-        ShowRewardBasedVideo(_isChest);
+        ShowRewardBasedVideo(true);
     }
 
     public static string OutputMessage
