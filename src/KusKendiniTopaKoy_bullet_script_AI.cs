@@ -44,7 +44,7 @@ public class KusKendiniTopaKoy_bullet_script_AI : MonoBehaviour {
 
         // The bir_kere_vurdu flag makes the damage and skill reset happen at most once per bullet,
         // even if several colliders are entered.
-        if(other.tag!="PlayerAI" && other.tag != "AITurret" && !bir_kere_vurdu)
+        if(other.tag!="PlayerAI" && other.tag != "AITurret" && !bir_kere_vurdu && playerManager != null)
         {
             bir_kere_vurdu = true;
             playerManager.Damage(5);
