@@ -212,6 +212,8 @@ public class MenuManager : MonoBehaviour
         }
     }
 
+    bool isRetryingExampleSkills;
+
     public void OpenTutorialForSaveExampleSkills()
     {
         for (int i = 0; i < availableAvatars.Length; i++)
@@ -250,7 +252,11 @@ public class MenuManager : MonoBehaviour
             {
                 Debug.Log("Got error setting SAVESKILLSDATA MENU MANAGER");
                 Debug.Log(error.GenerateErrorReport());
-                OpenTutorialForSaveExampleSkills();
+                if (!isRetryingExampleSkills)
+                {
+                    isRetryingExampleSkills = true;
+                    OpenTutorialForSaveExampleSkills();
+                }
             });
 
         }
@@ -1095,7 +1101,7 @@ public class MenuManager : MonoBehaviour
         CheckPlayerLevel(_tempPlayer);
         LevelText.text = _tempPlayer.currentLevel.ToString();
         numberOfHeroNumberText.text = _tempPlayer.numberOfHeroNumber.ToString();
-        requiredNumberOfHeroText.text = _tempPlayer.requiredNumberOfHero[_tempPlayer.currentLevel - 1].ToString();
+        requiredNumberOfHeroText.text = _tempPlayer.requiredNumberOfHero[Mathf.Min(_tempPlayer.currentLevel, _tempPlayer.requiredNumberOfHero.Length) - 1].ToString();
         GOLDText.text = GOLD.ToString();
         DIAMONDText.text = DIAMOND.ToString();
 
@@ -1355,7 +1361,7 @@ public class MenuManager : MonoBehaviour
     public void CheckPlayerLevel(PlayerValue _player)
     {
         bool _flag = false;
-        if (_player.numberOfHeroNumber >= _player.requiredNumberOfHero[_player.currentLevel - 1])
+        if (_player.currentLevel - 1 < _player.requiredNumberOfHero.Length && _player.numberOfHeroNumber >= _player.requiredNumberOfHero[_player.currentLevel - 1])
         {
             _flag = true;
 

@@ -519,6 +519,11 @@ namespace Game.Tests
             Assert.Equal((2, 10), (player.currentLevel, player.numberOfHeroNumber));
             Assert.Equal(2, SavedValue("hero_Penguin").statTotalValue);
             Assert.Equal(new[] { 50, 100, 150, 250, 350, 500, 750, 1000, 1500 }, player.requiredNumberOfHero);
+
+            // At the top level (10) the header shows the last step's need and the level stays.
+            SaveValue("PLAYERDATA", p => { p.currentLevel = 10; p.numberOfHeroNumber = 2000; });
+            Reload();
+            Assert.Equal(("10", "2000", "1500"), (Text("LevelText"), Text("XPText"), Text("XPRequiredText")));
         }
 
         [Fact]
