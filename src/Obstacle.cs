@@ -75,6 +75,7 @@ public class Obstacle : MonoBehaviour
 
         if (this.gameObject.name.Contains("MiddleObstacle"))
         {
+            ResetShake();
             // -14 is the lowest point MiddleObstacle can sink to, and x and z are reset to 0.
             if (this.gameObject.transform.position.y <= -14)
             {
@@ -121,17 +122,33 @@ public class Obstacle : MonoBehaviour
         if(temp_shake_intensity > 0){
             // Shakes around the position saved by Shake(), so a new hit resets the base.
             transform.position = originPosition + Random.insideUnitSphere * temp_shake_intensity;
-            // The quaternion parts are offset directly without normalizing.
-            transform.rotation = new Quaternion(
+            // The quaternion parts are offset directly, then normalized.
+            transform.rotation = Quaternion.Normalize(new Quaternion(
                 originRotation.x + Random.Range(-temp_shake_intensity,temp_shake_intensity) * .12f,
                 originRotation.y + Random.Range(-temp_shake_intensity,temp_shake_intensity) * .12f,
                 originRotation.z + Random.Range(-temp_shake_intensity,temp_shake_intensity) * .12f,
-                originRotation.w + Random.Range(-temp_shake_intensity,temp_shake_intensity) * .12f);
+                originRotation.w + Random.Range(-temp_shake_intensity,temp_shake_intensity) * .12f));
             temp_shake_intensity -= shake_decay;
+            if (temp_shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
+        }
+    }
+
+    private void ResetShake()
+    {
+        if (temp_shake_intensity > 0)
+        {
+            transform.position = originPosition;
+            transform.rotation = originRotation;
+            temp_shake_intensity = 0;
         }
     }
 
     void Shake(){
+        ResetShake();
         originPosition = transform.position;
         originRotation = transform.rotation;
         // MiddleObstacle always gets a weak 0.12 shake.
