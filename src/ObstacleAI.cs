@@ -80,12 +80,13 @@ public partial class ObstacleAI : MonoBehaviour
 
                     if (other.gameObject.GetComponent<AIBulletManager>())
                     {
+                        Totem_effect = 1;
                         if (WarManagerAI.Instance.playerUser_Value.TotemMode)
                         {
                             if (other.gameObject.GetComponent<AIBulletManager>().owner == "Turret1")
                             {
-                                // Totem_effect is never reset to 1, so once it is set to 1.1,
-                                // later hits from either side keep the bonus.
+                                // Totem_effect is reset to 1 for each hit and raised to 1.1
+                                // only for bullets of the side in totem mode.
                                 Totem_effect = 1.1f;
                             }
                         }
@@ -99,6 +100,7 @@ public partial class ObstacleAI : MonoBehaviour
                                 }
                             }
                         }
+                        temp_damage = 0;
                         if (other.name == "bullet_PenguenDeathShot_AI(Clone)")
                         {
                             // Death-shot bullets deal damage only once deathShot_sayac reaches 4,
@@ -195,6 +197,7 @@ public partial class ObstacleAI : MonoBehaviour
 
                 if (other.gameObject.GetComponent<AIBulletManager>())
                 {
+                    Totem_effect = 1;
                     if (WarManagerAI.Instance.playerUser_Value.TotemMode)
                     {
                         if (other.gameObject.GetComponent<AIBulletManager>().owner == "Turret1")
