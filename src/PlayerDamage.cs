@@ -65,7 +65,7 @@ public class PlayerDamage : MonoBehaviour {
 
         }
         // Unstoppable bullets use the same one-hit window, but it lasts 3 seconds.
-        if (other.gameObject.GetComponent<BulletManager>() && other.gameObject.GetComponent<BulletManager>().UnstoppableBulletActive.Contains("1"))
+        else if (other.gameObject.GetComponent<BulletManager>() && other.gameObject.GetComponent<BulletManager>().UnstoppableBulletActive.Contains("1"))
         {
             if (!OnTriggerFLAG)
             {
@@ -183,9 +183,9 @@ public class PlayerDamage : MonoBehaviour {
                 if (GameManager.Instance.player1.currentHealth > 0 && GameManager.Instance.player1.damageable && playerSkill.KusYumyBombFLAG == false)
                 {
                                     
-                    // The survival test uses the base damage, not the Totem-boosted amount. Damage
+                    // The survival test uses the Totem-boosted amount. Damage
                     // that would leave 0 or less goes to the lethal branch.
-                    if (GameManager.Instance.player1.currentHealth - gettingDamageAmount > 0)
+                    if (GameManager.Instance.player1.currentHealth - (gettingDamageAmount + (GameManager.Instance.player2.TotemMode ? gettingDamageAmount * 0.1f : 0f)) > 0)
                     {
                         // An opponent in Totem mode adds 10 percent. For example, a 20-point hit
                         // takes 22.
@@ -306,8 +306,8 @@ public class PlayerDamage : MonoBehaviour {
                 if (GameManager.Instance.player2.currentHealth > 0 && GameManager.Instance.player2.damageable && playerSkill.KusYumyBombFLAG == false)
                 {            
 
-                    // Same strict survival test on base damage as the master branch.
-                    if (GameManager.Instance.player2.currentHealth - gettingDamageAmount > 0){
+                    // Same strict survival test on the Totem-boosted amount as the master branch.
+                    if (GameManager.Instance.player2.currentHealth - (gettingDamageAmount + (GameManager.Instance.player1.TotemMode ? gettingDamageAmount * 0.1f : 0f)) > 0){
 
                         GameManager.Instance.player2.currentHealth -= gettingDamageAmount + (GameManager.Instance.player1.TotemMode ? gettingDamageAmount * 0.1f : 0f);
 
