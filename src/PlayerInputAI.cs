@@ -107,7 +107,7 @@ public class PlayerInputAI : MonoBehaviour
     {"MonkeyCheapShot", 25},
     {"MonkeyThief", 26},
     {"MonkeyTrippleShot", 27},
-    {"SureUzatici", 28},
+    {"OrtakSureUzatici", 28},
     {"OrtakStun", 29},
     {"OrtakUnstoppable", 30},
     {"OrtakShield", 31},
@@ -554,14 +554,14 @@ public class PlayerInputAI : MonoBehaviour
 
     private void MonkeyThiefSkillChoose(SkillValue stolenSkill, SkillValue firstSkill)
     {
-        // Legendary skills and TurtleAnchientWisdom cannot be stolen, and the click does nothing
-        // for them.
-        if (stolenSkill.rarity != "legendary" && !stolenSkill.SkillName.Contains("TurtleAnchientWisdom"))
+        // Legendary skills, TurtleAnchientWisdom and skills the enemy already owns cannot be
+        // stolen, and the click does nothing for them.
+        if (stolenSkill.rarity != "legendary" && !stolenSkill.SkillName.Contains("TurtleAnchientWisdom") && !this.GetComponent<AIHeroManager>().EnemyManager.GetComponent<PlayerInputAI>().skillsDictionary.ContainsKey(stolenSkill.SkillName))
         {
             print("MONKEY THIEF SKILL CHOOSE CALISTI MI ?");
 
-            GameObject skillCooldownSpriteContainer = GameObject.Find("MonkeyThief_py1").transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject;
-            GameObject skillSpriteContainer = GameObject.Find("MonkeyThief_py1").transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).gameObject;
+            GameObject skillCooldownSpriteContainer = this.GetComponent<AIHeroManager>().EnemyManager.GetComponent<PlayerInputAI>().buttonDict["MonkeyThief"].transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject;
+            GameObject skillSpriteContainer = this.GetComponent<AIHeroManager>().EnemyManager.GetComponent<PlayerInputAI>().buttonDict["MonkeyThief"].transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).gameObject;
 
             print("cooldownSpriteContainer " + skillCooldownSpriteContainer.name + " BUTON " + AIskillContainer.transform.GetChild(aISkillDict[stolenSkill.SkillName]).transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.name);
             print("skillSpriteContainer " + skillCooldownSpriteContainer.name);
@@ -574,8 +574,7 @@ public class PlayerInputAI : MonoBehaviour
             skillSpriteContainer.GetComponent<Image>().sprite = AIskillContainer.transform.GetChild(aISkillDict[stolenSkill.SkillName]).transform.GetChild(0).GetChild(0).GetChild(1).GetChild(0).gameObject.GetComponent<Image>().sprite;
 
             // The stolen skill is added to the enemy's dictionary so it can be used there. It is
-            // removed again after one use. If the enemy already has a skill of that name, Add
-            // throws.
+            // removed again after one use.
             this.GetComponent<AIHeroManager>().EnemyManager.GetComponent<PlayerInputAI>().skillsDictionary.Add(stolenSkill.SkillName, skillsDictionary[stolenSkill.SkillName]);
 
             this.GetComponent<AIHeroManager>().EnemyManager.GetComponent<PlayerInputAI>().buttonDict["MonkeyThief"].GetComponent<Button>().onClick.RemoveAllListeners();
