@@ -1932,7 +1932,6 @@ public partial class PlayerManager : MonoBehaviour
         catch (Exception ex)
         {
             Debug.Log("AmmoCheck ERR:" + ex);
-            AmmoCheck();
         }
 
 
@@ -2294,7 +2293,7 @@ public partial class PlayerManager : MonoBehaviour
 
             if (!string.IsNullOrEmpty(GameManager.Instance.player2.skillData))
             {
-                mySkillsData = GameManager.Instance.player2.skillData.Split(';');
+                mySkillsData = GameManager.Instance.player2.skillData.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             }
             _activeSkillContainer = GameObject.Find("Skill2Container");
             foreach (Transform _skillButton in _activeSkillContainer.transform)
@@ -2309,7 +2308,7 @@ public partial class PlayerManager : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(GameManager.Instance.player1.skillData))
             {
-                mySkillsData = GameManager.Instance.player1.skillData.Split(';');
+                mySkillsData = GameManager.Instance.player1.skillData.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             }
             _activeSkillContainer = GameObject.Find("Skill1Container");
             foreach (Transform _skillButton in _activeSkillContainer.transform)
@@ -2378,7 +2377,6 @@ public partial class PlayerManager : MonoBehaviour
         catch (Exception ex)
         {
             Debug.Log("MANAFER ERR -> " + ex);
-            EnemySkillButtons();
         }
 
     }
