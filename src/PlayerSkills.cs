@@ -1114,15 +1114,13 @@ public class PlayerSkills : MonoBehaviour {
                 
             if (PhotonNetwork.isMasterClient)
             {
-                // JsonUtility.ToJson on a string[] does not write the array elements, so this
-                // replaces the opponent's skillData string with a non-array result instead of
-                // keeping the ';' list.
-                GameManager.Instance.player2.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                // Writes the opponent's skillData back as the same ';' separated list.
+                GameManager.Instance.player2.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                 GameManager.Instance.player2.specialOpsActive = true;
             }
             else
             {
-                GameManager.Instance.player1.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                GameManager.Instance.player1.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                 GameManager.Instance.player1.specialOpsActive = true;
             }
 
@@ -1184,22 +1182,22 @@ public class PlayerSkills : MonoBehaviour {
                 //tum skilleri ac
                 for (int i = 0; i < EnemyAllLocalSkills.Length; i++)
                 {
-                    // Each entry is parsed into a temporary SkillValue and IsActive is set on that
-                    // copy only. The strings in the array are not changed, so nothing is written
-                    // back through this step.
+                    // Each entry is parsed into a SkillValue, IsActive is set, and the entry is
+                    // written back into the array.
                     SkillValue currentValue = JsonUtility.FromJson<SkillValue>(EnemyAllLocalSkills[i]);
 
                     currentValue.IsActive = true;
+                    EnemyAllLocalSkills[i] = JsonUtility.ToJson(currentValue);
                 }
 
                 if (PhotonNetwork.isMasterClient)
                 {
-                    GameManager.Instance.player1.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                    GameManager.Instance.player1.skillData = string.Join(";", EnemyAllLocalSkills);
                     GameManager.Instance.player1.specialOpsActive = false;
                 }
                 else
                 {
-                    GameManager.Instance.player2.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                    GameManager.Instance.player2.skillData = string.Join(";", EnemyAllLocalSkills);
                     GameManager.Instance.player2.specialOpsActive = false;
                 }
                 playerManager.SAVEPLAYERDATA(true);
@@ -1281,12 +1279,12 @@ public class PlayerSkills : MonoBehaviour {
                         //tum skilleri ac
                         if (PhotonNetwork.isMasterClient)
                         {
-                            GameManager.Instance.player1.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                            GameManager.Instance.player1.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                             GameManager.Instance.player1.specialOpsActive = false;
                         }
                         else
                         {
-                            GameManager.Instance.player2.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                            GameManager.Instance.player2.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                             GameManager.Instance.player2.specialOpsActive = false;
                         }
                         playerManager.SAVEPLAYERDATA(true);
@@ -1374,12 +1372,12 @@ public class PlayerSkills : MonoBehaviour {
                     //tum skilleri ac
                     if (PhotonNetwork.isMasterClient)
                     {
-                        GameManager.Instance.player1.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                        GameManager.Instance.player1.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                         GameManager.Instance.player1.specialOpsActive = false;
                     }
                     else
                     {
-                        GameManager.Instance.player2.skillData = JsonUtility.ToJson(EnemyAllLocalSkills);
+                        GameManager.Instance.player2.skillData = string.Join(";", EnemyAllLocalSkills ?? new string[0]);
                         GameManager.Instance.player2.specialOpsActive = false;
                     }
                     playerManager.SAVEPLAYERDATA(true);
@@ -1580,6 +1578,11 @@ public class PlayerSkills : MonoBehaviour {
                 }
             }
 
+            SKILLACTIVE = false;
+            playerManager.DeactiveSkillCardWhenSKILLACTIVE("PenguenSnipe", SKILLACTIVE);
+        }
+        else
+        {
             SKILLACTIVE = false;
             playerManager.DeactiveSkillCardWhenSKILLACTIVE("PenguenSnipe", SKILLACTIVE);
         }
