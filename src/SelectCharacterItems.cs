@@ -950,8 +950,8 @@ public class SelectCharacterItems : MonoBehaviour
     }
     /// <summary>
     /// Recomputes the battle hero's health, damage and ammo from its equipped items plus the
-    /// player's level, then saves the result. _isCheckOrAdd uses the selection just built instead
-    /// of the server copy.
+    /// player's level, then saves the result. _isCheckOrAdd uses the selection just built, and the
+    /// menu hero it belongs to, instead of the server copy.
     /// </summary>
     public IEnumerator AddAndRemoveStatPointForItemSet(bool _isCheckOrAdd)
     {
@@ -959,7 +959,8 @@ public class SelectCharacterItems : MonoBehaviour
         int selectedHeroIndex = -1;
         // Maps a hero to its HEROSDATA index. Monkey is 2 and Ostrich is 3. Any other name leaves
         // -1, which throws on the lookup below.
-        switch (PlayerPrefs.GetString("selectedHeroForBattle"))
+        string heroKey = _isCheckOrAdd ? PlayerPrefs.GetString("selectedHero") : PlayerPrefs.GetString("selectedHeroForBattle");
+        switch (heroKey)
         {
             case "hero_Turtle":
                 selectedHeroIndex = 0;
@@ -980,9 +981,9 @@ public class SelectCharacterItems : MonoBehaviour
         _heroValue.statDamage = 0;
         _heroValue.statAmmo = 0;
         string[] itemsDataServer = null;
-        if (MenuManager.Instance.SERVERDATA.TryGetValue("ITEMSDATA_" + PlayerPrefs.GetString("selectedHeroForBattle"), out PlayFab.ClientModels.UserDataRecord value))
+        if (MenuManager.Instance.SERVERDATA.TryGetValue("ITEMSDATA_" + heroKey, out PlayFab.ClientModels.UserDataRecord value))
         {
-            itemsDataServer = MenuManager.Instance.SERVERDATA["ITEMSDATA_" + PlayerPrefs.GetString("selectedHeroForBattle")].Value.Split(';');
+            itemsDataServer = MenuManager.Instance.SERVERDATA["ITEMSDATA_" + heroKey].Value.Split(';');
         }
         if (_isCheckOrAdd)
         {
@@ -1071,8 +1072,7 @@ public class SelectCharacterItems : MonoBehaviour
             }
         }
 
-        // Saved under selectedHero, while the stats were read from the selectedHeroForBattle
-        // entry.
-        MenuManager.Instance.SAVEHEROSDATA(PlayerPrefs.GetString("selectedHero"), _heroValue);
+        // Saved under the same hero whose entry the stats were read from.
+        MenuManager.Instance.SAVEHEROSDATA(heroKey, _heroValue);
     }
 }
