@@ -100,7 +100,7 @@ public class SelectCharacterSkills : MonoBehaviour
                 }
                 else
                 {
-                    if (skillAdd[i].gameObject.name.Contains(_item.gameObject.name))
+                    if (skillAdd[i].gameObject.name == _item.gameObject.name)
                         isLastSkillSelected = true;
 
                 }
@@ -165,7 +165,7 @@ public class SelectCharacterSkills : MonoBehaviour
                     }
                     else
                     {
-                        if (skillAdd[i].name.Contains(_item.name))
+                        if (skillAdd[i].name == _item.name)
                         {
                             _item.transform.GetChild(0).gameObject.SetActive(false);
                             skillAdd[i] = null;
