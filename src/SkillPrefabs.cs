@@ -3,6 +3,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System;
 using UnityEngine.UI;
+using System.Collections;
 using System.Collections.Generic;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -73,6 +74,15 @@ public class SkillPrefabs : MonoBehaviour
     /************ FOR ESSENTIAL **************/
 
     private PlayFabAuthenticator playFabAuthenticator;
+    private const int maxRetryCount = 5;
+    private int loadRetryCount = 0;
+    private int saveRetryCount = 0;
+
+    private IEnumerator RetryAfterDelay(Action retry, int attempt)
+    {
+        yield return new WaitForSeconds(Mathf.Pow(2f, attempt));
+        retry();
+    }
 
     private void Awake()
     {
@@ -313,6 +323,7 @@ public class SkillPrefabs : MonoBehaviour
             PlayFabId = playFabAuthenticator._playFabPlayerIdCache,
             Keys = null
         }, result => {
+            loadRetryCount = 0;
             if (result.Data == null || !result.Data.ContainsKey(_cardName)) {
                 Debug.Log (_cardName+" YOK");
                 SAVESKILLDATA();
@@ -368,7 +379,10 @@ public class SkillPrefabs : MonoBehaviour
             if(this.gameObject.activeSelf){
                 Debug.Log("Got error skill: "+this.gameObject.name);
                 Debug.Log(error.GenerateErrorReport());
-                LOADSKILLDATA (this.SkillName, false);
+                if(loadRetryCount < maxRetryCount){
+                    loadRetryCount++;
+                    StartCoroutine(RetryAfterDelay(() => LOADSKILLDATA (this.SkillName, false), loadRetryCount));
+                }
             }
         });
 
@@ -475,13 +489,17 @@ public class SkillPrefabs : MonoBehaviour
                     {SkillName, JsonUtility.ToJson(skill)} // SkillName diye kaydediyor
                 }
             }, result => {
+                saveRetryCount = 0;
                 LOADSKILLDATA (this.SkillName, false); // TEKRAR ALIYORUM ÇÜNKÜ CANLI UPDATE PARAMETRELERI GORECEM
                 Debug.Log ("Successfully updated SKILL -> "+SkillName);
             }, (error) => {
                 if(this.gameObject.activeSelf){
                     Debug.Log ("Got error setting user data "+SkillName);
                     Debug.Log (error.GenerateErrorReport ());
-                    SAVESKILLDATA ();
+                    if(saveRetryCount < maxRetryCount){
+                        saveRetryCount++;
+                        StartCoroutine(RetryAfterDelay(() => SAVESKILLDATA (), saveRetryCount));
+                    }
                 }
             });
         }

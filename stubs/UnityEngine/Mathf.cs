@@ -15,6 +15,8 @@ namespace UnityEngine
         public static float Atan(float f) => (float)Math.Atan(f);
 
         public static float Abs(float f) => Math.Abs(f);
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+        public static int Min(int a, int b) => a < b ? a : b;
 
         public static float Ceil(float f) => (float)Math.Ceiling(f);
         // Unity rounds halves to even (it uses Math.Round).
