@@ -607,12 +607,11 @@ public class TabMenuSystem : MonoBehaviour
                 heroName = "hero_Monkey";
                 break;
         }
-        PlayerPrefs.SetString("LOCALselectedHero", heroName);
-
         if (_getSkill !=0 && !PlayerPrefs.GetString("LOCALselectedHero").Contains(heroName))
         {
             SelectCharacterSkills.Instance.DeleteGUIObjects();
         }
+        PlayerPrefs.SetString("LOCALselectedHero", heroName);
 
         float skillCount = 0;
         RectTransform skillContentSize = skillsContent.GetComponent<RectTransform>();
@@ -1035,7 +1034,7 @@ public class TabMenuSystem : MonoBehaviour
             else
             {
                 order2++;
-                LBcontentSize.sizeDelta = new Vector2(clansContentWidth, -order2 * clansContentHeight);
+                LBcontentSize.sizeDelta = new Vector2(clansContentWidth, order2 * clansContentHeight);
                 GameObject lderboardgameobject = Instantiate(clanListPrefab, clanListInstantiateContent.transform, false);
                 // Overflow rows restart the background alternation at index 0. The rank is looked
                 // up by the child name ClanRankText, which must be a direct child of the row.
