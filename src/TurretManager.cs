@@ -701,9 +701,9 @@ public class TurretManager : MonoBehaviour
 
             if (_fireIsReady)
             {
-                // The bullet may be marked unstoppable only when its name equals fxBulletName; see
+                // The bullet may be marked unstoppable only when its effect name equals fxBulletName; see
                 // CheckOrtakUnstoppable.
-                turretSkill.FireTheBullet(_bulletName, bullet_force, _bullet_size, fxName, CheckOrtakUnstoppable(_bulletName));
+                turretSkill.FireTheBullet(_bulletName, bullet_force, _bullet_size, fxName, CheckOrtakUnstoppable(fxName));
             }
         }
         isFire = false;
