@@ -118,7 +118,7 @@ public class TurretSkill : UnityEngine.MonoBehaviour
             bullet_size.ToString(CultureInfo.InvariantCulture),
             fxName,
             UnstoppableBulletActive,
-            _bulletDamage,
+            float.Parse(_bulletDamage).ToString(CultureInfo.InvariantCulture),
             _avaterMode,
             turretManager.bullet_size_counter.ToString(),
             _criticalModeActive,
@@ -136,7 +136,7 @@ public class TurretSkill : UnityEngine.MonoBehaviour
                 bullet_size.ToString(CultureInfo.InvariantCulture),
                 fxName,
                 UnstoppableBulletActive,
-                _bulletDamage,
+                float.Parse(_bulletDamage).ToString(CultureInfo.InvariantCulture),
                 _avaterMode,
                 turretManager.bullet_size_counter.ToString(),
                 _criticalModeActive,
@@ -171,7 +171,7 @@ public class TurretSkill : UnityEngine.MonoBehaviour
     {
         float _bullet_size = float.Parse(bullet_size_for_Rpc, System.Globalization.CultureInfo.InvariantCulture);
         float _bulletForce = float.Parse(bullet_force, System.Globalization.CultureInfo.InvariantCulture);
-        float bulletDamage = float.Parse(_bulletDamage);
+        float bulletDamage = float.Parse(_bulletDamage, System.Globalization.CultureInfo.InvariantCulture);
 
         var tempFirePos = Instantiate(Resources.Load(fxName),namlu.transform.position, namlu.transform.rotation) as GameObject;
         Debug.Log("***************tempBullet:"+ tempFirePos.name);
