@@ -263,7 +263,7 @@ public partial class TutorialManager : MonoBehaviour {
     {
         userCannon.GetComponent<AITurretManager>().tutorial_block = false;
         userCannon.GetComponent<AITurretManager>().tutorial_block_atesleme = false;
-        current_task++;
+        current_task = 9;
         Oklar.transform.GetChild(3).gameObject.SetActive(true);
 
         yield return new WaitForSeconds(0.1f);

@@ -77,7 +77,7 @@ namespace Game.Tests
             Click("OrtakHeal_py1");
             Step(tm, 8, "ArrowAmmo");                         // healed: load for the winning shot
             TapAmmo(5);
-            Step(tm, 10, "ArrowAttack");                      // the winning shot: aim higher until it lands
+            Step(tm, 9, "ArrowAttack");                       // the winning shot: aim higher until it lands
             for (float y = 50; !GameManagerAI.Instance.GAMEFINISCANVAS.activeSelf && y < 150; y += 20)
             {
                 Swipe(y);
