@@ -18,7 +18,7 @@ public class poisonBomb_bullet_script : MonoBehaviour
     {
         // Only the player tags or an object named exactly "Engel" set it off; it turns into
         // networked smoke.
-        if (other.tag == "Player1" || other.tag == "Player2" || other.name == "Engel")
+        if (photonView.isMine && (other.tag == "Player1" || other.tag == "Player2" || other.name == "Engel"))
         {
             PhotonNetwork.Instantiate("bullet_poisonBomb_smoke", transform.position, Quaternion.identity, 0);
             PhotonNetwork.Destroy(gameObject);
