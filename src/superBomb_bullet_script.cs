@@ -39,7 +39,7 @@ public class superBomb_bullet_script : MonoBehaviour
     {
         print((((other.tag == "Player1" || other.tag == "Player2" || other.name == "Engel") && not_bombed).ToString() + "  :  " + not_bombed));
         if (other.tag == "Player1" || other.tag == "Player2" || other.name == "Engel"){
-            if (not_bombed)
+            if (not_bombed && photonView.isMine)
             {
                 // Cleared before spawning, so a second trigger in the same frame cannot split the
                 // bomb again.
@@ -61,8 +61,11 @@ public class superBomb_bullet_script : MonoBehaviour
         {
             print("batladik");
             yield return new WaitForSeconds(bomb_trigger_delay);
-            PhotonNetwork.Instantiate("bullet_superBomb_smoke", transform.position, Quaternion.identity, 0);
-            PhotonNetwork.Destroy(gameObject);
+            if (photonView.isMine)
+            {
+                PhotonNetwork.Instantiate("bullet_superBomb_smoke", transform.position, Quaternion.identity, 0);
+                PhotonNetwork.Destroy(gameObject);
+            }
         }    
     }
 }
