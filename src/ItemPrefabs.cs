@@ -1,6 +1,8 @@
 using GUIAnimator;
 using PlayFab;
 using PlayFab.ClientModels;
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -74,6 +76,15 @@ public class ItemPrefabs : MonoBehaviour
 	public int statsAmmo;
 
 	private PlayFabAuthenticator playFabAuthenticator;
+	private const int maxRetryCount = 5;
+	private int loadRetryCount = 0;
+	private int saveRetryCount = 0;
+
+	private IEnumerator RetryAfterDelay(Action retry, int attempt)
+	{
+		yield return new WaitForSeconds(Mathf.Pow(2f, attempt));
+		retry();
+	}
 
 	public bool isLocked = true;
 
@@ -228,6 +239,7 @@ public class ItemPrefabs : MonoBehaviour
 			Keys = null
 		}, delegate (GetUserDataResult result)
 		{
+			loadRetryCount = 0;
 			if (result.Data == null || !result.Data.ContainsKey(_cardName))
 			{
 				Debug.Log(_cardName + " YOK");
@@ -297,7 +309,11 @@ public class ItemPrefabs : MonoBehaviour
 				Debug.Log("Got error skill: " + gameObject.name);
 				Debug.Log(error.GenerateErrorReport());
 
-				LOADITEMDATA(ItemName, false);
+				if (loadRetryCount < maxRetryCount)
+				{
+					loadRetryCount++;
+					StartCoroutine(RetryAfterDelay(() => LOADITEMDATA(ItemName, false), loadRetryCount));
+				}
 			}
 		});
 	}
@@ -367,6 +383,7 @@ public class ItemPrefabs : MonoBehaviour
 			}
 			}, delegate (UpdateUserDataResult result)
 			{
+				saveRetryCount = 0;
 				LOADITEMDATA(ItemName, false);
 				Debug.Log("Successfully updated SKILL -> " + ItemName);
 
@@ -375,7 +392,11 @@ public class ItemPrefabs : MonoBehaviour
 				Debug.Log("Got error setting user data " + ItemName);
 				Debug.Log(error.GenerateErrorReport());
 
-				SAVEITEMDATA();
+				if (saveRetryCount < maxRetryCount)
+				{
+					saveRetryCount++;
+					StartCoroutine(RetryAfterDelay(() => SAVEITEMDATA(), saveRetryCount));
+				}
 			});
 		}
 	}
