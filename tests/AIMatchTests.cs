@@ -1,4 +1,4 @@
-// The match against the computer (issue 7, scene 2): reached from the menu as a player reaches it
+// The match against the computer (scene 2): reached from the menu as a player reaches it
 // once, then loaded directly after the login; driven by touches and the wired buttons; then the
 // rules the jobs rest on.
 using System;

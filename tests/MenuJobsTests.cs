@@ -1,4 +1,4 @@
-// The menu's jobs (issue 6): scene 0 built by the host, driven through its wired buttons as a player
+// The menu's jobs: scene 0 built by the host, driven through its wired buttons as a player
 // would, with PlayFab's stand-in holding the data; then the rules those jobs rest on.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The online match's jobs (issue 8): scene 1 over the Photon stand-in's relay (its own process). A
+// The online match's jobs: scene 1 over the Photon stand-in's relay (its own process). A
 // match is this test process as the master (Player1, driven like the host's commands, paced in real
 // time as the host is) against a real host process (`dotnet Host.dll`, Player2; the master where the
 // master quits) typed to through its stdin and read through its `show` output. Then the rules the

@@ -1,4 +1,4 @@
-// The game's own classes (issue 4) as the game uses them: components on GameObjects with their
+// The game's own classes as the game uses them: components on GameObjects with their
 // inspector fields set before Awake, PlayFab login through PlayFabAuthenticator, frames ticked.
 using System;
 using System.Collections.Generic;

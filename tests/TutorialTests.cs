@@ -1,4 +1,4 @@
-// The tutorial (issue 7, scene 3): reached by setting the name on the menu; the pointing hand goes
+// The tutorial (scene 3): reached by setting the name on the menu; the pointing hand goes
 // to each step's arrow while the player does the nine steps; the skip button returns to the menu.
 using System;
 using System.Linq;
