@@ -1,8 +1,6 @@
 using GUIAnimator;
 using PlayFab;
 using PlayFab.ClientModels;
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,15 +74,8 @@ public class ItemPrefabs : MonoBehaviour
 	public int statsAmmo;
 
 	private PlayFabAuthenticator playFabAuthenticator;
-	private const int maxRetryCount = 5;
 	private int loadRetryCount = 0;
 	private int saveRetryCount = 0;
-
-	private IEnumerator RetryAfterDelay(Action retry, int attempt)
-	{
-		yield return new WaitForSeconds(Mathf.Pow(2f, attempt));
-		retry();
-	}
 
 	public bool isLocked = true;
 
@@ -309,10 +300,10 @@ public class ItemPrefabs : MonoBehaviour
 				Debug.Log("Got error skill: " + gameObject.name);
 				Debug.Log(error.GenerateErrorReport());
 
-				if (loadRetryCount < maxRetryCount)
+				if (loadRetryCount < SkillPrefabs.maxRetryCount)
 				{
 					loadRetryCount++;
-					StartCoroutine(RetryAfterDelay(() => LOADITEMDATA(ItemName, false), loadRetryCount));
+					StartCoroutine(SkillPrefabs.RetryAfterDelay(() => LOADITEMDATA(ItemName, false), loadRetryCount));
 				}
 			}
 		});
@@ -392,10 +383,10 @@ public class ItemPrefabs : MonoBehaviour
 				Debug.Log("Got error setting user data " + ItemName);
 				Debug.Log(error.GenerateErrorReport());
 
-				if (saveRetryCount < maxRetryCount)
+				if (saveRetryCount < SkillPrefabs.maxRetryCount)
 				{
 					saveRetryCount++;
-					StartCoroutine(RetryAfterDelay(() => SAVEITEMDATA(), saveRetryCount));
+					StartCoroutine(SkillPrefabs.RetryAfterDelay(() => SAVEITEMDATA(), saveRetryCount));
 				}
 			});
 		}

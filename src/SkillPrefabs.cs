@@ -74,11 +74,11 @@ public class SkillPrefabs : MonoBehaviour
     /************ FOR ESSENTIAL **************/
 
     private PlayFabAuthenticator playFabAuthenticator;
-    private const int maxRetryCount = 5;
+    internal const int maxRetryCount = 5;
     private int loadRetryCount = 0;
     private int saveRetryCount = 0;
 
-    private IEnumerator RetryAfterDelay(Action retry, int attempt)
+    internal static IEnumerator RetryAfterDelay(Action retry, int attempt)
     {
         yield return new WaitForSeconds(Mathf.Pow(2f, attempt));
         retry();
