@@ -123,9 +123,11 @@ public partial class BulletManager : Photon.PunBehaviour {
 		// The checks run in order and use Contains, so the first matching name wins. A longer name
 		// that also holds a shorter one must be tested before it, which is why OrtakDoubleShot
 		// excludes the _mini name explicitly.
+		// These lookups read the local hero's input, which holds the opponent's skill values
+		// (PlayerManager.GetEnemySkills); the master client plays Player1.
+		if (gameObject.name.Contains("reversedMove") || gameObject.name.Contains("ortakStun") || gameObject.name.Contains("poisonBomb"))
+			playerInput = GameObject.FindGameObjectWithTag (PhotonNetwork.isMasterClient ? "Player1" : "Player2").GetComponent<PlayerInput> ();
 		if (gameObject.name.Contains("reversedMove")) {
-			// These lookups read playerInput, which is never assigned in this class, so these
-			// prefab names depend on it being set before Awake runs.
 			effect_duration = playerInput.enemyskillsDictionary ["OrtakReverseMove"].effectDuration;
 		} else if (gameObject.name.Contains("ortakStun")) {
 			effect_duration = playerInput.enemyskillsDictionary ["OrtakStun"].effectDuration;
