@@ -73,10 +73,11 @@ public class PlayerSkillsAI : MonoBehaviour
             print("SHOT FOR SHOT IS ON ");
             playerManager.HeroCannon.GetComponent<AITurretManager>().turret_rotator(playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation, playerManager.HeroCannon.GetComponent<AITurretManager>().rotate_speed);
 
-            // The barrel angle is compared in whole degrees and accepted one degree either side of
-            // the stored aim. The next line snaps it to the exact stored angle, so the repeat shot
-            // leaves along the same line as the last one.
-            if ((int)playerManager.HeroCannon.transform.GetChild(0).eulerAngles.x == (int)playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation + 1 ||
+            // The barrel angle is compared in whole degrees and accepted at the stored aim or one
+            // degree either side of it. The next line snaps it to the exact stored angle, so the
+            // repeat shot leaves along the same line as the last one.
+            if ((int)playerManager.HeroCannon.transform.GetChild(0).eulerAngles.x == (int)playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation ||
+            (int)playerManager.HeroCannon.transform.GetChild(0).eulerAngles.x == (int)playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation + 1 ||
             (int)playerManager.HeroCannon.transform.GetChild(0).eulerAngles.x == (int)playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation - 1)
             {
                 playerManager.HeroCannon.transform.GetChild(0).eulerAngles = new Vector3(playerManager.HeroCannon.GetComponent<AITurretManager>().CannonLastRotation, playerManager.HeroCannon.transform.GetChild(0).eulerAngles.y,playerManager.HeroCannon.transform.GetChild(0).eulerAngles.z);
@@ -1013,38 +1014,38 @@ public class PlayerSkillsAI : MonoBehaviour
             // capped at its starting ammo. With the opponent at 20 ammo the steal is 6.
             if (WarManagerAI.Instance.playerUser_Value.ammo + (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f) > WarManagerAI.Instance.playerUser_Value.ammoAtStart)
             {
-                WarManagerAI.Instance.playerUser_Value.ammo = WarManagerAI.Instance.playerUser_Value.ammoAtStart;
-                WarManagerAI.Instance.playerAI_Value.ammo -= (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
-
                 addAmmoCountForUI = (WarManagerAI.Instance.playerUser_Value.ammoAtStart - WarManagerAI.Instance.playerUser_Value.ammo);
                 minusAmmoCountForUI = (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
+
+                WarManagerAI.Instance.playerUser_Value.ammo = WarManagerAI.Instance.playerUser_Value.ammoAtStart;
+                WarManagerAI.Instance.playerAI_Value.ammo -= (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
             }
             else
             {
-                WarManagerAI.Instance.playerUser_Value.ammo += (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
-                WarManagerAI.Instance.playerAI_Value.ammo -= (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
-
                 addAmmoCountForUI = (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
                 minusAmmoCountForUI = (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
+
+                WarManagerAI.Instance.playerUser_Value.ammo += (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
+                WarManagerAI.Instance.playerAI_Value.ammo -= (int)(WarManagerAI.Instance.playerAI_Value.ammo * 0.3f);
             }
         }
         else if (tag == "PlayerAI" && _leftDice + _rightDice > 6)
         {
             if (WarManagerAI.Instance.playerAI_Value.ammo + (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f) > WarManagerAI.Instance.playerAI_Value.ammoAtStart)
             {
-                WarManagerAI.Instance.playerAI_Value.ammo = WarManagerAI.Instance.playerAI_Value.ammo;
-                WarManagerAI.Instance.playerUser_Value.ammo -= (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
-
-                addAmmoCountForUI = (WarManagerAI.Instance.playerAI_Value.ammo - WarManagerAI.Instance.playerAI_Value.ammo);
+                addAmmoCountForUI = (WarManagerAI.Instance.playerAI_Value.ammoAtStart - WarManagerAI.Instance.playerAI_Value.ammo);
                 minusAmmoCountForUI = (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
+
+                WarManagerAI.Instance.playerAI_Value.ammo = WarManagerAI.Instance.playerAI_Value.ammoAtStart;
+                WarManagerAI.Instance.playerUser_Value.ammo -= (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
             }
             else
             {
-                WarManagerAI.Instance.playerAI_Value.ammo += (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
-                WarManagerAI.Instance.playerUser_Value.ammo -= (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
-
                 addAmmoCountForUI = (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
                 minusAmmoCountForUI = (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
+
+                WarManagerAI.Instance.playerAI_Value.ammo += (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
+                WarManagerAI.Instance.playerUser_Value.ammo -= (int)(WarManagerAI.Instance.playerUser_Value.ammo * 0.3f);
             }
         }
 
@@ -1512,10 +1513,11 @@ public class PlayerSkillsAI : MonoBehaviour
         }
 
         playerInput.buttonDict["TurtleAnchientWisdom"].GetComponent<Button>().onClick.RemoveAllListeners();
-        // The handler reads last_used_skill when it is clicked, not when it is assigned. A skill
-        // used by either side in between changes what gets replayed.
+        // The handler replays the skill prepared here, even if either side uses another skill
+        // before the click.
+        SkillValue preparedSkill = WarManagerAI.Instance.last_used_skill;
         playerInput.buttonDict["TurtleAnchientWisdom"].GetComponent<Button>().onClick.AddListener(delegate {
-            calinan_skill_kullanma(WarManagerAI.Instance.last_used_skill,
+            calinan_skill_kullanma(preparedSkill,
                                    playerInput.buttonDict["TurtleAnchientWisdom"],
                                    spriteCD,
                                    spriteSkill,
@@ -1542,6 +1544,7 @@ public class PlayerSkillsAI : MonoBehaviour
         playerInput.skillsDictionary.Remove(calinanSkill.SkillName);
         if (temp_skillValue != null)
             playerInput.skillsDictionary[calinanSkill.SkillName] = temp_skillValue;
+        temp_skillValue = null;
 
         // The cooldown runs on the replay button under its own name and cooldown, not the borrowed
         // skill's.
