@@ -871,11 +871,11 @@ public class AIHeroManager : MonoBehaviour {
 				Debug.Log ("AAAAAAAAAAAAAAAAAAAAAAAAAAAAtempFX.transform.position.y->" + tempFX.transform.position.y + " -> " + effectYpos);
 
 				tempFX.transform.position = new Vector3 (tempFX.transform.position.x + effectXpos, tempFX.transform.position.y + effectYpos, tempFX.transform.position.z + effectZpos);
-				tempFX.transform.rotation = Quaternion.Euler (tempFX.transform.rotation.x + effectXrot, tempFX.transform.rotation.y+effectYrot, tempFX.transform.rotation.z + effectZrot);
+				tempFX.transform.rotation = Quaternion.Euler (tempFX.transform.eulerAngles.x + effectXrot, tempFX.transform.eulerAngles.y+effectYrot, tempFX.transform.eulerAngles.z + effectZrot);
 			} else {
 
 				tempFX.transform.position = new Vector3 (tempFX.transform.position.x - effectXpos, tempFX.transform.position.y + effectYpos, tempFX.transform.position.z + effectZpos);
-				tempFX.transform.rotation = Quaternion.Euler (tempFX.transform.rotation.x + effectXrot, tempFX.transform.rotation.y+effectYrot, tempFX.transform.rotation.z - effectZrot);
+				tempFX.transform.rotation = Quaternion.Euler (tempFX.transform.eulerAngles.x + effectXrot, tempFX.transform.eulerAngles.y+effectYrot, tempFX.transform.eulerAngles.z - effectZrot);
 			}
 		}
 		if (!string.IsNullOrEmpty (_time)) {

@@ -1039,13 +1039,13 @@ public partial class PlayerManager : MonoBehaviour
             {
 
                 _spawnObjFX.transform.position = new Vector3(_spawnObjFX.transform.position.x + xPosFix, _spawnObjFX.transform.position.y + yPosFix, _spawnObjFX.transform.position.z + zPosFix);
-                _spawnObjFX.transform.rotation = Quaternion.Euler(_spawnObjFX.transform.rotation.x + xRotFix, _spawnObjFX.transform.rotation.y + yRotFix, _spawnObjFX.transform.rotation.z + zRotFix);
+                _spawnObjFX.transform.rotation = Quaternion.Euler(_spawnObjFX.transform.eulerAngles.x + xRotFix, _spawnObjFX.transform.eulerAngles.y + yRotFix, _spawnObjFX.transform.eulerAngles.z + zRotFix);
 
             }
             else
             {
                 _spawnObjFX.transform.position = new Vector3(_spawnObjFX.transform.position.x - xPosFix, _spawnObjFX.transform.position.y + yPosFix, _spawnObjFX.transform.position.z + zPosFix);
-                _spawnObjFX.transform.rotation = Quaternion.Euler(_spawnObjFX.transform.rotation.x + xRotFix, _spawnObjFX.transform.rotation.y + yRotFix, _spawnObjFX.transform.rotation.z - zRotFix);
+                _spawnObjFX.transform.rotation = Quaternion.Euler(_spawnObjFX.transform.eulerAngles.x + xRotFix, _spawnObjFX.transform.eulerAngles.y + yRotFix, _spawnObjFX.transform.eulerAngles.z - zRotFix);
             }
         }
 
