@@ -190,6 +190,78 @@ namespace Game.Tests
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<AIBulletManager>(), b => b.owner == "Turret1" && b.name.Contains("OrtakDoubleShot"));
         }
 
+        // A seed whose next two dice (Random.Range(1, 7)) add up to more than 6: the gamble is won.
+        static void WinningDice()
+        {
+            for (int seed = 1; ; seed++)
+            {
+                UnityEngine.Random.InitState(seed);
+                if (UnityEngine.Random.Range(1, 7) + UnityEngine.Random.Range(1, 7) > 6) { UnityEngine.Random.InitState(seed); return; }
+            }
+        }
+
+        static string BulletInfo(int side) => GameObject.Find("Skill" + side + "BulletInfoAnimationText").GetComponent<Text>().text;
+
+        [Fact]
+        public void Skills_TheGambleTopsUpToTheStart_TheCheapShotFiresFromAnUnmovedAim_ThePortalFacesAsTheHero_WisdomReplaysWhatItPrepared()
+        {
+            Player(Skills("MonkeyBadGambe", "MonkeyCheapShot", "TurtleGeriTepme"));
+            UnityEngine.Random.InitState(8);   // the computer: a monkey with the gamble, block and freeze
+            var gm = Match("2100");
+            Assert.Contains("MonkeyBadGambe", AIHero.GetComponent<PlayerInputAI>().skillsDictionary.Keys);
+
+            // The player's won gamble takes 30 % of the computer's ammo, up to the player's start.
+            TapAmmo(5);
+            int steal = (int)(AI.ammo * 0.3f), theirs = AI.ammo;
+            WinningDice();
+            Click("MonkeyBadGambe_py1");
+            World.Seconds(2.1f);
+            Assert.Equal((150, theirs - steal), (User.ammo, AI.ammo));
+            Assert.Equal(("+5", "-" + steal), (BulletInfo(1), BulletInfo(2)));
+
+            // The computer, short of ammo, gambles too (and wins): it stops at its own start.
+            World.Until(() => User.ammo < 150, 20f, "the computer's gamble");
+            World.Seconds(2.1f);
+            Assert.Equal((AI.ammoAtStart, 105), (AI.ammo, User.ammo));
+            Assert.Equal(("+" + (AI.ammoAtStart - theirs + steal), "-45"), (BulletInfo(2), BulletInfo(1)));
+
+            // The cheap shot repeats the last shot when the barrel has not moved since.
+            HoldAndFire();
+            World.Seconds(1f);
+            int shells = UnityEngine.Object.FindObjectsOfType<AIBulletManager>().Count(b => b.owner == "Turret1");
+            Click("MonkeyCheapShot_py1");
+            World.Until(() => UnityEngine.Object.FindObjectsOfType<AIBulletManager>().Count(b => b.owner == "Turret1") > shells, 3f, "the repeated shot");
+
+            // The portal keeps the hero's facing, tilted by its offset.
+            Click("TurtleGeriTepme_py1");
+            World.Frames(2);
+            var portal = GameObject.Find("anim_TurtleGeriTepme_SimplePortalGreen(Clone)");
+            Assert.Equal(gm.UserPlayer.transform.eulerAngles.y, portal.transform.eulerAngles.y, 1);
+
+            // Wisdom replays the skill it was armed with, even when another is used before the tap,
+            // and gives back the hero's own skills unchanged.
+            SaveThen(Skills("TurtleAnchientWisdom", "OrtakHeal", "OrtakBlock"));
+            UnityEngine.Random.InitState(3);   // a penguin with extra ammo, block and heal
+            Match("2100");
+            var skills = UserHero.GetComponent<PlayerInputAI>().skillsDictionary;
+            UserHero.Damage(30);
+            Click("OrtakHeal_py1");
+            Click("TurtleAnchientWisdom_py1");
+            Click("OrtakBlock_py1");
+            Click("TurtleAnchientWisdom_py1");
+            Assert.Equal(90f, User.currentHealth);
+            Assert.Equal(("OrtakHeal", "OrtakBlock"), (skills["OrtakHeal"].SkillName, skills["OrtakBlock"].SkillName));
+
+            // Then a skill the hero doesn't own is lent for one replay only.
+            World.Seconds(skills["TurtleAnchientWisdom"].coolDown + 0.5f);
+            TapAmmo(20);
+            AIHero.GetComponent<PlayerSkillsAI>().SkillManager("OrtakExtraAmmo", false);
+            Click("TurtleAnchientWisdom_py1");
+            Click("TurtleAnchientWisdom_py1");
+            Assert.Equal(150, User.ammo);
+            Assert.DoesNotContain("OrtakExtraAmmo", skills.Keys);
+        }
+
         static void SaveThen(Dictionary<string, string> data)
         {
             bool done = false;

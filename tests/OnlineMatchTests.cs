@@ -285,6 +285,9 @@ namespace Game.Tests
                 Play(() => Commands.FindButton("OrtakStunButton_py1") != null, 5f, "the skill buttons");
                 Click("OrtakStunButton_py1");
                 Play(() => Value(peer.Show(), "Skill2InfoAnimationText") == LanguageManager.Instance.OrtakStun, 5f, "the stun on the other side");
+                // The stun's frost keeps the facing of the stunned hero's head.
+                var frost = GameObject.Find("anim_stun_FrostMissileBlue(Clone)");
+                Assert.Equal(GameObject.FindGameObjectWithTag("Player2").GetComponent<PlayerManager>().headRigPoint.eulerAngles.y, frost.transform.eulerAngles.y, 1);
                 PlayFor(3f);
                 Click("OrtakHealButton_py1");
                 Play(() => Value(peer.Show(), "Skill1InfoAnimationText") == LanguageManager.Instance.OrtakHeal, 5f, "the heal on the other side");
